@@ -1,0 +1,10 @@
+using UnityEngine;
+
+/// <summary>
+/// Has only an empty OnGUI, so it draws nothing.
+/// </summary>
+public class ARKitController : MonoBehaviour
+{
+    void OnGUI() {
+    }
+}

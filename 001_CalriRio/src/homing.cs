@@ -1,0 +1,34 @@
+using UnityEngine;
+
+public class homing : MonoBehaviour
+{
+    [SerializeField] public GameObject target;
+    private Rigidbody rb;
+    [SerializeField] public float speed = 5f;
+    [SerializeField] public float rotatingspeed = 200f;
+
+    void start()
+    {
+        target = GameObject.FindGameObjectWithTag("home");
+        rb = GetComponent<Rigidbody>();
+
+    }
+
+    void FixUpdate()
+    {
+        // Normalised, so speed alone sets the velocity's magnitude.
+        Vector3 from = (House.instance.transform.position - transform.position).normalized;
+        rb.velocity = from * speed;
+    }
+
+
+    protected void OnTriggerEnter(Collider other)
+    {
+        // Touching any trigger not tagged "deadly" destroys this object 0.02 seconds later.
+        if (other.tag != "deadly")
+        {
+            Destroy(gameObject,0.02f);
+
+        }
+    }
+}
