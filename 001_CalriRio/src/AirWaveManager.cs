@@ -59,7 +59,7 @@ public class AirWaveManager : WaveManager
 	{
 		// The difficulty argument is overwritten: it is derived from the map id offset by 200 and
 		// half the wave number, e.g. wave 5 gives 2.
-		difficulty = DifficultyOverTime.GetDifficulty(MapManager.homeTownCurrentMapId - 200, WaveManager.currentWave / 2);
+		difficulty = DifficultyOverTime.GetDifficulty(HometownManager.currentMapId - 200, WaveManager.currentWave / 2);
 
 		// (wave - 1) % 3 + 1 cycles 1, 2, 3, so wave 4 maps back to 1.
 		List<EnemyWaveData> list = WhaleDifficulty.GetWaveEnemies(difficulty, (WaveManager.currentWave -1) % 3 + 1);

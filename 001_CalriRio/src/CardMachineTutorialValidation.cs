@@ -9,14 +9,14 @@ public class CardMachineTutorialValidation : TutorialValidator
 	{
 		return 
 			CurrencyManager.gemCount >= 25 
-			&& MapManager.homeTownCurrentMapId == 4 
+			&& HometownManager.currentMapId == 4 
 			&& StateManager.Compare(State.MainMenu)
-			&& WorldManager.currentWorldType == WorldType.Home;
+			&& WorldManager.currentWorldType == WorldType.Hometown;
 	}
 
 	public override bool IsCompletedForReturnPlayer()
 	{
 		// Returning players with more than four maps unlocked skip it.
-		return MapManager.homeTownUnlockedMapCount > 4;
+		return HometownManager.unlockedMapCount > 4;
 	}
 }

@@ -183,7 +183,7 @@ public class CardSlot : UIBaseSlot
 		}
 		
 		selectedCardSlot = this;
-		TowerConstructor.PreViewTower(_tower.transform);
+		TowerConstructor.PreviewTower(_tower.transform);
 	}
 
 	public void SetSelect()

@@ -25,6 +25,7 @@ public static class DatabaseManager
 	    typeof (ShopDatabase),
 	    typeof (WorldDatabase),
         typeof (GadgetDatabase),
+        typeof (IAPDatabase),
 	};
 
 	private static Dictionary<Type, object> databases = new Dictionary<Type, object>();

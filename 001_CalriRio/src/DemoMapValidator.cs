@@ -36,7 +36,7 @@ public class DemoMapValidator : TutorialValidator
 		if (!isValidated && House.instance.hp < House.instance.maxHp/2) isValidated = true;
 		
 		// Only on home-world map 0, and only once per enable.
-		var result = !_hasRun && isValidated && MapManager.homeTownCurrentMapId == 0 && WorldManager.currentWorldType == WorldType.Home;
+		var result = !_hasRun && isValidated && HometownManager.currentMapId == 0 && WorldManager.currentWorldType == WorldType.Hometown;
 		
 		if (result)
 		{

@@ -8,18 +8,18 @@ public class DemoMonsterManager: MonoBehaviour {
 	private void Awake() {
 		// Paired with the removal in OnDestroy so the static event stops calling after
 		// destruction.
-		SuperWaveManager.waveUpdatedEvent += CheckWave;
+		WaveManager.waveChangedEvent += CheckWave;
 	}
 
 	private void OnDestroy() {
-		SuperWaveManager.waveUpdatedEvent -= CheckWave;
+		WaveManager.waveChangedEvent -= CheckWave;
 	}
 
 	/// <summary>
 	/// From wave 11 on, a plane spawns every wave. A dragon spawns at wave 14 and again at wave 18,
 	/// the wave that DRAGON_ID equals.
 	/// </summary>
-	private static void CheckWave(int waveNum) {
+	private static void CheckWave(int waveNum, int maxWaves) {
 		if ( waveNum > 10 ) {
 			EnemyGenerator.SpawnEnemy(EnemyDatabase.GetData(PLANE_ID), new Vector3(10f, 10.5f, 15f));	
 		}

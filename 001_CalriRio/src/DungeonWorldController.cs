@@ -1,8 +1,8 @@
 public class DungeonWorldController : WorldController {
     public override void GoToCurrentMap() {
         // Does nothing outside a dungeon or when the selected item has no dungeon data.
-        if (DungeonManager.isInDungeon) {
-            DungeonData dungeonData = DungeonManager.selectedDungeonItem.dungeonData;
+        if (MissionManager.onMission) {
+            MissionData dungeonData = MissionManager.selectedMission.data;
             if (dungeonData != null) {
                 ChangeMap(dungeonData.mapId, 1f);
             }
@@ -22,6 +22,6 @@ public class DungeonWorldController : WorldController {
     }
 
     public override void OnPostEndGame() {
-        DungeonManager.ClearDungeonToHome();
+        MissionManager.ClearMissionToHome();
     }
 } //DungeonWorldController

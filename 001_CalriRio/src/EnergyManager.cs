@@ -73,7 +73,7 @@ public class EnergyManager : MonoBehaviour
                     // carries over. In the example it moves 1200 seconds and keeps 300 seconds of
                     // progress.
                     lastSavedDateTime = lastSavedDateTime.AddSeconds(numRecoveredEnergy * _regenSeconds);
-                    _regenDateTime = lastSavedDateTime.AddSeconds(_regenSeconds - DateTimeUtils.GetSecondsToNow(lastSavedDateTime));
+                    _regenDateTime = lastSavedDateTime.AddSeconds(_regenSeconds);
 
 
                     WriteLastSavedDateTime(lastSavedDateTime);
@@ -124,7 +124,7 @@ public class EnergyManager : MonoBehaviour
 	public static bool CheckEnergy (int consumingEnergy = 1)
 	{
 		// NOTE: here we assume background map could never run out of energy
-		if (_instance == null || _instance._energyCount >= consumingEnergy || MapManager.homeTownCurrentMapId == 0)
+		if (_instance == null || _instance._energyCount >= consumingEnergy || HometownManager.currentMapId == 0)
 			return true;
 		return false;
 	}

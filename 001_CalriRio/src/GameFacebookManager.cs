@@ -5,6 +5,7 @@ using System.IO;
 using UnityEngine;
 using UnityEngine.Events;
 using Prime31;
+namespace CalriRio;
 
 public class GameFacebookManager : MonoBehaviour
 {
@@ -454,6 +455,7 @@ public class GameFacebookManager : MonoBehaviour
 			
 			if (toRemoveList.Count > 0)
 			{
+				toRemoveList.Reverse();	// last index first, so the indexes still to go stay valid
 				foreach (int i in toRemoveList)
 				{
 					GameFacebookState.DeleteFriend(GameFacebookState.friendPlayers[i].id);

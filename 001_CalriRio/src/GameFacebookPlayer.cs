@@ -1,6 +1,7 @@
 using System;
 using UnityEngine;
 using Prime31;
+namespace CalriRio;
 
 public class GameFacebookPlayer : FacebookFriend
 {

@@ -14,7 +14,7 @@ public class GoldMaker : Tower
 	{
 		if(Time.time > nextUpdateTime) {
 			nextUpdateTime = Time.time + 1f;
-			BuildingGoldManager.AddGold(rate);
+			CoinSystem.AddCoin(rate);
 		}
 	}
 }

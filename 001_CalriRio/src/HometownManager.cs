@@ -314,7 +314,7 @@ public static class HometownManager {
         if (_unlockingMapItem == null) return;
 
         // FinishUnlocking is handed to the ad manager as the reward callback.
-        CalriRio.AdsManager.ShowRewardedVideo(AdTag.MapUnlock, FinishUnlocking);
+        AdsManager.ShowRewardedVideo(AdTag.MapUnlock, FinishUnlocking);
     }
 
     private static void FinishUnlocking() {

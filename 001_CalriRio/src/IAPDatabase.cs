@@ -22,6 +22,7 @@ public class IAPDatabase : Database<IAPData>
 	
 	public static IAPData GetDataById (int id)
 	{
+		DatabaseManager.Init ();
 		// An unknown id is logged and gives null, so callers must check.
 		if (_dataDict.ContainsKey (id) == false) {
             Debug.LogErrorFormat("IAPDatabase:GetItemById - Invalid id={0}", id);

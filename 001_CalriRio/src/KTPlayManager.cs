@@ -114,7 +114,7 @@ public class KTPlayManager : MonoBehaviour
                     break;
                 // Map unlocks add no line to the message.
                 case ItemType.Map:
-                    MapManager.UnlockHomeTownMapTo(DataUtils.GetInt(rewardItem.value, 0, string.Empty));
+                    HometownManager.UnlockMapTo(DataUtils.GetInt(rewardItem.value, 0, string.Empty));
                     break;
             }
         }

@@ -8,7 +8,7 @@ public class Map1LayTowerHint : TutorialHintInstance
 	void Start ()
 	{
 		// Normal screen clicks stay off until the hint is clicked.
-		ScreenClickDetection.enable = false;
+		UIClickDetection.isEnabled = false;
 		TwoTouchPan.ResetPanPosition();
 	}
 	
@@ -27,8 +27,8 @@ public class Map1LayTowerHint : TutorialHintInstance
 		Vector3 convPos = Camera.main.WorldToScreenPoint (transform.position);
 		// Zeroing z leaves a plain screen position for the simulated click.
 		convPos.z = 0;
-		ScreenClickDetection.TriggerClick (convPos, false);
-		ScreenClickDetection.enable = true;
+		UIClickDetection.TriggerClick (convPos, false);
+		UIClickDetection.isEnabled = true;
 		
 		base.OnHintClick(mousePos);
 	}

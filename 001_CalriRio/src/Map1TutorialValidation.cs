@@ -6,7 +6,7 @@ public class Map1TutorialValidation : TutorialValidator
 	{
 		if (PlayerPrefs.GetInt("MAP_TUTORIAL1",0) == 0)
 		{
-			if (MapManager.homeTownCurrentMapId == 1 && GameManager.isInGame)
+			if (HometownManager.currentMapId == 1 && GameManager.isInGame)
 			{
 				// The saved flag makes this fire only once per device.
 				PlayerPrefs.SetInt("MAP_TUTORIAL1", 1);

@@ -12,7 +12,7 @@ public class MapGeneratorLong : MapGenerator
     private int _stairGap = 5;
     protected override bool CheckCanGenerate()
     {
-        if (WorldManager.currentWorldType == WorldType.HomeTown)
+        if (WorldManager.currentWorldType == WorldType.Hometown)
         {
             if (HometownManager.currentMapId % 4 == 1)
             {
@@ -34,7 +34,7 @@ public class MapGeneratorLong : MapGenerator
 
     protected override void SetupSize()
     {
-        if (DungeonManager.isInDungeon)
+        if (MissionManager.onMission)
         {
             _length = 25;
             _width = 3;

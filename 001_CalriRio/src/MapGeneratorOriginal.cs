@@ -10,7 +10,7 @@ public class MapGeneratorOriginal : MapGenerator
         _width = 6;
         _length = 6;
 
-        if (DungeonManager.isInDungeon)
+        if (MissionManager.onMission)
         {
             _length = 25;
             _width = 3;
@@ -41,7 +41,7 @@ public class MapGeneratorOriginal : MapGenerator
         {
             // Beyond map 8 the height shrinks as the area grows, e.g. 6 + 6 gives 11 and 10 + 12
             // gives 6.
-            _maxHeight = DungeonManager.isInDungeon ? 10 : 140 / (_width + _length);
+            _maxHeight = MissionManager.onMission ? 10 : 140 / (_width + _length);
         }
         else
         {

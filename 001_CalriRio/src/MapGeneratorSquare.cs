@@ -17,7 +17,7 @@ public class MapGeneratorSquare : MapGenerator
     protected override bool CheckCanGenerate()
     {
         // Returning false hands hometown maps with ids divisible by 3 to the original generator.
-        if (WorldManager.currentWorldType == WorldType.HomeTown && HometownManager.currentMapId % 3 == 0 && _generatorOriginal != null)
+        if (WorldManager.currentWorldType == WorldType.Hometown && HometownManager.currentMapId % 3 == 0 && _generatorOriginal != null)
         {
             PathGenerator.hasSecondPath = false;
             _generatorOriginal.SetMapController(_worldMapController);

@@ -90,7 +90,7 @@ public static class MissionManager
 			{
 				// The combined count is capped at two, so saved dates beyond the slots left by
 				// ready runs are dropped and not written back.
-				if(_upcomingMissionList.Count + initializeItems.Count >= 2)
+				if(_upcomingMissionList.Count + _availableMissionList.Count >= 2)
 				{
 					break;
 				}
@@ -114,6 +114,7 @@ public static class MissionManager
 			}
 		}
 
+		initializeItems.AddRange(_availableMissionList.GetRange(initializeItems.Count, _availableMissionList.Count - initializeItems.Count));
 		initializeItems.AddRange(_upcomingMissionList);
 
 		// Generate a new dungeon entry immediately if the result dungeon entry count is less than minimum dungeon entry count
@@ -259,7 +260,7 @@ public static class MissionManager
 			// Progress is 3 on success and 0 on failure.
 			selectedMission.SetProgress(isSuccess == true ? 3 : 0);
 
-			GameAnalyticsManager.CompleteDungeonEvent(selectedMission.data.name, isSuccess, MapManager.homeTownCurrentMapId);
+			GameAnalyticsManager.CompleteDungeonEvent(selectedMission.data.name, isSuccess, HometownManager.currentMapId);
 		}
 	}
 
@@ -354,7 +355,7 @@ public static class MissionManager
 		// Opening the details also turns off map unlocking; closing leaves it as it is.
 		if(isShown)
 		{
-			MapManager.ToggleMapUnlocking(false, false);
+			HometownManager.ToggleMapUnlocking(false, false);
 		}
 
 		if(missionDetailToggleEvent != null)

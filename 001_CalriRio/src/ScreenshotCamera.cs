@@ -43,11 +43,11 @@ public class ScreenshotCamera : Singleton<ScreenshotCamera>
         {
             if (Screen.height > Screen.width)
             {
-                myCam.rect = new Rect(0, 0, Screen.height / Screen.width, 1);
+                myCam.rect = new Rect(0, 0, (float)Screen.height / Screen.width, 1);
             }
             else
             {
-                myCam.rect = new Rect(0, 0, 1, Screen.width / Screen.height);
+                myCam.rect = new Rect(0, 0, 1, (float)Screen.width / Screen.height);
             }
         }
 
@@ -125,7 +125,7 @@ public class ScreenshotCamera : Singleton<ScreenshotCamera>
         
         // Remove the previous file first, so the File.Exists wait below only succeeds once the new
         // image is written.
-        FileUtils.Delete(filePath);
+        FileUtils.DeleteFile(filePath);
         
         yield return null;
 

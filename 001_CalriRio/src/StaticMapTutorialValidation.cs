@@ -22,7 +22,7 @@ public class StaticMapTutorialValidation : TutorialValidator
 	
 	public override bool IsValidated()
 	{
-		if (!_hasRun && MapManager.homeTownCurrentMapId == mapNum && GameManager.isInGame)
+		if (!_hasRun && HometownManager.currentMapId == mapNum && GameManager.isInGame)
 		{
 			// A waveNum of 0 matches any wave.
 			if (waveNum == 0 || WaveManager.currentWave == waveNum)

@@ -117,7 +117,7 @@ public class TowerConstructor : Singleton<TowerConstructor>
 		}
 		newTowerTF.localPosition = Vector3.up * 0.5f;
 
-		CardData cData = UICardInGameSlot.selectedCardSlot.cardItem.cardData;
+		CardData cData = CardSlot.selectedCardSlot.cardItem.data;
 		// Only block cards on a side indicator are turned 90 degrees about X. Everything else gets
 		// identity rotation.
 		if(cData.name.Contains("Block") && _currentIndecatorGO == s_Instance._sideIndicatorGO){
@@ -173,8 +173,8 @@ public class TowerConstructor : Singleton<TowerConstructor>
 			weapon.ShowTower();
 
 			CardData cData = null;
-			if (UICardInGameSlot.selectedCardSlot != null && UICardInGameSlot.selectedCardSlot.cardItem != null) {
-				cData = UICardInGameSlot.selectedCardSlot.cardItem.cardData;
+			if (CardSlot.selectedCardSlot != null && CardSlot.selectedCardSlot.cardItem != null) {
+				cData = CardSlot.selectedCardSlot.cardItem.data;
 			}
 			
 			// Init runs before towerCompletedEvent, so listeners get an initialised tower. Card

@@ -358,7 +358,7 @@ public class UIARMenu : UIBase
     {
         // The button is shown only in the main menu, outside dungeons, and in Adventure or AR
         // worlds.
-        Toggle(StateManager.Compare(State.MainMenu) && !DungeonManager.isInDungeon
+        Toggle(StateManager.Compare(State.MainMenu) && !MissionManager.onMission
                 && (WorldManager.currentWorldType == WorldType.Adventure || WorldManager.currentWorldType == WorldType.AR));
     }
 

@@ -45,6 +45,7 @@ public class UIBattleCardDeck : MonoBehaviour {
             UICardDeckSlot uiDeckSlot = newSlot.GetComponent<UICardDeckSlot>();
             selectCardList.Add(uiDeckSlot);
             uiDeckSlot.SetSlotType(UICardDeckSlot.SlotType.BattleDeckSlot);
+            uiDeckSlot.SetCard(i < selectedCards.Length ? new CardItem(CardDatabase.GetData(selectedCards[i])) : null);
         }
 
 		// Lays out the slots once all of them are added.

@@ -127,7 +127,7 @@ public class UIClickDetection : MonoBehaviour
         CardUIManager.HideInGameDeckUI();
 
         TowerConstructor.Reset();
-        UICardInGameSlot.ClearSelect();
+        CardSlot.ClearSelect();
 
         RaycastHit rayhit2;
         var raydetected = Raycast(mousePos, out rayhit2, 1 << 12);

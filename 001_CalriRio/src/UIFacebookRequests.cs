@@ -84,7 +84,7 @@ public class UIFacebookRequests : UIScrollSelectableSlots
                 // a single request sends energy back to all of them.
                 switch (requestSlot.request.requestActionType) {
                     case FacebookGameRequestActionType.playlife:
-                        CalriRio.EnergyManager.AddEnergy (1);
+                        EnergyManager.DoAddEnergy (1);
                         break;
                     case FacebookGameRequestActionType.askforlife:
                         fromIds.Add (requestSlot.request.fromInfo.id);

@@ -1,0 +1,7 @@
+/// <summary>
+/// Achievements reported through CalriRio.AchievementManager.
+/// </summary>
+public enum Achievement {
+    Maps,
+    Towers,
+}

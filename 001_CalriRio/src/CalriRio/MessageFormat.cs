@@ -1,0 +1,9 @@
+namespace CalriRio
+{
+    public enum MessageFormat
+    {
+        Default,
+        Reward,
+        QuickShop
+    }
+}

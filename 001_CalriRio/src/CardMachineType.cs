@@ -1,0 +1,9 @@
+/// <summary>
+/// The values are the card-machine shop rows' rewardId.
+/// </summary>
+public enum CardMachineType
+{
+	Basic,
+	Advance,
+	RewardVideoReward
+}

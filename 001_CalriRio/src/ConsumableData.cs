@@ -1,0 +1,4 @@
+public class ConsumableData : Data
+{
+	public ConsumableType type;
+}

@@ -1,0 +1,5 @@
+public enum FloatingTextPosition
+{
+	Top,
+	Middle
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Leaderboards reported through CalriRio.LeaderboardManager.
+/// </summary>
+public enum Leaderboard {
+    Maps,
+}

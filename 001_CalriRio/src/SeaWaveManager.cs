@@ -1,0 +1,6 @@
+/// <summary>
+/// The older name of SeaEnemySpawner (IntroManager stops its spawning through it).
+/// </summary>
+public class SeaWaveManager : SeaEnemySpawner
+{
+}

@@ -1,0 +1,54 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// A panel listing BaseItems, one slot per item made from the slot prefab in the grid.
+/// </summary>
+public class UIGroupItemSlot : MonoBehaviour
+{
+	[SerializeField] protected UIGrid _grid;
+	[SerializeField] protected GameObject _slotPrefab;
+	[SerializeField] protected UIScrollView _scrollView;
+
+	protected virtual void Init(List<BaseItem> items, bool resetView)
+	{
+		for (int i = 0, len = items.Count; i < len; ++i)
+		{
+			GameObject go = NGUITools.AddChild(_grid.gameObject, _slotPrefab);
+			go.GetComponent<UIBaseSlot>().InitSlot(items[i]);
+		}
+
+		RepositionGrid();
+
+		if (resetView)
+		{
+			ResetScrollViewPosition();
+		}
+	}
+
+	protected virtual void RepositionGrid()
+	{
+		_grid.Reposition();
+	}
+
+	protected void ResetScrollViewPosition()
+	{
+		if (_scrollView != null)
+		{
+			_scrollView.ResetPosition();
+		}
+	}
+
+	protected virtual void Toggle(bool isShown = true)
+	{
+		gameObject.SetActive(isShown);
+	}
+
+	/// <summary>
+	/// Goes back to the main menu.
+	/// </summary>
+	public virtual void OnBackClick()
+	{
+		StateManager.Set(State.MainMenu);
+	}
+}

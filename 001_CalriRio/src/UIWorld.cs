@@ -1,0 +1,33 @@
+using UnityEngine;
+
+/// <summary>
+/// The world screen's Go button, shown once the world is ready and hidden when a game starts.
+/// </summary>
+public class UIWorld : MonoBehaviour
+{
+	public static UIWorld instance;
+
+	[SerializeField]
+	private GameObject _goButtonGO;
+
+	void Awake()
+	{
+		instance = this;
+		GameManager.gameStartedEvent += HideGoButton;
+	}
+
+	void OnDestroy()
+	{
+		GameManager.gameStartedEvent -= HideGoButton;
+	}
+
+	public void ShowGoButton()
+	{
+		_goButtonGO.SetActive(true);
+	}
+
+	private void HideGoButton()
+	{
+		_goButtonGO.SetActive(false);
+	}
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// Where a row's icon and prefab are looked up.
+/// </summary>
+public enum enumAssetsCategory
+{
+	SHOP
+}

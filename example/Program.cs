@@ -1,0 +1,67 @@
+using System;
+using System.Globalization;
+using UnityEngine;
+
+/// <summary>
+/// Starts the game: builds the main scene, runs frames and passes typed input to it.
+/// Input: `click <object path>` sends OnClick to that object, `wait <seconds>` runs frames, `quit` saves and ends.
+/// </summary>
+public static class Program
+{
+	public static int Main ()
+	{
+		Scene.Build ();
+		EngineLoop.RunFrame (0.05f);
+		string line;
+		while ((line = Console.ReadLine ()) != null) {
+			string[] words = line.Trim ().Split (new[] { ' ' }, 2, StringSplitOptions.RemoveEmptyEntries);
+			if (words.Length == 0)
+				continue;
+			switch (words [0]) {
+			case "click":
+				GameObject go = words.Length > 1 ? GameObject.Find (words [1]) : null;
+				if (go == null || !go.activeInHierarchy) {
+					Console.WriteLine ("No active object at " + (words.Length > 1 ? words [1] : "(no path)"));
+					break;
+				}
+				Console.WriteLine ("> click " + words [1]);
+				go.SendMessage ("OnClick", SendMessageOptions.DontRequireReceiver);
+				EngineLoop.RunFrame (0.05f);
+				break;
+			case "wait":
+				float seconds;
+				if (words.Length < 2 || !float.TryParse (words [1], NumberStyles.Float, CultureInfo.InvariantCulture, out seconds)) {
+					Console.WriteLine ("Usage: wait <seconds>");
+					break;
+				}
+				EngineLoop.Run (seconds);
+				PrintWorld ();
+				break;
+			case "quit":
+				PlayerPrefs.Save ();
+				return 0;
+			default:
+				Console.WriteLine ("Unknown command: " + words [0] + " (click <object path>, wait <seconds>, quit)");
+				break;
+			}
+		}
+		PlayerPrefs.Save ();
+		return 0;
+	}
+
+	private static string _lastWorld;
+
+	/// <summary>
+	/// Prints the current world and its built map whenever they changed.
+	/// </summary>
+	private static void PrintWorld ()
+	{
+		WorldController worldController = WorldManager.currentWorldController;
+		Transform landHolderTF = MapGeneratorController.landHolderTF;
+		string world = worldController == null ? "No world" : string.Format ("{0} world, map {1} built: {2} blocks",
+			worldController.worldType, worldController.mapId, landHolderTF != null ? landHolderTF.childCount : 0);
+		if (world != _lastWorld)
+			Console.WriteLine (world);
+		_lastWorld = world;
+	}
+}

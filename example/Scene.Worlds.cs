@@ -1,0 +1,139 @@
+using UnityEngine;
+
+/// <summary>
+/// Worlds part of the scene: the main camera rig, one WorldMapController per generator variant,
+/// the world controllers (with the battle part's wave managers) under the WorldManager, the
+/// EnvironmentManager with its weather, the EnergyManager and the GameManager that starts the game.
+/// </summary>
+public static partial class Scene
+{
+	public static WorldManager worldManager;
+	public static GameManager gameManager;
+	public static EnergyManager energyManager;
+	public static HometownWorldController hometownWorld;
+	public static DungeonWorldController dungeonWorld;
+	public static EndlessWorldController endlessWorld;
+	public static EndlessWorldController goldRushWorld;
+	public static WhaleWorldController whaleWorld;
+	public static ARWorldController arWorld;
+	public static WorldMapController[] worldMapControllers;
+
+	static partial void BuildWorlds ()
+	{
+		GameObject rigGO = new GameObject ("CameraRig");
+		rigGO.SetActive (false);
+		rigGO.AddComponent<TwoTouchPan> ();
+		GameObject cameraGO = WorldNode (rigGO, "Main Camera");
+		cameraGO.tag = "MainCamera";
+		cameraGO.AddComponent<Camera> ();
+		cameraGO.AddComponent<GE_OrbitCamera> ();
+		rigGO.SetActive (true);
+
+		GameObject environmentGO = new GameObject ("EnvironmentManager");
+		environmentGO.SetActive (false);
+		Set (environmentGO.AddComponent<EnvironmentManager> (), "_weatherGOs", new GameObject[] {
+			null, WorldNode (environmentGO, "Rain", false), WorldNode (environmentGO, "Snow", false)
+		});
+		GameObject mapsGO = WorldNode (environmentGO, "WorldMaps");
+		worldMapControllers = new WorldMapController[] {
+			WorldMap (mapsGO, "Original", generatorOriginal, Habitat.Forest, WeatherType.None),
+			WorldMap (mapsGO, "Square", generatorSquare, Habitat.Island, WeatherType.None),
+			WorldMap (mapsGO, "Long", generatorLong, Habitat.Snow, WeatherType.Snow),
+			WorldMap (mapsGO, "Double", generatorDouble, Habitat.Lava, WeatherType.None),
+			WorldMap (mapsGO, "Pyramid", generatorPyramid, Habitat.Graveyard, WeatherType.Rain),
+			WorldMap (mapsGO, "Spiral", generatorSpiral, Habitat.Candy, WeatherType.None),
+			WorldMap (mapsGO, "AR", generatorAR, Habitat.Forest, WeatherType.None),
+		};
+		environmentGO.SetActive (true);
+
+		// Every world starts switched off; the WorldManager switches them
+		GameObject worldsGO = new GameObject ("Worlds");
+		worldsGO.SetActive (false);
+		WorldMapController[] maps = worldMapControllers;
+		hometownWorld = World<HometownWorldController> (worldsGO, WorldType.Hometown, waveManager,
+			maps [0], maps [1], maps [2], maps [3], maps [4], maps [5]);
+		dungeonWorld = World<DungeonWorldController> (worldsGO, WorldType.Dungeon, waveManager, maps [0]);
+		endlessWorld = World<EndlessWorldController> (worldsGO, WorldType.Endless, waveManager, maps [1]);
+		// Gold rush is a score run like endless, on the square 7 x 7 map
+		goldRushWorld = World<EndlessWorldController> (worldsGO, WorldType.GoldRush, waveManager, maps [1]);
+		whaleWorld = World<WhaleWorldController> (worldsGO, WorldType.Whale, airWaveManager, maps [0]);
+		Set (whaleWorld, "_whalePrefab", WhalePrefab ());
+		arWorld = World<ARWorldController> (worldsGO, WorldType.AR, waveManager, maps [6]);
+		worldManager = worldsGO.AddComponent<WorldManager> ();
+		Set (worldManager, "_worldControllers", new WorldController[] { hometownWorld, dungeonWorld, endlessWorld, goldRushWorld, whaleWorld, arWorld });
+		worldsGO.SetActive (true);
+
+		GameObject energyGO = new GameObject ("EnergyManager");
+		energyGO.SetActive (false);
+		energyManager = energyGO.AddComponent<EnergyManager> ();
+		energyGO.SetActive (true);
+
+		GameObject gameGO = new GameObject ("GameManager");
+		gameGO.SetActive (false);
+		gameManager = gameGO.AddComponent<GameManager> ();
+		gameGO.SetActive (true);
+	}
+
+	/// <summary>
+	/// A block towers stand on: tapped through its collider on layer 12, as MapGenerator's land.
+	/// </summary>
+	static void LandBlock (GameObject prefab, CardData.PlacementType placementType)
+	{
+		prefab.AddComponent<BoxCollider> ();
+		prefab.AddComponent<ClickDetection> ().placementType = placementType;
+		prefab.layer = 12;
+	}
+
+	static GameObject WorldNode (GameObject parentGO, string name, bool isActive = true)
+	{
+		GameObject go = new GameObject (name);
+		go.transform.SetParent (parentGO.transform);
+		go.SetActive (isActive);
+		return go;
+	}
+
+	static WorldMapController WorldMap (GameObject parentGO, string name, MapGenerator generator, Habitat habitat, WeatherType weatherType)
+	{
+		GameObject go = WorldNode (parentGO, name);
+		WorldMapController worldMap = go.AddComponent<WorldMapController> ();
+		worldMap.blockSidePrefab = blockSidePrefab;
+		worldMap.blockTopPrefab = blockTopPrefab;
+		worldMap.blockPathPrefab = blockPathPrefab;
+		worldMap.blockPathCornerPrefab = blockPathCornerPrefab;
+		worldMap.stairsPrefab = stairsPrefab;
+		worldMap.housePrefab = housePrefab;
+		worldMap.decorationPrefabTFs = decorationPrefabTFs;
+		worldMap.waterGO = WorldNode (go, "Water", false);
+		worldMap.habitat = habitat;
+		worldMap.weatherType = weatherType;
+		worldMap.generator = generator;
+		return worldMap;
+	}
+
+	static TWorld World<TWorld> (GameObject parentGO, WorldType worldType, WaveManager waves, params WorldMapController[] maps)
+		where TWorld : WorldController
+	{
+		GameObject go = WorldNode (parentGO, worldType.ToString (), false);
+		TWorld world = go.AddComponent<TWorld> ();
+		world.worldType = worldType;
+		Set (world, "_staticMapGOs", new GameObject[0]);
+		Set (world, "_mapControllers", maps);
+		world.SetWaveManager (waves);
+		return world;
+	}
+
+	/// <summary>
+	/// The whale's back: a row of land blocks to build towers on.
+	/// </summary>
+	static GameObject WhalePrefab ()
+	{
+		GameObject whale = Prefab.Create ("Whale");
+		for (int i = 0; i < 5; i++) {
+			GameObject block = Prefab.Create ("Back" + i);
+			block.transform.SetParent (whale.transform);
+			block.transform.localPosition = new Vector3 (i - 2, 0f, 0f);
+			LandBlock (block, CardData.PlacementType.TopBlock);
+		}
+		return whale;
+	}
+}

@@ -1,0 +1,5 @@
+// Stand-in for LeanTween: ease and loop types.
+public enum LeanTweenType
+{
+	notUsed, linear, easeOutSine, easeInBack, once, clamp, pingPong
+}

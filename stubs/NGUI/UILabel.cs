@@ -1,0 +1,5 @@
+// Stand-in for NGUI: UILabel, a text widget (text kept, not drawn).
+public class UILabel : UIWidget
+{
+	public string text = "";
+}

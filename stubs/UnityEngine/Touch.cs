@@ -1,0 +1,10 @@
+// Stand-in for the Unity engine: Touch (one finger on the screen, given by the host through Input.SetTouches).
+namespace UnityEngine
+{
+	public struct Touch
+	{
+		public Vector2 position { get; set; }
+		public Vector2 deltaPosition { get; set; }
+		public TouchPhase phase { get; set; }
+	}
+}

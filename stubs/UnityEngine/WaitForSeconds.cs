@@ -1,0 +1,9 @@
+// Stand-in for the Unity engine: WaitForSeconds (scaled time).
+namespace UnityEngine
+{
+    public sealed class WaitForSeconds : YieldInstruction
+    {
+        internal readonly float _seconds;
+        public WaitForSeconds(float seconds) { _seconds = seconds; }
+    }
+}

@@ -1,0 +1,199 @@
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using Store;
+using UnityEngine;
+using Xunit;
+
+public class EconomyTests
+{
+	static void Fresh ()
+	{
+		EngineLoop.Reset ();
+		PlayerPrefs.DeleteAll ();
+		AppStore.Reset ();
+		// The almanac keeps the seen ids in memory since its first use; start from the (empty) save.
+		typeof(EnemyAlmanacManager).GetField ("_enemySeenId", BindingFlags.NonPublic | BindingFlags.Static)
+			.SetValue (null, new List<int> ());
+	}
+
+	static ShopItem ShopRow (string name)
+	{
+		return new ShopItem (DatabaseManager.GetDataByPredicate<ShopData> (d => d.name == name));
+	}
+
+	[Fact]
+	public void J1_TablesLoadAndAnswerLookups ()
+	{
+		Fresh ();
+		List<EnemyData> enemies = DatabaseManager.GetDatas<EnemyData> ();
+		Assert.NotEmpty (enemies);
+		Assert.Equal (EnemyData.EnemyType.Air, EnemyDatabase.GetData (16).enemyType);
+		Assert.Same (enemies.Find (e => e.id == 16), EnemyDatabase.GetData (16));
+		Assert.Null (EnemyDatabase.GetData (999));
+		Assert.Equal ("gems.small", IAPDatabase.GetDataById (2).productId);
+		Assert.Null (IAPDatabase.GetDataById (999));
+		Assert.Equal (ConsumableType.Meteor, ConsumableDatabase.GetData (3).type);
+		Assert.NotNull (WorldDatabase.GetData (WorldType.Hometown));
+		Assert.Equal (ItemType.Gem, ResourceDatabase.GetData (ResourceData.ResourceType.Metal).cost.currencyType);
+		Assert.Empty (ShopDatabase.GetDatasByItemType (ItemType.Map));
+		Assert.NotNull (CardDatabase.GetDatasByRank (1) [0].towerPrefab);
+	}
+
+	[Fact]
+	public void J11_CoinPackBoughtWithGems ()
+	{
+		Fresh ();
+		CurrencyManager.AddGems (10);
+		ShopItem pack = ShopRow ("500Coins");
+		bool failed = false;
+		ShopManager.CheckBuyShop (pack, () => ShopManager.ApplyPurchase (pack), () => failed = true);
+		Assert.False (failed);
+		Assert.Equal (500, CurrencyManager.coinCount);
+		Assert.Equal (5, CurrencyManager.gemCount);
+	}
+
+	[Fact]
+	public void J11_NotEnoughGemsCallsOnFailed ()
+	{
+		Fresh ();
+		CurrencyManager.AddGems (2);
+		ShopItem pack = ShopRow ("500Coins");
+		bool failed = false;
+		ShopManager.CheckBuyShop (pack, () => ShopManager.ApplyPurchase (pack), () => failed = true);
+		Assert.True (failed);
+		Assert.Equal (0, CurrencyManager.coinCount);
+		Assert.Equal (2, CurrencyManager.gemCount);
+	}
+
+	[Fact]
+	public void J11_UnpaidStoreGrantsNothing ()
+	{
+		Fresh ();
+		ShopItem gems = ShopRow ("30Gems");
+		bool failed = false;
+		ShopManager.CheckBuyShop (gems, () => ShopManager.ApplyPurchase (gems), () => failed = true);
+		Assert.True (failed);
+		Assert.Equal (0, CurrencyManager.gemCount);
+		Assert.Equal (Tier.Starter, ShopManager.tier);
+
+		// Only a test's own call lets the store take money.
+		ShopItem coins = ShopRow ("CoinPack");
+		AppStore.SetProduct ("coins.pack", 0.99f);
+		AppStore.paymentsApproved = true;
+		ShopManager.CheckBuyShop (coins, () => ShopManager.ApplyPurchase (coins));
+		Assert.Equal (5000, CurrencyManager.coinCount);
+		Assert.True (ShopManager.hasUseRealMoney);
+	}
+
+	[Fact]
+	public void J11_ApplyPurchaseGrantsEachTypeAndPricesThem ()
+	{
+		Fresh ();
+		int cards = CardManager.totalCards;
+		ShopManager.ApplyPurchase (ShopRow ("3000Coins"));
+		ShopManager.ApplyPurchase (ShopRow ("FreeGems"));
+		ShopManager.ApplyPurchase (ShopRow ("BasicCardMachine"));
+		ShopManager.ApplyPurchase (ShopRow ("Meteor"));
+		ShopManager.ApplyPurchase (ShopRow ("10Stone"));
+		Assert.Equal (3000, CurrencyManager.coinCount);
+		Assert.Equal (2, CurrencyManager.gemCount);
+		Assert.Equal (cards + 1, CardManager.totalCards);
+		Assert.Equal (1, ConsumableManager.GetConsumableItem (ConsumableType.Meteor).amount);
+		Assert.Equal (10, ResourceManager.GetCount (ResourceData.ResourceType.Stone));
+
+		Assert.Equal (60f, ShopManager.GetRealMoneyValue (new BaseItem (ItemType.Coin, 500)), 3);
+		Assert.Equal (2f, ShopManager.GetRealMoneyValue (new BaseItem (ItemType.Gem, 30)), 3);
+		Assert.Equal (6 * Constants.TWO_ENERGY_COST.amount / 2f / 15f, ShopManager.GetRealMoneyValue (new BaseItem (ItemType.Energy, 6)), 3);
+		ResourceData metal = ResourceDatabase.GetData (ResourceData.ResourceType.Metal);
+		Assert.Equal (10 * metal.cost.amount / 15f, ShopManager.GetRealMoneyValue (new ResourceItem (metal, 10)), 3);
+		Assert.Equal (1.99f, ShopManager.GetRealMoneyValue (new CardItem (CardDatabase.GetDatasByRank (2) [0])), 3);
+	}
+
+	[Fact]
+	public void J12_GiftIsRolledOpenedAndRewardsPay ()
+	{
+		Fresh ();
+		typeof(GiftManager).GetField ("_nextGiftDateTime", BindingFlags.NonPublic | BindingFlags.Static)
+			.SetValue (null, DateTime.Now.AddSeconds (-1));
+		Assert.Equal (TimeSpan.Zero, GiftManager.GetNextGiftTimeSpan ());
+		BaseItem gift = GiftManager.giftItem;
+		Assert.NotNull (gift);
+
+		BaseItem received = null;
+		UnityEngine.Events.UnityAction<BaseItem> onReceived = item => received = item;
+		RewardManager.rewardReceivedEvent += onReceived;
+		GiftManager.OpenGift ();
+		RewardManager.rewardReceivedEvent -= onReceived;
+		Assert.Same (gift, received);
+		Assert.Null (GiftManager.giftItem);
+
+		GiftManager.ResetNextGiftDateTime ();
+		Assert.True (GiftManager.GetNextGiftTimeSpan ().TotalSeconds > 290);
+
+		int coins = CurrencyManager.coinCount, gems = CurrencyManager.gemCount;
+		new Reward (new Item[] { new Item (ItemType.Coin, 100), new Item (ItemType.Gem, 3), new Item (ItemType.Energy, 1) }).Claim ();
+		Assert.Equal (coins + 100, CurrencyManager.coinCount);
+		Assert.Equal (gems + 3, CurrencyManager.gemCount);
+	}
+
+	[Fact]
+	public void J13_AlmanacListsVisibleEnemiesAndSavesSeen ()
+	{
+		Fresh ();
+		List<Item> entries = null;
+		EnemyData selected = null;
+		UnityEngine.Events.UnityAction<List<Item>> onInit = list => entries = list;
+		UnityEngine.Events.UnityAction<EnemyData> onSelect = data => selected = data;
+		EnemyAlmanacManager.initializedEvent += onInit;
+		EnemyAlmanacManager.enemySelectedEvent += onSelect;
+		EnemyAlmanacManager.Init ();
+		EnemyAlmanacManager.SetSelectedEnemy (16);
+		EnemyAlmanacManager.initializedEvent -= onInit;
+		EnemyAlmanacManager.enemySelectedEvent -= onSelect;
+
+		Assert.Equal (DatabaseManager.GetDatas<EnemyData> ().FindAll (e => e.visibleInAlmanc).Count, entries.Count);
+		Assert.Equal ("Plane", selected.name);
+
+		EnemyAlmanacManager.AddSeenEnemy (16);
+		Assert.True (EnemyAlmanacManager.IsEnemySeen (16));
+		Assert.Contains (16, CalriRio.PlayerPrefsX.GetIntList ("SeenMonsterIds"));
+	}
+
+	[Fact]
+	public void J11_RewardedVideoAndEnergyInTheScene ()
+	{
+		Fresh ();
+		Scene.Build ();
+		EngineLoop.Run (0.5f);
+		ShopItem freeCoins = ShopRow ("FreeCoins");
+		ShopManager.CheckBuyShop (freeCoins, () => ShopManager.ApplyPurchase (freeCoins));
+		EngineLoop.Run (1f);
+		Assert.Equal (100, CurrencyManager.coinCount);
+
+		int energy = EnergyManager.energyCount;
+		ShopManager.ApplyPurchase (ShopRow ("5Energies"));
+		Assert.Equal (energy + 5, EnergyManager.energyCount);
+	}
+
+	[Fact]
+	public void J13_AlmanacScreenAndEnemiesSeenInBattle ()
+	{
+		Fresh ();
+		Scene.Build ();
+		EngineLoop.Run (0.5f);
+		EnemyAlmanacManager.ToggleUI (true);
+		EngineLoop.RunFrame (0.05f);
+		UIEnemyAlmanacSlot[] slots = GameObject.Find ("EnemyAlmanac").GetComponentsInChildren<UIEnemyAlmanacSlot> ();
+		Assert.Equal (DatabaseManager.GetDatas<EnemyData> ().FindAll (e => e.visibleInAlmanc).Count, slots.Length);
+
+		EnemyData orc = EnemyDatabase.GetData (3);
+		Array.Find (slots, slot => slot.name.EndsWith ("003")).SendMessage ("OnClick");
+		Assert.Equal (orc.attackPower.ToString (), GameObject.Find ("EnemyAlmanac/Panel/Attack").GetComponent<UILabel> ().text);
+		Assert.Equal (orc.maxHP.ToString (), GameObject.Find ("EnemyAlmanac/Panel/Hp").GetComponent<UILabel> ().text);
+
+		EnemyGenerator.SpawnEnemy (EnemyDatabase.GetData (15), Vector3.up * 10f);
+		Assert.True (EnemyAlmanacManager.IsEnemySeen (15));
+		Assert.Contains (15, CalriRio.PlayerPrefsX.GetIntList ("SeenMonsterIds"));
+	}
+}

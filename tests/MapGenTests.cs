@@ -1,0 +1,169 @@
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class MapGenTests
+{
+	/// <summary>
+	/// The scene after its first second: the home world with its current map built.
+	/// </summary>
+	static void Fresh ()
+	{
+		EngineLoop.Reset ();
+		PlayerPrefs.DeleteAll ();
+		Scene.Build ();
+		EngineLoop.Run (1f);
+	}
+
+	/// <summary>
+	/// Builds a home map with the generator, as HometownWorldController does, and returns the map:
+	/// its blocks and both routes.
+	/// </summary>
+	static string Generate (MapGenerator generator, int mapId, int seed, float percent = 1f)
+	{
+		Scene.Set (typeof (HometownManager), "currentMapId", mapId);
+		MapGenerator.Init (Scene.worldMapControllers.First (w => w.generator == generator));
+		RandomUtils.InitState (mapId);
+		MapGenerator.StartGenerate (seed, percent);
+		EngineLoop.Run (0.2f);
+		return string.Join (";", LandBlocks ().Select (t => t.name + t.position)) + "|"
+			+ string.Join (";", WaypointManager.GetWaypoints (0)) + "|" + string.Join (";", WaypointManager.GetWaypoints (1));
+	}
+
+	static List<Transform> LandBlocks ()
+	{
+		Transform holderTF = MapGeneratorController.landHolderTF;
+		return Enumerable.Range (0, holderTF.childCount).Select (i => holderTF.GetChild (i)).ToList ();
+	}
+
+	static int PathTileCount ()
+	{
+		return LandBlocks ().Count (t => t.name.StartsWith ("BlockPath") || t.name.StartsWith ("Stairs"));
+	}
+
+	static float FlatDistance (Vector3 a, Vector3 b)
+	{
+		return Vector2.Distance (new Vector2 (a.x, a.z), new Vector2 (b.x, b.z));
+	}
+
+	[Fact]
+	public void J4_EveryVariantBuildsTerrainHousePathAndRouteToTheHouse ()
+	{
+		Fresh ();
+		foreach (MapGenerator generator in new MapGenerator[] { Scene.generatorOriginal, Scene.generatorSquare, Scene.generatorLong,
+			Scene.generatorDouble, Scene.generatorPyramid, Scene.generatorSpiral }) {
+			foreach (int mapId in new[] { 2, 8, 14 }) {
+				Generate (generator, mapId, mapId);
+				string map = generator.name + " map " + mapId;
+				Assert.True (LandBlocks ().Count (t => t.name.StartsWith ("BlockTop")) > 0, map);
+				Assert.True (PathTileCount () > 0, map);
+				Assert.True (House.instanceExists && House.instance.gameObject.activeInHierarchy, map);
+				List<Vector3> route = WaypointManager.GetWaypoints (0);
+				Assert.True (route.Count > 1, map);
+				Assert.Equal (MapGenerator.currentPathStartPosition, route [0]);
+				Assert.True (FlatDistance (route [route.Count - 1], House.position) < 2f, map);
+			}
+		}
+	}
+
+	[Fact]
+	public void J4_SameSeedSameMap_OtherSeedOtherMap_SecondRouteJoinsTheMain ()
+	{
+		Fresh ();
+		string map = Generate (Scene.generatorOriginal, 12, 12);
+		Assert.Equal (map, Generate (Scene.generatorOriginal, 12, 12));
+		Assert.NotEqual (map, Generate (Scene.generatorOriginal, 12, 99));
+
+		Generate (Scene.generatorOriginal, 1, 1);
+		Assert.True (PathGenerator.hasSecondPath);
+		List<Vector3> main = WaypointManager.GetWaypoints (0), secondary = WaypointManager.GetWaypoints (1);
+		Assert.Equal (main [main.Count - 1], secondary [secondary.Count - 1]);
+		Assert.NotEqual (main [0], secondary [0]);
+	}
+
+	[Fact]
+	public void J4_LongSquareAndSpiralHandOffTheirMaps ()
+	{
+		Fresh ();
+		// Long: map % 4 == 1 to Original, map % 3 == 0 to Spiral; Square: map % 3 == 0 to Original;
+		// Spiral: map % 3 == 1 to Original.
+		Assert.Equal (Generate (Scene.generatorOriginal, 5, 5), Generate (Scene.generatorLong, 5, 5));
+		Assert.Equal (Generate (Scene.generatorSpiral, 3, 3), Generate (Scene.generatorLong, 3, 3));
+		Assert.Equal (Generate (Scene.generatorOriginal, 3, 3), Generate (Scene.generatorSquare, 3, 3));
+		Assert.Equal (Generate (Scene.generatorOriginal, 4, 4), Generate (Scene.generatorSpiral, 4, 4));
+		Assert.NotEqual (Generate (Scene.generatorOriginal, 2, 2), Generate (Scene.generatorLong, 2, 2));
+	}
+
+	[Fact]
+	public void J4_PartialBuildPlacesFewerPathTiles ()
+	{
+		Fresh ();
+		Generate (Scene.generatorOriginal, 12, 12);
+		int fullTiles = PathTileCount (), fullBlocks = LandBlocks ().Count;
+		Generate (Scene.generatorOriginal, 12, 12, 0.5f);
+		Assert.True (PathTileCount () < fullTiles);
+		Assert.True (LandBlocks ().Count < fullBlocks);
+	}
+
+	[Fact]
+	public void J4_StaticMapPrefabIsUsedInsteadOfAGeneratedMap ()
+	{
+		Fresh ();
+		GameObject prefab = Prefab.Create ("StaticMap7");
+		StaticMap staticMap = prefab.AddComponent<StaticMap> ();
+		staticMap.mapId = 7;
+		staticMap.width = 6;
+		staticMap.length = 6;
+		staticMap.totalStep = 9;
+		Scene.Set (Scene.hometownWorld, "_staticMapGOs", new GameObject[] { prefab });
+
+		Scene.hometownWorld.ChangeMap (7, 1f);
+		EngineLoop.Run (0.2f);
+		Assert.Empty (LandBlocks ());
+		Transform lotTF = MapGeneratorController.containerTF.GetComponentsInChildren<StaticMap> ().Single (s => s.mapId == 7).transform;
+		Assert.True (lotTF.gameObject.activeInHierarchy);
+		Assert.Equal (9, PathGenerator.step);
+		Assert.False (PathGenerator.hasSecondPath);
+
+		Scene.hometownWorld.ChangeMap (8, 1f);
+		EngineLoop.Run (0.2f);
+		Assert.NotEmpty (LandBlocks ());
+		Assert.False (lotTF.gameObject.activeInHierarchy);
+	}
+
+	[Fact]
+	public void J8_FloatingLandsLayTopBlocksBesideTheMap ()
+	{
+		Fresh ();
+		Vector3 seaScale = SeaEnemySpawner.s_Instance.transform.localScale;
+		float landY = House.yPosition - 1.5f;
+		int Lands () => Object.FindObjectsOfType<ClickDetection> ().Count (c => c.gameObject.activeInHierarchy && c.transform.parent == null && c.transform.position.y == landY);
+
+		GameObject line = Prefab.Create ("Line");
+		line.AddComponent<FloatingLandsLine> ();
+		GadgetGenerator.SpawnGadget (line.transform, House.position);
+		Assert.Equal (2 * (int)seaScale.x, Lands ());
+		GadgetGenerator.DespawnAllGadgets ();
+		Assert.Equal (0, Lands ());
+
+		GameObject linex2 = Prefab.Create ("Linex2");
+		linex2.AddComponent<FloatingLandsLinex2> ();
+		GadgetGenerator.SpawnGadget (linex2.transform, House.position);
+		Assert.Equal (3 * ((int)seaScale.z + 1), Lands ());
+	}
+
+	[Fact]
+	public void J8_GadgetsUnlockWithTheCampaignAndArePlacedOnTheMap ()
+	{
+		Fresh ();
+		Assert.Equal (0, GadgetManager.GetBuffEnergy ());
+		HometownManager.UnlockMapTo (20);
+		Assert.Equal (2, GadgetManager.GetBuffEnergy ());
+		Assert.Equal (300, GadgetManager.GetBuffStartingCoin ());
+
+		GadgetManager.ResetGadgets ();
+		Assert.NotNull (Object.FindObjectsOfType<Fence> ().SingleOrDefault (f => f.gameObject.activeInHierarchy && f.transform.parent == House.instanceTF));
+		Assert.Single (Object.FindObjectsOfType<MasterCardGadget> (), g => g.gameObject.activeInHierarchy && g.transform.position == House.position);
+	}
+}

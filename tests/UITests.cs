@@ -1,0 +1,219 @@
+using UnityEngine;
+using Xunit;
+
+public class UITests
+{
+	static void Fresh ()
+	{
+		EngineLoop.Reset ();
+		PlayerPrefs.DeleteAll ();
+		Scene.Build ();
+		EngineLoop.RunFrame (0.05f);
+	}
+
+	static void Click (string path)
+	{
+		GameObject go = GameObject.Find (path);
+		Assert.True (go != null && go.activeInHierarchy, path);
+		go.SendMessage ("OnClick", SendMessageOptions.DontRequireReceiver);
+		EngineLoop.RunFrame (0.05f);
+	}
+
+	static void StartGame ()
+	{
+		Click ("UI Root/MainMenu/StartButtons/StartButton");
+		Assert.True (GameManager.isInGame);
+	}
+
+	[Fact]
+	public void J18_Map1TutorialStartsCompletesOnHintAndNotAgain ()
+	{
+		Fresh ();
+		StartGame ();
+		EngineLoop.RunFrame (0.05f);
+		Assert.True (TutorialManager.isRunningATutorial);
+		Assert.True (Scene.map1Hint.gameObject.activeInHierarchy);
+		Assert.False (UIClickDetection.isEnabled);
+
+		Scene.map1Hint.SendMessage ("OnMouseDown");
+		Assert.False (TutorialManager.isRunningATutorial);
+		Assert.False (Scene.map1Hint.gameObject.activeSelf);
+		Assert.True (UIClickDetection.isEnabled);
+		Assert.Equal (1, PlayerPrefs.GetInt ("MAP_TUTORIAL1"));
+
+		// Restart: the saved flag keeps the step from starting again
+		PlayerPrefs.Save ();
+		EngineLoop.Reset ();
+		Scene.Build ();
+		EngineLoop.RunFrame (0.05f);
+		StartGame ();
+		Assert.False (TutorialManager.isRunningATutorial);
+	}
+
+	[Fact]
+	public void J18_StaticMapValidatorFiresOnItsMapAndWaveOnly ()
+	{
+		Fresh ();
+		PlayerPrefs.SetInt ("MAP_TUTORIAL1", 1);
+		GameObject go = new GameObject ("StaticMap1Wave2");
+		go.SetActive (false);
+		StaticMapTutorialValidation validator = go.AddComponent<StaticMapTutorialValidation> ();
+		validator.mapNum = HometownManager.currentMapId;
+		validator.waveNum = 2;
+		Scene.Set (validator, "_world", WorldType.Hometown);
+		go.SetActive (true);
+		StaticMapTutorialValidation otherMap = new GameObject ("OtherMap").AddComponent<StaticMapTutorialValidation> ();
+		otherMap.mapNum = HometownManager.currentMapId + 1;
+		Scene.Set (otherMap, "_world", WorldType.Hometown);
+
+		Assert.False (validator.IsValidated ());
+		StartGame ();
+		Assert.Equal (1, WaveManager.currentWave);
+		Assert.False (TutorialManager.isRunningATutorial);
+		for (int i = 0; i < 2000 && WaveManager.currentWave < 2; i++) {
+			EngineLoop.RunFrame (0.05f);
+		}
+		Assert.Equal (2, WaveManager.currentWave);
+		EngineLoop.RunFrame (0.05f);
+		Assert.True (TutorialManager.isRunningATutorial);
+		Assert.False (otherMap.IsValidated ());
+
+		TutorialManager.CallMethod (null, TutorialCall.Method.Complete);
+		Assert.False (TutorialManager.isRunningATutorial);
+		Assert.False (validator.IsValidated ());
+	}
+
+	[Fact]
+	public void J19_DemoMapEndGoesToMainMenuWithLogo ()
+	{
+		Fresh ();
+		PlayerPrefs.SetInt ("MAP_TUTORIAL1", 1);
+		StartGame ();
+		Transform holder = GameObject.Find ("UI Root/Camera/Holder").transform;
+		Assert.Equal (0, holder.childCount);
+		GameObject overlay = GameObject.Find ("UI Root/Fader").transform.Find ("Overlay").gameObject;
+
+		Object.FindObjectOfType<DemoMapEventHelper> ().CallDemoMapEndGame ();
+		EngineLoop.Run (0.5f);
+		Assert.True (overlay.activeInHierarchy);
+		EngineLoop.Run (2f);
+
+		Assert.Equal (1, holder.childCount);
+		Assert.False (GameManager.isInGame);
+		Assert.True (StateManager.Compare (State.MainMenu));
+		Assert.True (GameObject.Find ("UI Root/MainMenu").activeInHierarchy);
+		Assert.False (overlay.activeInHierarchy);
+	}
+
+	[Fact]
+	public void J20_BattleDeckShowsSelectedCardsAndSwitchSaves ()
+	{
+		Fresh ();
+		UIDeck.ShowOnTopDeck ();
+		Assert.True (UIDeck.instance.topDeckGO.activeSelf);
+		UIDeck.HideDeck ();
+		Assert.False (UIDeck.instance.topDeckGO.activeSelf);
+
+		Click ("UI Root/MainMenu/CardDeckButton");
+		Transform battleGrid = UIBattleCardDeck.instance.gridGO.transform;
+		Assert.Equal (UIBattleCardDeck.MAX_DECK_SIZE, battleGrid.childCount);
+		int[] selected = CardDatabase.GetSelectedCards ();
+		Assert.Equal (selected [0], battleGrid.GetChild (0).GetComponent<UICardDeckSlot> ().item.data.id);
+		Assert.Null (battleGrid.GetChild (7).GetComponent<UICardDeckSlot> ().item);
+
+		Transform collection = GameObject.Find ("UI Root/CardDeck/Panel/Grid").transform;
+		UICardDeckSlot picked = collection.GetChild (0).GetComponent<UICardDeckSlot> ();
+		picked.SendMessage ("OnClick");
+		Assert.True (UIBattleCardDeck.enableSelecteCard);
+		battleGrid.GetChild (0).SendMessage ("OnClick");
+
+		Assert.False (UIBattleCardDeck.enableSelecteCard);
+		Assert.Equal (picked.item.data.id, CardDatabase.GetSelectedCards () [0]);
+		Assert.Equal (picked.item.data.id, battleGrid.GetChild (0).GetComponent<UICardDeckSlot> ().item.data.id);
+	}
+
+	[Fact]
+	public void J21_LabelIntegerLerperCountsAndCallsBack ()
+	{
+		Fresh ();
+		GameObject go = new GameObject ("Lerper");
+		UILabel label = go.AddComponent<UILabel> ();
+		LabelIntegerLerper lerper = go.AddComponent<LabelIntegerLerper> ();
+		bool finished = false;
+		lerper.Init (10, 50);
+		Assert.Equal ("10", label.text);
+		lerper.Play (() => finished = true);
+		EngineLoop.RunFrame (0.05f);
+		Assert.False (finished);
+		EngineLoop.Run (3f);
+		Assert.True (finished);
+		Assert.Equal ("50", label.text);
+
+		foreach (System.Type type in new[] { typeof (SC_ObjectRotator), typeof (PlatformLiftTest), typeof (PlayerJumpTest),
+			typeof (OpenAnimTest), typeof (TrailRendererSortingLayer), typeof (flame), typeof (homing) }) {
+			GameObject scriptGO = new GameObject (type.Name);
+			scriptGO.AddComponent<Animator> ();
+			scriptGO.AddComponent<Rigidbody> ();
+			scriptGO.AddComponent (type);
+		}
+		EngineLoop.Run (1f);
+	}
+
+	[Fact]
+	public void MissionScreen_SlotsFromPrefabsAndAcceptGoesToDungeon ()
+	{
+		Fresh ();
+		Click ("UI Root/MainMenu/MissionsButton");
+		EngineLoop.RunFrame (0.05f);
+		Transform grid = GameObject.Find ("UI Root/Missions/ScrollView/Grid").transform;
+		Assert.Equal (2, grid.childCount);
+		Assert.NotNull (grid.GetChild (0).GetComponent<UIUpcomingMissionSlot> ());
+		Assert.NotEqual (grid.GetChild (0).localPosition, grid.GetChild (1).localPosition);
+
+		// A saved ready mission gets a mission slot; clicking it accepts it
+		MissionItem mission = new MissionItem (DatabaseManager.GetDatas<MissionData> () [0]);
+		MissionManager.newItemCreatedEvent (mission);
+		UIMissionSlot slot = grid.GetChild (2).GetComponent<UIMissionSlot> ();
+		Assert.NotEqual ("", GameObject.Find ("UI Root/Missions/ScrollView/Grid").transform.GetChild (2).Find ("Name").GetComponent<UILabel> ().text);
+		slot.SendMessage ("OnClick");
+		Assert.Same (mission, MissionManager.selectedMission);
+		Assert.Equal (WorldType.Dungeon, WorldManager.currentWorldType);
+		Assert.False (GameObject.Find ("UI Root/Missions") != null);
+		Assert.True (GameObject.Find ("UI Root/MissionDetails/Panel").activeInHierarchy);
+	}
+
+	[Fact]
+	public void AlmanacScreen_OneSlotPerEnemyAndClickFillsDetail ()
+	{
+		Fresh ();
+		Click ("UI Root/MainMenu/AlmanacButton");
+		Transform grid = GameObject.Find ("UI Root/EnemyAlmanac/Panel/ScrollView/Grid").transform;
+		int visible = DatabaseManager.GetDatas<EnemyData> ().FindAll (d => d.visibleInAlmanc).Count;
+		Assert.Equal (visible, grid.childCount);
+
+		EnemyData last = DatabaseManager.GetDatas<EnemyData> ().FindLast (d => d.visibleInAlmanc);
+		grid.GetChild (visible - 1).SendMessage ("OnClick");
+		Assert.Equal (last.maxHP.ToString (), GameObject.Find ("UI Root/EnemyAlmanac/Panel/Hp").GetComponent<UILabel> ().text);
+
+		Click ("UI Root/EnemyAlmanac/Panel/CloseButton");
+		Assert.Equal (0, grid.childCount);
+	}
+
+	[Fact]
+	public void InGame_CardSlotsBuiltFromBattleDeckAndShownByBlockTaps ()
+	{
+		Fresh ();
+		PlayerPrefs.SetInt ("MAP_TUTORIAL1", 1);
+		StartGame ();
+		CardSlot[] slots = Object.FindObjectsOfType<CardSlot> ();
+		Assert.Empty (slots);
+		UIDeck.ShowOnTopDeck ();
+		slots = UIDeck.instance.topDeckGO.GetComponentsInChildren<CardSlot> ();
+		Assert.NotEmpty (slots);
+		Assert.NotEqual ("", slots [0].transform.Find ("Price").GetComponent<UILabel> ().text);
+		slots [0].SendMessage ("OnClick");
+		Assert.Same (slots [0], CardSlot.selectedCardSlot);
+		CardUIManager.HideInGameDeckUI ();
+		Assert.False (UIDeck.instance.topDeckGO.activeSelf);
+	}
+}

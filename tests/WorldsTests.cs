@@ -1,0 +1,309 @@
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using GameServer;
+using UnityEngine;
+using UnityEngine.Events;
+using Xunit;
+
+public class WorldsTests : IDisposable
+{
+	const string GS_MAP_STARS = "mapStarsDict";
+
+	/// <summary>
+	/// A new install: empty prefs, the home campaign read anew, no mission selected, the scene
+	/// built and its first frame run.
+	/// </summary>
+	static void Fresh (Action beforeBuild = null)
+	{
+		EngineLoop.Reset ();
+		PlayerPrefs.DeleteAll ();
+		if (beforeBuild != null)
+			beforeBuild ();
+		StartScene ();
+	}
+
+	static void StartScene ()
+	{
+		ReloadStatics ();
+		Scene.Build ();
+		EngineLoop.RunFrame (0.05f);
+	}
+
+	/// <summary>
+	/// The static managers read the prefs anew, as on a new start of the game.
+	/// </summary>
+	static void ReloadStatics ()
+	{
+		typeof (HometownManager).GetMethod ("LoadWorldItem", BindingFlags.NonPublic | BindingFlags.Static).Invoke (null, null);
+		HometownManager.UnlockUnlockingMap ();
+		HometownManager.ResetCurrentMapId ();
+		Scene.Set (typeof (MissionManager), "selectedMission", null);
+	}
+
+	/// <summary>
+	/// Leaves a new install behind for the other tests.
+	/// </summary>
+	public void Dispose ()
+	{
+		EngineLoop.Reset ();
+		PlayerPrefs.DeleteAll ();
+		ReloadStatics ();
+	}
+
+	static bool IsMapBuilt ()
+	{
+		return MapGenerator.currentWidth > 0 && House.instanceExists;
+	}
+
+	[Fact]
+	public void J2_StartOpensHomeMapAndWorldsSwitch ()
+	{
+		Fresh ();
+		Assert.Same (Scene.hometownWorld, WorldManager.currentWorldController);
+		Assert.Equal (WorldType.Hometown, WorldManager.currentWorldType);
+		Assert.Equal (1, HometownManager.currentMapId);
+		Assert.Equal (1, Scene.hometownWorld.mapId);
+		Assert.True (IsMapBuilt ());
+		Assert.True (StateManager.Compare (State.MainMenu));
+
+		List<WorldType> changes = new List<WorldType> ();
+		UnityAction<WorldItem> onChanged = item => changes.Add (item.worldType);
+		WorldManager.worldChangedEvent += onChanged;
+		try {
+			WorldManager.GoToDungeon ();
+			Assert.Same (Scene.dungeonWorld, WorldManager.currentWorldController);
+			Assert.False (Scene.hometownWorld.gameObject.activeSelf);
+			Assert.True (Scene.dungeonWorld.gameObject.activeSelf);
+			WorldManager.GoHome ();
+			Assert.Same (Scene.hometownWorld, WorldManager.currentWorldController);
+			Assert.False (Scene.dungeonWorld.gameObject.activeSelf);
+		} finally {
+			WorldManager.worldChangedEvent -= onChanged;
+		}
+		Assert.Equal (new[] { WorldType.Dungeon, WorldType.Hometown }, changes);
+
+		WorldManager.GoToGoldRush ();
+		Assert.True (GoldRushManager.isOn);
+		Assert.True (IsMapBuilt ());
+		WorldManager.GoToWorld (WorldType.AR);
+		Assert.Same (Scene.arWorld, WorldManager.currentWorldController);
+		WorldManager.GoToDemo ();
+		Assert.Equal (WorldType.Hometown, WorldManager.currentWorldType);
+		Assert.Equal (0, Scene.hometownWorld.mapId);
+	}
+
+	[Fact]
+	public void J3_LockedMapShownAndStarsKeptAcrossRestart ()
+	{
+		Fresh ();
+		int[] changed = null;
+		UnityAction<int, int, bool, bool> onMapChanged = (id, stars, clearable, replayable) => changed = new[] { id, stars };
+		HometownManager.mapChangedEvent += onMapChanged;
+		try {
+			HometownManager.GoToMap (2);
+		} finally {
+			HometownManager.mapChangedEvent -= onMapChanged;
+		}
+		Assert.Equal (new[] { 2, 0 }, changed);
+		Assert.Equal (2, Scene.hometownWorld.mapId);
+		Assert.True (IsMapBuilt ());
+		Assert.False (HometownManager.IsMapUnlocked (2));
+
+		HometownManager.GoToMap (1);
+		HometownManager.CheckStarCount (2);
+		HometownManager.CheckStarCount (1);
+		Assert.Equal (2, HometownManager.GetStarCount (1));
+		Assert.Equal (2, CalriRio.GameSaveManager.GetIntDictionary (GS_MAP_STARS, 0) [1]);
+
+		// Restart: prefs come back from the saved file
+		PlayerPrefs.Save ();
+		EngineLoop.Reset ();
+		StartScene ();
+		Assert.Equal (2, HometownManager.GetStarCount (1));
+		PlayerPrefs.DeleteAll ();
+		PlayerPrefs.Save ();
+	}
+
+	[Fact]
+	public void J3_NextMapUnlocksThenFiveMapBatch ()
+	{
+		Fresh ();
+		HometownManager.UnlockMapTo (9);
+		HometownManager.CheckStarCount (3);
+		HometownManager.CheckUnlockNextMap ();
+		Assert.True (HometownManager.IsMapUnlocked (10));
+		Assert.Equal (10, HometownManager.currentMapId);
+
+		HometownManager.CheckStarCount (1);
+		HometownManager.CheckUnlockNextMap ();
+		Assert.Equal (11, HometownManager.currentMapId);
+		Assert.False (HometownManager.IsMapUnlocked (11));
+		double seconds = HometownManager.GetMapUnlockTimeSpan ().TotalSeconds;
+		Assert.InRange (seconds, 1190d, 1200d);
+		Assert.Equal (new[] { 11, 12, 13, 14, 15 }, CalriRio.PlayerPrefsX.GetIntArray ("MapUnlockIds"));
+	}
+
+	[Fact]
+	public void J3_UnlockMapWithCurrency_NeedsEnoughGems ()
+	{
+		Fresh ();
+		HometownManager.UnlockMapTo (11);
+		HometownManager.CheckStarCount (1);
+		HometownManager.SetUnlockingNewMap ();
+		Assert.Equal (0, CurrencyManager.gemCount);
+
+		HometownManager.UnlockMapWithCurrency ();
+		Assert.Equal (CalriRio.MessageFormat.QuickShop, CalriRio.Message.current.format);
+		Assert.False (HometownManager.IsMapUnlocked (12));
+
+		CurrencyManager.AddGems (100);
+		HometownManager.UnlockMapWithCurrency ();
+		Assert.Equal (80, CurrencyManager.gemCount);
+		for (int id = 12; id <= 16; id++)
+			Assert.True (HometownManager.IsMapUnlocked (id));
+		Assert.Equal (TimeSpan.Zero, HometownManager.GetMapUnlockTimeSpan ());
+	}
+
+	[Fact]
+	public void J8_DungeonEndlessAndWhaleWorlds ()
+	{
+		Fresh ();
+		// Dungeon: accepting a mission builds a dungeon map; its end goes home and replaces the entry
+		DateTimeUtils.SetPlayerPrefsX ("UpcomingMissionsDateTime", new[] { DateTimeUtils.Now ().AddSeconds (-10), DateTimeUtils.Now ().AddHours (6) });
+		MissionManager.Init ();
+		MissionItem mission = null;
+		UnityAction<MissionItem> onCleared = m => mission = m;
+		MissionManager.missionClearedEvent += onCleared;
+		int[] saved = CalriRio.PlayerPrefsX.GetIntArray ("AvailableMissions");
+		MissionItem accepted = new MissionItem (MissionDatabase.GetDataById (saved [0]));
+		MissionManager.SetActiveMission (accepted);
+		Assert.Same (Scene.dungeonWorld, WorldManager.currentWorldController);
+		Assert.True (IsMapBuilt ());
+		GameManager.StartGame (false);
+		House.DealtDamage (1000);
+		EngineLoop.Run (4f);
+		MissionManager.missionClearedEvent -= onCleared;
+		Assert.Same (Scene.hometownWorld, WorldManager.currentWorldController);
+		Assert.Same (accepted, mission);
+		Assert.False (MissionManager.onMission);
+
+		// Endless: the run's stars and wave go to the leaderboard stand-in
+		WorldManager.GoToWorld (WorldType.Endless);
+		GameManager.StartGame (false);
+		Scene.endlessWorld.SetStarCount (2);
+		GameManager.EndGame ();
+		GameServerScore score = GameServerClient.GetScores ("endless_" + EndlessManager.mapId).Find (s => s.userId == CalriRio.ServerGameSave.instance.userId);
+		Assert.Equal (WaveManager.currentWave, score.score);
+		Assert.Equal (2, score.subScore);
+	}
+
+	[Fact]
+	public void J8_WhaleMovesOnWithRequiredStarsUpToMaxLevel ()
+	{
+		Fresh ();
+		WorldData data = WorldDatabase.GetData (WorldType.Whale);
+		CalriRio.GameSaveManager.SetInt ("whaleWorldCurrentMapId", data.maxLevel - 1, CalriRio.SyncBehaviour.AutoSync);
+		WorldManager.GoToWorld (WorldType.Whale);
+		Assert.Equal (data.maxLevel - 1, Scene.whaleWorld.mapId);
+
+		Scene.whaleWorld.SetStarCount (data.requiredStars - 1);
+		Scene.whaleWorld.OnPreEndGame ();
+		Assert.Equal (data.maxLevel - 1, CalriRio.GameSaveManager.GetInt ("whaleWorldCurrentMapId", 0));
+
+		for (int i = 0; i < 2; i++) {
+			Scene.whaleWorld.SetStarCount (data.requiredStars);
+			Scene.whaleWorld.OnPreEndGame ();
+		}
+		Assert.Equal (data.maxLevel, CalriRio.GameSaveManager.GetInt ("whaleWorldCurrentMapId", 0));
+		Assert.Equal (data.maxLevel, CalriRio.GameSaveManager.GetInt ("whaleWorldHighestMapId", 0));
+	}
+
+	static int WhaleTowerCount ()
+	{
+		int count = 0;
+		foreach (ClickDetection block in UnityEngine.Object.FindObjectsOfType<ClickDetection> ())
+			if (block.name.StartsWith ("Back") && !block.IsLandAvailable ())
+				count++;
+		return count;
+	}
+
+	[Fact]
+	public void J8_WhaleTowersSavedRebuiltAndClearedOnZeroStars ()
+	{
+		Fresh ();
+		WorldManager.GoToWorld (WorldType.Whale);
+		EngineLoop.Run (0.2f);
+		Vector3 top = GameObject.Find ("Back0").transform.position + Vector3.up * 0.5f;
+		PlayerPrefs.SetString ("TestTowers", string.Format (System.Globalization.CultureInfo.InvariantCulture, "1,{0},{1},{2}", top.x, top.y, top.z));
+		Tower.LoadAllTowers ("TestTowers", null);
+		Assert.Equal (1, WhaleTowerCount ());
+
+		GameManager.StartGame (false);
+		Scene.whaleWorld.SetStarCount (WorldDatabase.GetData (WorldType.Whale).requiredStars);
+		GameManager.EndGame ();
+		EngineLoop.Run (0.2f);
+		Assert.Equal (1, WhaleTowerCount ());
+		WorldManager.GoHome ();
+		Assert.Equal (0, WhaleTowerCount ());
+		WorldManager.GoToWorld (WorldType.Whale);
+		EngineLoop.Run (0.2f);
+		Assert.Equal (1, WhaleTowerCount ());
+
+		GameManager.StartGame (false);
+		Scene.whaleWorld.SetStarCount (0);
+		GameManager.EndGame ();
+		EngineLoop.Run (0.2f);
+		Assert.Equal (0, WhaleTowerCount ());
+		Assert.Equal (string.Empty, PlayerPrefs.GetString ("WhaleBuiltTowers"));
+	}
+
+	[Fact]
+	public void J9_EnergyRegainsOfflineAndIsSpent ()
+	{
+		Fresh (() => {
+			PlayerPrefs.SetInt ("EnergyCount", 3);
+			DateTimeUtils.SetPlayerPrefs ("EnergyLastSavedDateTime", DateTimeUtils.Now ().AddSeconds (-1500));
+		});
+		Assert.Equal (5, EnergyManager.energyCount);
+		Assert.InRange (EnergyManager.regenTimeSpan.TotalSeconds, 290d, 300d);
+
+		Assert.True (EnergyManager.ConsumeEnergy (5));
+		Assert.Equal (0, EnergyManager.energyCount);
+		Assert.False (EnergyManager.ConsumeEnergy (1));
+		EnergyManager.DoAddEnergy (2);
+		Assert.Equal (2, PlayerPrefs.GetInt ("EnergyCount"));
+
+		List<BaseItem> shop = null;
+		UnityAction<bool, List<BaseItem>> onShop = (show, items) => shop = items;
+		EnergyManager.energyShopToggledEvent += onShop;
+		EnergyManager.ToggleShopUI (true);
+		EnergyManager.energyShopToggledEvent -= onShop;
+		Assert.Equal (3, shop.Count);
+	}
+
+	[Fact]
+	public void J10_MissionEntriesStayTwoAndExpiredTimersBecomeReady ()
+	{
+		Fresh ();
+		List<BaseItem> shown = null;
+		UnityAction<List<BaseItem>, bool> onInit = (items, reset) => shown = items;
+		MissionManager.missionInitializedEvent += onInit;
+		try {
+			MissionManager.Init ();
+			Assert.Equal (2, shown.Count);
+			Assert.All (shown, item => Assert.IsType<UpcomingMissionItem> (item));
+			Assert.InRange ((((UpcomingMissionItem)shown [1]).expirationDateTime - DateTimeUtils.Now ()).TotalHours, 11.9d, 12d);
+
+			// Two timers expired while away: two ready missions, two entries shown and saved
+			DateTimeUtils.SetPlayerPrefsX ("UpcomingMissionsDateTime", new[] { DateTimeUtils.Now ().AddSeconds (-20), DateTimeUtils.Now ().AddSeconds (-10) });
+			MissionManager.Init ();
+			Assert.Equal (2, shown.Count);
+			Assert.All (shown, item => Assert.IsType<MissionItem> (item));
+			Assert.Equal (2, CalriRio.PlayerPrefsX.GetIntArray ("AvailableMissions").Length);
+			Assert.Empty (DateTimeUtils.GetPlayerPrefsX ("UpcomingMissionsDateTime"));
+		} finally {
+			MissionManager.missionInitializedEvent -= onInit;
+		}
+	}
+}
