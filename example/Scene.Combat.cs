@@ -31,27 +31,24 @@ public static partial class Scene
 		}
 		BuildTowerPrefabs ();
 
-		waveManager = new GameObject ("WaveManager").AddComponent<WaveManager> ();
+		waveManager = Add<WaveManager> ("WaveManager");
 		WaveManager.SetInstance (waveManager);
-		airWaveManager = new GameObject ("AirWaveManager").AddComponent<AirWaveManager> ();
+		airWaveManager = Add<AirWaveManager> ("AirWaveManager");
 
 		CombatSpawnPoint<EnemySpawnPoint> ("EnemySpawnPoint");
 		CombatSpawnPoint<EnemySecondarySpawnPoint> ("EnemySecondarySpawnPoint");
-		new GameObject ("AirEnemySpawnPoint").AddComponent<AirEnemySpawnPoint> ();
+		Add<AirEnemySpawnPoint> ("AirEnemySpawnPoint");
 
-		GameObject constructorGO = new GameObject ("TowerConstructor");
-		constructorGO.SetActive (false);
-		towerConstructor = constructorGO.AddComponent<TowerConstructor> ();
-		foreach (string indicator in new[] { "_topIndicatorGO", "_sideIndicatorGO", "_topBigIndicatorGO" }) {
-			GameObject indicatorGO = CombatNode (constructorGO, indicator.Substring (1, indicator.Length - 3), false);
-			indicatorGO.SetActive (false);
-			indicatorGO.AddComponent<PreviewTower> ();
-			Set (towerConstructor, indicator, indicatorGO);
-		}
-		constructorGO.SetActive (true);
+		towerConstructor = Add<TowerConstructor> ("TowerConstructor", constructor => {
+			foreach (string indicator in new[] { "_topIndicatorGO", "_sideIndicatorGO", "_topBigIndicatorGO" }) {
+				GameObject indicatorGO = Node (constructor.gameObject, indicator.Substring (1, indicator.Length - 3), false);
+				indicatorGO.AddComponent<PreviewTower> ();
+				Set (constructor, indicator, indicatorGO);
+			}
+		});
 
-		new GameObject ("UITowerControl").AddComponent<UITowerControl> ();
-		new GameObject ("DemoMonsterManager").AddComponent<DemoMonsterManager> ();
+		Add<UITowerControl> ("UITowerControl");
+		Add<DemoMonsterManager> ("DemoMonsterManager");
 	}
 
 	static void CombatBlock (GameObject blockPrefab, CardData.PlacementType placementType)
@@ -61,19 +58,15 @@ public static partial class Scene
 
 	static void CombatSpawnPoint<T> (string name) where T : Component
 	{
-		GameObject go = new GameObject (name);
-		go.SetActive (false);
-		Set (go.AddComponent<T> (), "_portalGO", CombatNode (go, "Portal", false));
-		go.SetActive (true);
+		Add<T> (name, point => Set (point, "_portalGO", Node (point.gameObject, "Portal")));
 	}
 
 	/// <summary>
-	/// A child object; under a prefab it is a prefab too, so it stays out of the scene.
+	/// A prefab child raised by y, clear of the block the tower stands on.
 	/// </summary>
-	static GameObject CombatNode (GameObject parent, string name, bool isPrefab, float y = 0f)
+	static GameObject CombatRaised (GameObject prefab, string name, float y)
 	{
-		GameObject go = isPrefab ? Prefab.Create (name) : new GameObject (name);
-		go.transform.SetParent (parent.transform, false);
+		GameObject go = Node (prefab, name, true, true);
 		go.transform.localPosition = Vector3.up * y;
 		return go;
 	}
@@ -92,7 +85,7 @@ public static partial class Scene
 	/// </summary>
 	static void CombatChecker (GameObject prefab, bool onTopBlock)
 	{
-		GameObject checkerGO = CombatNode (prefab, "Checker", true, 0.2f);
+		GameObject checkerGO = CombatRaised (prefab, "Checker", 0.2f);
 		checkerGO.AddComponent<MeshRenderer> ();
 		CombatTrigger (checkerGO, 0.15f);
 		WeaponPlaceableChecker checker = onTopBlock
@@ -107,15 +100,14 @@ public static partial class Scene
 	/// </summary>
 	static Bullet CombatDealer (GameObject parent, string name, float radius)
 	{
-		GameObject go = CombatNode (parent, name, true, 0.3f);
+		GameObject go = CombatRaised (parent, name, 0.3f);
 		CombatTrigger (go, radius);
 		return go.AddComponent<Bullet> ();
 	}
 
 	static T CombatProjectile<T> (string name, float radius) where T : Bullet
 	{
-		GameObject prefab = Prefab.Create (name);
-		prefab.AddComponent<Rigidbody> ();
+		GameObject prefab = PrefabWith<Rigidbody> (name);
 		CombatTrigger (prefab, radius);
 		return prefab.AddComponent<T> ();
 	}
@@ -136,22 +128,22 @@ public static partial class Scene
 			string name = prefab.name;
 			if (name.StartsWith ("Ballista")) {
 				prefab.AddComponent<Tower> ();
-				GameObject aimGO = CombatNode (prefab, "Aim", true, 0.3f);
+				GameObject aimGO = CombatRaised (prefab, "Aim", 0.3f);
 				AutoAim aimer = aimGO.AddComponent<AutoAim> ();
 				RocketMaker rocketMaker = prefab.AddComponent<RocketMaker> ();
 				Set (rocketMaker, "_bulletPrefab", arrow);
 				Set (rocketMaker, "_aimer", aimer);
 				Ballista ballista = prefab.AddComponent<Ballista> ();
 				Set (ballista, "_aimCollider", CombatTrigger (aimGO, 1f));
-				Set (ballista, "_rangeGO", CombatNode (prefab, "Range", true));
+				Set (ballista, "_rangeGO", Node (prefab, "Range", true, true));
 				Set (ballista, "_rocketMaker", rocketMaker);
 			} else if (name.StartsWith ("Beam")) {
 				prefab.AddComponent<Tower> ();
 				Bullet beam = CombatDealer (prefab, "Aim", 1f);
 				BeamWeapon beamWeapon = prefab.AddComponent<BeamWeapon> ();
 				Set (beamWeapon, "_aimCollider", beam.GetComponent<SphereCollider> ());
-				Set (beamWeapon, "_rangeGO", CombatNode (prefab, "Range", true));
-				Set (beamWeapon, "_beamHolderGO", CombatNode (prefab, "BeamHolder", true));
+				Set (beamWeapon, "_rangeGO", Node (prefab, "Range", true, true));
+				Set (beamWeapon, "_beamHolderGO", Node (prefab, "BeamHolder", true, true));
 			} else if (name.StartsWith ("Rockfall")) {
 				prefab.AddComponent<Tower> ();
 				Set (prefab.AddComponent<RocketMaker> (), "_bulletPrefab", boulder);
@@ -163,9 +155,9 @@ public static partial class Scene
 				fire.attackType = AttackType.Fire;
 				Set (fire, "_damageOnContact", false);
 				CombatTrigger (prefab, 1f);
-				Set (prefab.AddComponent<FireTrap> (), "_fireParticleSys", CombatNode (prefab, "Fire", true).AddComponent<ParticleSystem> ());
+				Set (prefab.AddComponent<FireTrap> (), "_fireParticleSys", Node (prefab, "Fire", true, true).AddComponent<ParticleSystem> ());
 			} else if (name.StartsWith ("ProximityPumpkin")) {
-				GameObject aimGO = CombatNode (prefab, "Aim", true, 0.3f);
+				GameObject aimGO = CombatRaised (prefab, "Aim", 0.3f);
 				CombatTrigger (aimGO, 1.5f);
 				Set (CombatPumpkin<ProximityPumpkin> (prefab), "_aimer", aimGO.AddComponent<AutoAim> ());
 			} else if (name.StartsWith ("Pumpkin")) {

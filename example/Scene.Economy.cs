@@ -11,20 +11,13 @@ public static partial class Scene
 
 	static partial void BuildEconomy ()
 	{
-		GameObject adsGO = new GameObject ("AdsManager");
-		adsGO.SetActive (false);
-		adsManager = adsGO.AddComponent<AdsManager> ();
-		adsGO.SetActive (true);
+		adsManager = Add<AdsManager> ("AdsManager");
 
 		// The camera draws into a texture that a screenshot reads; its UI frame hides after Start.
-		GameObject cameraGO = new GameObject ("ScreenshotCamera");
-		cameraGO.SetActive (false);
-		Camera camera = cameraGO.AddComponent<Camera> ();
-		camera.targetTexture = new RenderTexture (512, 512, 24);
-		GameObject uiGO = new GameObject ("ScreenshotUI");
-		uiGO.transform.SetParent (cameraGO.transform);
+		GameObject cameraGO = Node (null, "ScreenshotCamera", false);
+		cameraGO.AddComponent<Camera> ().targetTexture = new RenderTexture (512, 512, 24);
 		screenshotCamera = cameraGO.AddComponent<ScreenshotCamera> ();
-		Set (screenshotCamera, "_uiGO", uiGO);
+		Set (screenshotCamera, "_uiGO", Node (cameraGO, "ScreenshotUI"));
 		Set (screenshotCamera, "_targetTF", cameraGO.transform);
 		cameraGO.SetActive (true);
 	}

@@ -27,50 +27,35 @@ public static partial class Scene
 	static partial void BuildMapGen ()
 	{
 		// Blocks carry colliders (their placement types are set with the battle part); props a Rigidbody.
-		blockSidePrefab = BlockPrefab ("BlockSide");
-		blockTopPrefab = BlockPrefab ("BlockTop");
-		blockPathPrefab = BlockPrefab ("BlockPath");
-		blockPathCornerPrefab = BlockPrefab ("BlockPathCorner");
-		stairsPrefab = BlockPrefab ("Stairs");
-		housePrefab = Prefab.Create ("House");
-		housePrefab.AddComponent<House> ();
+		blockSidePrefab = PrefabWith<BoxCollider> ("BlockSide");
+		blockTopPrefab = PrefabWith<BoxCollider> ("BlockTop");
+		blockPathPrefab = PrefabWith<BoxCollider> ("BlockPath");
+		blockPathCornerPrefab = PrefabWith<BoxCollider> ("BlockPathCorner");
+		stairsPrefab = PrefabWith<BoxCollider> ("Stairs");
+		housePrefab = PrefabWith<House> ("House");
 		decorationPrefabTFs = new Transform[] { Prefab.Create ("Tree").transform, Prefab.Create ("Rock").transform };
 		foreach (Transform decorationTF in decorationPrefabTFs)
 			decorationTF.gameObject.AddComponent<Rigidbody> ();
 
-		GameObject controllerGO = new GameObject ("MapGeneratorController");
-		controllerGO.SetActive (false);
-		GameObject containerGO = new GameObject ("Container");
-		containerGO.transform.SetParent (controllerGO.transform);
-		GameObject landHolderGO = new GameObject ("LandHolder");
-		landHolderGO.transform.SetParent (containerGO.transform);
-		GameObject propsHolderGO = new GameObject ("PropsHolder");
-		propsHolderGO.transform.SetParent (containerGO.transform);
-		mapGeneratorController = controllerGO.AddComponent<MapGeneratorController> ();
-		Set (mapGeneratorController, "_containerTF", containerGO.transform);
-		Set (mapGeneratorController, "_landHolderTF", landHolderGO.transform);
-		Set (mapGeneratorController, "_propsHolderTF", propsHolderGO.transform);
-		controllerGO.SetActive (true);
+		mapGeneratorController = Add<MapGeneratorController> ("MapGeneratorController", controller => {
+			GameObject containerGO = Node (controller.gameObject, "Container");
+			Set (controller, "_containerTF", containerGO.transform);
+			Set (controller, "_landHolderTF", Node (containerGO, "LandHolder").transform);
+			Set (controller, "_propsHolderTF", Node (containerGO, "PropsHolder").transform);
+		});
 
-		GameObject intersectionGO = new GameObject ("IntersectionPoint");
-		intersectionGO.SetActive (false);
-		GameObject markerGO = new GameObject ("Marker");
-		markerGO.transform.SetParent (intersectionGO.transform);
-		markerGO.SetActive (false);
-		Set (intersectionGO.AddComponent<IntersectionPoint> (), "_markerGO", markerGO);
-		intersectionGO.SetActive (true);
+		Add<IntersectionPoint> ("IntersectionPoint", point => Set (point, "_markerGO", Node (point.gameObject, "Marker", false)));
 
-		new GameObject ("SeaEnemySpawner").AddComponent<SeaEnemySpawner> ();
+		Add<SeaEnemySpawner> ("SeaEnemySpawner");
 
-		GameObject generatorsGO = new GameObject ("MapGenerators");
-		generatorsGO.SetActive (false);
-		generatorOriginal = Generator<MapGeneratorOriginal> (generatorsGO, "Original");
-		generatorSquare = Generator<MapGeneratorSquare> (generatorsGO, "Square");
-		generatorLong = Generator<MapGeneratorLong> (generatorsGO, "Long");
-		generatorDouble = Generator<MapGeneratorDouble> (generatorsGO, "Double");
-		generatorPyramid = Generator<MapGeneratorPyramid> (generatorsGO, "Pyramid");
-		generatorSpiral = Generator<MapGeneratorSpiral> (generatorsGO, "Spiral");
-		generatorAR = Generator<MapGeneratorAR> (generatorsGO, "AR");
+		GameObject generatorsGO = Node (null, "MapGenerators", false);
+		generatorOriginal = Node (generatorsGO, "Original").AddComponent<MapGeneratorOriginal> ();
+		generatorSquare = Node (generatorsGO, "Square").AddComponent<MapGeneratorSquare> ();
+		generatorLong = Node (generatorsGO, "Long").AddComponent<MapGeneratorLong> ();
+		generatorDouble = Node (generatorsGO, "Double").AddComponent<MapGeneratorDouble> ();
+		generatorPyramid = Node (generatorsGO, "Pyramid").AddComponent<MapGeneratorPyramid> ();
+		generatorSpiral = Node (generatorsGO, "Spiral").AddComponent<MapGeneratorSpiral> ();
+		generatorAR = Node (generatorsGO, "AR").AddComponent<MapGeneratorAR> ();
 		Set (generatorSquare, "_generatorOriginal", generatorOriginal);
 		Set (generatorLong, "_generatorOriginal", generatorOriginal);
 		Set (generatorLong, "_generatorSpiral", generatorSpiral);
@@ -78,32 +63,8 @@ public static partial class Scene
 		Set (generatorPyramid, "_peakPropPrefab", Prefab.Create ("PeakProp"));
 		generatorsGO.SetActive (true);
 
-		GameObject gadgetManagerGO = new GameObject ("GadgetManager");
-		gadgetManagerGO.SetActive (false);
-		Set (gadgetManagerGO.AddComponent<GadgetManager> (), "_gadgetPrefabs", new GameObject[] {
-			GadgetPrefab<Fence> ("Fence"), GadgetPrefab<FloatingLandsLine> ("FloatingLands"), GadgetPrefab<MasterCardGadget> ("MasterCard")
-		});
-		gadgetManagerGO.SetActive (true);
-	}
-
-	static GameObject BlockPrefab (string name)
-	{
-		GameObject prefab = Prefab.Create (name);
-		prefab.AddComponent<BoxCollider> ();
-		return prefab;
-	}
-
-	static T Generator<T> (GameObject parentGO, string name) where T : MapGenerator
-	{
-		GameObject go = new GameObject (name);
-		go.transform.SetParent (parentGO.transform);
-		return go.AddComponent<T> ();
-	}
-
-	static GameObject GadgetPrefab<T> (string name) where T : Component
-	{
-		GameObject prefab = Prefab.Create (name);
-		prefab.AddComponent<T> ();
-		return prefab;
+		Add<GadgetManager> ("GadgetManager", manager => Set (manager, "_gadgetPrefabs", new GameObject[] {
+			PrefabWith<Fence> ("Fence"), PrefabWith<FloatingLandsLine> ("FloatingLands"), PrefabWith<MasterCardGadget> ("MasterCard")
+		}));
 	}
 }

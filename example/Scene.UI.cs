@@ -20,8 +20,7 @@ public static partial class Scene
 	{
 		BuildUIPrefabs ();
 
-		uiRoot = new GameObject ("UI Root");
-		uiRoot.SetActive (false);
+		uiRoot = Node (null, "UI Root", false);
 
 		GameObject cameraGO = Node (uiRoot, "Camera");
 		cameraGO.AddComponent<Camera> ();
@@ -93,11 +92,7 @@ public static partial class Scene
 
 		// Missions: the list, then the details panel
 		GameObject missionsGO = Node (uiRoot, "Missions");
-		UIMissions missions = missionsGO.AddComponent<UIMissions> ();
-		GameObject missionsViewGO = Node (missionsGO, "ScrollView");
-		Set (missions, "_scrollView", missionsViewGO.AddComponent<UIScrollView> ());
-		Set (missions, "_grid", Node (missionsViewGO, "Grid").AddComponent<UIGrid> ());
-		Set (missions, "_slotPrefab", missionSlotPrefab);
+		UIMissions missions = ScrollList<UIMissions> (missionsGO, missionsGO, missionSlotPrefab);
 		Set (missions, "_upcomingMissionPrefab", upcomingMissionSlotPrefab);
 		Button (missionsGO, "BackButton", missions.OnBackClick);
 		GameObject detailsGO = Node (uiRoot, "MissionDetails");
@@ -110,13 +105,9 @@ public static partial class Scene
 
 		// Enemy almanac: the list and the detail pane
 		GameObject almanacGO = Node (uiRoot, "EnemyAlmanac");
-		UIEnemyAlmanac almanac = almanacGO.AddComponent<UIEnemyAlmanac> ();
 		GameObject almanacPanelGO = Node (almanacGO, "Panel", false);
+		UIEnemyAlmanac almanac = ScrollList<UIEnemyAlmanac> (almanacGO, almanacPanelGO, enemyAlmanacSlotPrefab);
 		Set (almanac, "_panelGO", almanacPanelGO);
-		GameObject almanacViewGO = Node (almanacPanelGO, "ScrollView");
-		Set (almanac, "_scrollView", almanacViewGO.AddComponent<UIScrollView> ());
-		Set (almanac, "_grid", Node (almanacViewGO, "Grid").AddComponent<UIGrid> ());
-		Set (almanac, "_slotPrefab", enemyAlmanacSlotPrefab);
 		Set (almanac, "_selectedMonsterTexture", Node (almanacPanelGO, "Icon").AddComponent<UITexture> ());
 		foreach (string label in new[] { "Name", "Feature", "Description", "Attack", "Hp", "Speed" }) {
 			Set (almanac, "_" + char.ToLower (label [0]) + label.Substring (1) + "Label", Node (almanacPanelGO, label).AddComponent<UILabel> ());
@@ -140,8 +131,7 @@ public static partial class Scene
 	/// </summary>
 	static void BuildTutorials ()
 	{
-		GameObject tutorialsGO = new GameObject ("Tutorials");
-		tutorialsGO.SetActive (false);
+		GameObject tutorialsGO = Node (null, "Tutorials", false);
 		tutorialsGO.AddComponent<TutorialManager> ();
 
 		GameObject map1GO = Node (tutorialsGO, "Map1");
@@ -156,18 +146,23 @@ public static partial class Scene
 		StaticMapTutorialValidation map2 = Node (tutorialsGO, "StaticMap2").AddComponent<StaticMapTutorialValidation> ();
 		map2.mapNum = 2;
 		Set (map2, "_world", WorldType.Hometown);
-		Set (map2, "_hintGO", Node (map2.gameObject, "Hint", false).AddComponent<TutorialHintInstance> ().gameObject);
+		TutorialHint (map2);
 		ConsumableTutorialValidation map3 = Node (tutorialsGO, "ConsumableMap3").AddComponent<ConsumableTutorialValidation> ();
 		map3.mapNum = 3;
 		map3.waveNum = 2;
 		Set (map3, "_world", WorldType.Hometown);
-		Set (map3, "_hintGO", Node (map3.gameObject, "Hint", false).AddComponent<TutorialHintInstance> ().gameObject);
+		TutorialHint (map3);
 		CardMachineTutorialValidation cardMachine = Node (tutorialsGO, "CardMachine").AddComponent<CardMachineTutorialValidation> ();
-		Set (cardMachine, "_hintGO", Node (cardMachine.gameObject, "Hint", false).AddComponent<TutorialHintInstance> ().gameObject);
+		TutorialHint (cardMachine);
 
 		Node (tutorialsGO, "DemoMap", false).AddComponent<DemoMapValidator> ();
 		Node (tutorialsGO, "DemoMapEvents").AddComponent<DemoMapEventHelper> ();
 		tutorialsGO.SetActive (true);
+	}
+
+	static void TutorialHint (Component validation)
+	{
+		Set (validation, "_hintGO", Node (validation.gameObject, "Hint", false).AddComponent<TutorialHintInstance> ().gameObject);
 	}
 
 	static void BuildUIPrefabs ()
@@ -200,8 +195,7 @@ public static partial class Scene
 		Set (cardDeckSlot, "_emptyGO", Node (cardDeckSlotPrefab, "Empty", true, true));
 
 		// Mission slots: a ready mission with its rewards, and an upcoming one with its timer
-		GameObject rewardSlotPrefab = Prefab.Create ("RewardSlot");
-		rewardSlotPrefab.AddComponent<UIBaseSlot> ();
+		GameObject rewardSlotPrefab = PrefabWith<UIBaseSlot> ("RewardSlot");
 		missionSlotPrefab = Prefab.Create ("MissionSlot");
 		UIMissionSlot missionSlot = missionSlotPrefab.AddComponent<UIMissionSlot> ();
 		MissionSlotParts (missionSlot, missionSlotPrefab, true);
@@ -230,26 +224,5 @@ public static partial class Scene
 		iconGO.AddComponent<UITexture> ();
 		Set (slot, "_iconSprite", iconSprite);
 		Set (slot, "_grid", Node (parent, "Rewards", true, isPrefab).AddComponent<UIGrid> ());
-	}
-
-	/// <summary>
-	/// A child object (of a prefab when asked, so it stays out of the scene).
-	/// </summary>
-	static GameObject Node (GameObject parent, string name, bool active = true, bool isPrefab = false)
-	{
-		GameObject go = isPrefab ? Prefab.Create (name) : new GameObject (name);
-		go.transform.SetParent (parent.transform, false);
-		go.SetActive (active);
-		return go;
-	}
-
-	/// <summary>
-	/// A button whose click runs the action, as an NGUI button's onClick does.
-	/// </summary>
-	static UIButton Button (GameObject parent, string name, EventDelegate.Callback onClick)
-	{
-		UIButton button = Node (parent, name).AddComponent<UIButton> ();
-		EventDelegate.Add (button.onClick, onClick);
-		return button;
 	}
 }

@@ -20,35 +20,30 @@ public static partial class Scene
 
 	static partial void BuildWorlds ()
 	{
-		GameObject rigGO = new GameObject ("CameraRig");
-		rigGO.SetActive (false);
-		rigGO.AddComponent<TwoTouchPan> ();
-		GameObject cameraGO = WorldNode (rigGO, "Main Camera");
-		cameraGO.tag = "MainCamera";
-		cameraGO.AddComponent<Camera> ();
-		cameraGO.AddComponent<GE_OrbitCamera> ();
-		rigGO.SetActive (true);
-
-		GameObject environmentGO = new GameObject ("EnvironmentManager");
-		environmentGO.SetActive (false);
-		Set (environmentGO.AddComponent<EnvironmentManager> (), "_weatherGOs", new GameObject[] {
-			null, WorldNode (environmentGO, "Rain", false), WorldNode (environmentGO, "Snow", false)
+		Add<TwoTouchPan> ("CameraRig", pan => {
+			GameObject cameraGO = Node (pan.gameObject, "Main Camera");
+			cameraGO.tag = "MainCamera";
+			cameraGO.AddComponent<Camera> ();
+			cameraGO.AddComponent<GE_OrbitCamera> ();
 		});
-		GameObject mapsGO = WorldNode (environmentGO, "WorldMaps");
-		worldMapControllers = new WorldMapController[] {
-			WorldMap (mapsGO, "Original", generatorOriginal, Habitat.Forest, WeatherType.None),
-			WorldMap (mapsGO, "Square", generatorSquare, Habitat.Island, WeatherType.None),
-			WorldMap (mapsGO, "Long", generatorLong, Habitat.Snow, WeatherType.Snow),
-			WorldMap (mapsGO, "Double", generatorDouble, Habitat.Lava, WeatherType.None),
-			WorldMap (mapsGO, "Pyramid", generatorPyramid, Habitat.Graveyard, WeatherType.Rain),
-			WorldMap (mapsGO, "Spiral", generatorSpiral, Habitat.Candy, WeatherType.None),
-			WorldMap (mapsGO, "AR", generatorAR, Habitat.Forest, WeatherType.None),
-		};
-		environmentGO.SetActive (true);
+
+		Add<EnvironmentManager> ("EnvironmentManager", environment => {
+			GameObject environmentGO = environment.gameObject;
+			Set (environment, "_weatherGOs", new GameObject[] { null, Node (environmentGO, "Rain", false), Node (environmentGO, "Snow", false) });
+			GameObject mapsGO = Node (environmentGO, "WorldMaps");
+			worldMapControllers = new WorldMapController[] {
+				WorldMap (mapsGO, "Original", generatorOriginal, Habitat.Forest, WeatherType.None),
+				WorldMap (mapsGO, "Square", generatorSquare, Habitat.Island, WeatherType.None),
+				WorldMap (mapsGO, "Long", generatorLong, Habitat.Snow, WeatherType.Snow),
+				WorldMap (mapsGO, "Double", generatorDouble, Habitat.Lava, WeatherType.None),
+				WorldMap (mapsGO, "Pyramid", generatorPyramid, Habitat.Graveyard, WeatherType.Rain),
+				WorldMap (mapsGO, "Spiral", generatorSpiral, Habitat.Candy, WeatherType.None),
+				WorldMap (mapsGO, "AR", generatorAR, Habitat.Forest, WeatherType.None),
+			};
+		});
 
 		// Every world starts switched off; the WorldManager switches them
-		GameObject worldsGO = new GameObject ("Worlds");
-		worldsGO.SetActive (false);
+		GameObject worldsGO = Node (null, "Worlds", false);
 		WorldMapController[] maps = worldMapControllers;
 		hometownWorld = World<HometownWorldController> (worldsGO, WorldType.Hometown, waveManager,
 			maps [0], maps [1], maps [2], maps [3], maps [4], maps [5]);
@@ -63,38 +58,13 @@ public static partial class Scene
 		Set (worldManager, "_worldControllers", new WorldController[] { hometownWorld, dungeonWorld, endlessWorld, goldRushWorld, whaleWorld, arWorld });
 		worldsGO.SetActive (true);
 
-		GameObject energyGO = new GameObject ("EnergyManager");
-		energyGO.SetActive (false);
-		energyManager = energyGO.AddComponent<EnergyManager> ();
-		energyGO.SetActive (true);
-
-		GameObject gameGO = new GameObject ("GameManager");
-		gameGO.SetActive (false);
-		gameManager = gameGO.AddComponent<GameManager> ();
-		gameGO.SetActive (true);
-	}
-
-	/// <summary>
-	/// A block towers stand on: tapped through its collider on layer 12, as MapGenerator's land.
-	/// </summary>
-	static void LandBlock (GameObject prefab, CardData.PlacementType placementType)
-	{
-		prefab.AddComponent<BoxCollider> ();
-		prefab.AddComponent<ClickDetection> ().placementType = placementType;
-		prefab.layer = 12;
-	}
-
-	static GameObject WorldNode (GameObject parentGO, string name, bool isActive = true)
-	{
-		GameObject go = new GameObject (name);
-		go.transform.SetParent (parentGO.transform);
-		go.SetActive (isActive);
-		return go;
+		energyManager = Add<EnergyManager> ("EnergyManager");
+		gameManager = Add<GameManager> ("GameManager");
 	}
 
 	static WorldMapController WorldMap (GameObject parentGO, string name, MapGenerator generator, Habitat habitat, WeatherType weatherType)
 	{
-		GameObject go = WorldNode (parentGO, name);
+		GameObject go = Node (parentGO, name);
 		WorldMapController worldMap = go.AddComponent<WorldMapController> ();
 		worldMap.blockSidePrefab = blockSidePrefab;
 		worldMap.blockTopPrefab = blockTopPrefab;
@@ -103,7 +73,7 @@ public static partial class Scene
 		worldMap.stairsPrefab = stairsPrefab;
 		worldMap.housePrefab = housePrefab;
 		worldMap.decorationPrefabTFs = decorationPrefabTFs;
-		worldMap.waterGO = WorldNode (go, "Water", false);
+		worldMap.waterGO = Node (go, "Water", false);
 		worldMap.habitat = habitat;
 		worldMap.weatherType = weatherType;
 		worldMap.generator = generator;
@@ -113,7 +83,7 @@ public static partial class Scene
 	static TWorld World<TWorld> (GameObject parentGO, WorldType worldType, WaveManager waves, params WorldMapController[] maps)
 		where TWorld : WorldController
 	{
-		GameObject go = WorldNode (parentGO, worldType.ToString (), false);
+		GameObject go = Node (parentGO, worldType.ToString (), false);
 		TWorld world = go.AddComponent<TWorld> ();
 		world.worldType = worldType;
 		Set (world, "_staticMapGOs", new GameObject[0]);
@@ -123,16 +93,18 @@ public static partial class Scene
 	}
 
 	/// <summary>
-	/// The whale's back: a row of land blocks to build towers on.
+	/// The whale's back: a row of land blocks to build towers on, each tapped through its collider
+	/// on layer 12, as MapGenerator's land.
 	/// </summary>
 	static GameObject WhalePrefab ()
 	{
 		GameObject whale = Prefab.Create ("Whale");
 		for (int i = 0; i < 5; i++) {
-			GameObject block = Prefab.Create ("Back" + i);
-			block.transform.SetParent (whale.transform);
+			GameObject block = Node (whale, "Back" + i, true, true);
 			block.transform.localPosition = new Vector3 (i - 2, 0f, 0f);
-			LandBlock (block, CardData.PlacementType.TopBlock);
+			block.AddComponent<BoxCollider> ();
+			CombatBlock (block, CardData.PlacementType.TopBlock);
+			block.layer = 12;
 		}
 		return whale;
 	}

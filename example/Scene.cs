@@ -46,4 +46,63 @@ public static partial class Scene
 		}
 		throw new MissingFieldException (target.ToString (), field);
 	}
+
+	/// <summary>
+	/// A new object under parent (a root object when parent is null); under a prefab ask for a
+	/// prefab (isPrefab), so it stays out of the scene.
+	/// </summary>
+	public static GameObject Node (GameObject parent, string name, bool active = true, bool isPrefab = false)
+	{
+		GameObject go = isPrefab ? Prefab.Create (name) : new GameObject (name);
+		if (parent != null)
+			go.transform.SetParent (parent.transform, false);
+		go.SetActive (active);
+		return go;
+	}
+
+	/// <summary>
+	/// A root object holding a T: built inactive, so setup (fields, children) comes before T's Awake and OnEnable.
+	/// </summary>
+	public static T Add<T> (string name, Action<T> setup = null) where T : Component
+	{
+		GameObject go = Node (null, name, false);
+		T component = go.AddComponent<T> ();
+		if (setup != null)
+			setup (component);
+		go.SetActive (true);
+		return component;
+	}
+
+	/// <summary>
+	/// A prefab holding a T.
+	/// </summary>
+	public static GameObject PrefabWith<T> (string name) where T : Component
+	{
+		GameObject prefab = Prefab.Create (name);
+		prefab.AddComponent<T> ();
+		return prefab;
+	}
+
+	/// <summary>
+	/// A button whose click runs the action, as an NGUI button's onClick does.
+	/// </summary>
+	public static UIButton Button (GameObject parent, string name, EventDelegate.Callback onClick)
+	{
+		UIButton button = Node (parent, name).AddComponent<UIButton> ();
+		EventDelegate.Add (button.onClick, onClick);
+		return button;
+	}
+
+	/// <summary>
+	/// A list on go, its scroll view and grid under container, slots made from slotPrefab.
+	/// </summary>
+	public static T ScrollList<T> (GameObject go, GameObject container, GameObject slotPrefab) where T : MonoBehaviour
+	{
+		T list = go.AddComponent<T> ();
+		GameObject scrollGO = Node (container, "ScrollView");
+		Set (list, "_scrollView", scrollGO.AddComponent<UIScrollView> ());
+		Set (list, "_grid", Node (scrollGO, "Grid").AddComponent<UIGrid> ());
+		Set (list, "_slotPrefab", slotPrefab);
+		return list;
+	}
 }

@@ -1,16 +1,12 @@
-using System.Reflection;
 using Heyzap;
 using UnityEngine;
 using Xunit;
 
-public class AdsTests
+public class AdsTests : GameTest
 {
 	[Fact]
 	public void J16_RewardedVideoDailyCapInterstitialSpacingAndRemoveAds ()
 	{
-		EngineLoop.Reset ();
-		PlayerPrefs.DeleteAll ();
-		typeof (AdsManager).GetField ("_lastInterstitialAdShownTime", BindingFlags.NonPublic | BindingFlags.Static).SetValue (null, 0f);
 		Scene.Build ();
 		EngineLoop.Run (0.2f);
 		AdsManager.CheckRewardedVideoResetDateTime ();

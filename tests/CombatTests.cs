@@ -2,20 +2,16 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-public class CombatTests
+public class CombatTests : GameTest
 {
 	const string PREF_TEST_TOWERS = "TestTowers";
 
 	/// <summary>
-	/// The scene after its first frame, on home map 1 (whatever map earlier tests left current).
+	/// The scene after its first second, on home map 1.
 	/// </summary>
 	static void Fresh ()
 	{
-		EngineLoop.Reset ();
-		PlayerPrefs.DeleteAll ();
 		Scene.Build ();
-		EngineLoop.Run (1f);
-		HometownManager.GoToMap (1);
 		EngineLoop.Run (1f);
 	}
 

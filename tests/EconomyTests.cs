@@ -1,31 +1,25 @@
 using System;
 using System.Collections.Generic;
-using System.Reflection;
 using Store;
 using UnityEngine;
 using Xunit;
 
-public class EconomyTests
+public class EconomyTests : GameTest
 {
-	static void Fresh ()
-	{
-		EngineLoop.Reset ();
-		PlayerPrefs.DeleteAll ();
-		AppStore.Reset ();
-		// The almanac keeps the seen ids in memory since its first use; start from the (empty) save.
-		typeof(EnemyAlmanacManager).GetField ("_enemySeenId", BindingFlags.NonPublic | BindingFlags.Static)
-			.SetValue (null, new List<int> ());
-	}
-
 	static ShopItem ShopRow (string name)
 	{
 		return new ShopItem (DatabaseManager.GetDataByPredicate<ShopData> (d => d.name == name));
 	}
 
+	static void Click (string path)
+	{
+		GameObject.Find (path).SendMessage ("OnClick");
+		EngineLoop.RunFrame (0.05f);
+	}
+
 	[Fact]
 	public void J1_TablesLoadAndAnswerLookups ()
 	{
-		Fresh ();
 		List<EnemyData> enemies = DatabaseManager.GetDatas<EnemyData> ();
 		Assert.NotEmpty (enemies);
 		Assert.Equal (EnemyData.EnemyType.Air, EnemyDatabase.GetData (16).enemyType);
@@ -41,9 +35,10 @@ public class EconomyTests
 	}
 
 	[Fact]
-	public void J11_CoinPackBoughtWithGems ()
+	public void J11_ShopPaysWithGemsAndRewardedVideo ()
 	{
-		Fresh ();
+		Scene.Build ();
+		EngineLoop.Run (0.5f);
 		CurrencyManager.AddGems (10);
 		ShopItem pack = ShopRow ("500Coins");
 		bool failed = false;
@@ -51,12 +46,16 @@ public class EconomyTests
 		Assert.False (failed);
 		Assert.Equal (500, CurrencyManager.coinCount);
 		Assert.Equal (5, CurrencyManager.gemCount);
+
+		ShopItem freeCoins = ShopRow ("FreeCoins");
+		ShopManager.CheckBuyShop (freeCoins, () => ShopManager.ApplyPurchase (freeCoins));
+		EngineLoop.Run (1f);
+		Assert.Equal (600, CurrencyManager.coinCount);
 	}
 
 	[Fact]
 	public void J11_NotEnoughGemsCallsOnFailed ()
 	{
-		Fresh ();
 		CurrencyManager.AddGems (2);
 		ShopItem pack = ShopRow ("500Coins");
 		bool failed = false;
@@ -69,7 +68,6 @@ public class EconomyTests
 	[Fact]
 	public void J11_UnpaidStoreGrantsNothing ()
 	{
-		Fresh ();
 		ShopItem gems = ShopRow ("30Gems");
 		bool failed = false;
 		ShopManager.CheckBuyShop (gems, () => ShopManager.ApplyPurchase (gems), () => failed = true);
@@ -89,18 +87,21 @@ public class EconomyTests
 	[Fact]
 	public void J11_ApplyPurchaseGrantsEachTypeAndPricesThem ()
 	{
-		Fresh ();
-		int cards = CardManager.totalCards;
+		Scene.Build ();
+		EngineLoop.Run (0.5f);
+		int cards = CardManager.totalCards, energy = EnergyManager.energyCount;
 		ShopManager.ApplyPurchase (ShopRow ("3000Coins"));
 		ShopManager.ApplyPurchase (ShopRow ("FreeGems"));
 		ShopManager.ApplyPurchase (ShopRow ("BasicCardMachine"));
 		ShopManager.ApplyPurchase (ShopRow ("Meteor"));
 		ShopManager.ApplyPurchase (ShopRow ("10Stone"));
+		ShopManager.ApplyPurchase (ShopRow ("5Energies"));
 		Assert.Equal (3000, CurrencyManager.coinCount);
 		Assert.Equal (2, CurrencyManager.gemCount);
 		Assert.Equal (cards + 1, CardManager.totalCards);
 		Assert.Equal (1, ConsumableManager.GetConsumableItem (ConsumableType.Meteor).amount);
 		Assert.Equal (10, ResourceManager.GetCount (ResourceData.ResourceType.Stone));
+		Assert.Equal (energy + 5, EnergyManager.energyCount);
 
 		Assert.Equal (60f, ShopManager.GetRealMoneyValue (new BaseItem (ItemType.Coin, 500)), 3);
 		Assert.Equal (2f, ShopManager.GetRealMoneyValue (new BaseItem (ItemType.Gem, 30)), 3);
@@ -113,9 +114,7 @@ public class EconomyTests
 	[Fact]
 	public void J12_GiftIsRolledOpenedAndRewardsPay ()
 	{
-		Fresh ();
-		typeof(GiftManager).GetField ("_nextGiftDateTime", BindingFlags.NonPublic | BindingFlags.Static)
-			.SetValue (null, DateTime.Now.AddSeconds (-1));
+		Scene.Set (typeof (GiftManager), "_nextGiftDateTime", DateTime.Now.AddSeconds (-1));
 		Assert.Equal (TimeSpan.Zero, GiftManager.GetNextGiftTimeSpan ());
 		BaseItem gift = GiftManager.giftItem;
 		Assert.NotNull (gift);
@@ -138,60 +137,29 @@ public class EconomyTests
 	}
 
 	[Fact]
-	public void J13_AlmanacListsVisibleEnemiesAndSavesSeen ()
+	public void J13_AlmanacScreenListsVisibleEnemiesAndFillsDetail ()
 	{
-		Fresh ();
-		List<Item> entries = null;
-		EnemyData selected = null;
-		UnityEngine.Events.UnityAction<List<Item>> onInit = list => entries = list;
-		UnityEngine.Events.UnityAction<EnemyData> onSelect = data => selected = data;
-		EnemyAlmanacManager.initializedEvent += onInit;
-		EnemyAlmanacManager.enemySelectedEvent += onSelect;
-		EnemyAlmanacManager.Init ();
-		EnemyAlmanacManager.SetSelectedEnemy (16);
-		EnemyAlmanacManager.initializedEvent -= onInit;
-		EnemyAlmanacManager.enemySelectedEvent -= onSelect;
-
-		Assert.Equal (DatabaseManager.GetDatas<EnemyData> ().FindAll (e => e.visibleInAlmanc).Count, entries.Count);
-		Assert.Equal ("Plane", selected.name);
-
-		EnemyAlmanacManager.AddSeenEnemy (16);
-		Assert.True (EnemyAlmanacManager.IsEnemySeen (16));
-		Assert.Contains (16, CalriRio.PlayerPrefsX.GetIntList ("SeenMonsterIds"));
-	}
-
-	[Fact]
-	public void J11_RewardedVideoAndEnergyInTheScene ()
-	{
-		Fresh ();
 		Scene.Build ();
 		EngineLoop.Run (0.5f);
-		ShopItem freeCoins = ShopRow ("FreeCoins");
-		ShopManager.CheckBuyShop (freeCoins, () => ShopManager.ApplyPurchase (freeCoins));
-		EngineLoop.Run (1f);
-		Assert.Equal (100, CurrencyManager.coinCount);
-
-		int energy = EnergyManager.energyCount;
-		ShopManager.ApplyPurchase (ShopRow ("5Energies"));
-		Assert.Equal (energy + 5, EnergyManager.energyCount);
-	}
-
-	[Fact]
-	public void J13_AlmanacScreenAndEnemiesSeenInBattle ()
-	{
-		Fresh ();
-		Scene.Build ();
-		EngineLoop.Run (0.5f);
-		EnemyAlmanacManager.ToggleUI (true);
-		EngineLoop.RunFrame (0.05f);
-		UIEnemyAlmanacSlot[] slots = GameObject.Find ("EnemyAlmanac").GetComponentsInChildren<UIEnemyAlmanacSlot> ();
-		Assert.Equal (DatabaseManager.GetDatas<EnemyData> ().FindAll (e => e.visibleInAlmanc).Count, slots.Length);
+		Click ("UI Root/MainMenu/AlmanacButton");
+		Transform grid = GameObject.Find ("UI Root/EnemyAlmanac/Panel/ScrollView/Grid").transform;
+		Assert.Equal (DatabaseManager.GetDatas<EnemyData> ().FindAll (e => e.visibleInAlmanc).Count, grid.childCount);
 
 		EnemyData orc = EnemyDatabase.GetData (3);
-		Array.Find (slots, slot => slot.name.EndsWith ("003")).SendMessage ("OnClick");
-		Assert.Equal (orc.attackPower.ToString (), GameObject.Find ("EnemyAlmanac/Panel/Attack").GetComponent<UILabel> ().text);
-		Assert.Equal (orc.maxHP.ToString (), GameObject.Find ("EnemyAlmanac/Panel/Hp").GetComponent<UILabel> ().text);
+		Array.Find (grid.GetComponentsInChildren<UIEnemyAlmanacSlot> (), slot => slot.name.EndsWith ("003")).SendMessage ("OnClick");
+		Assert.Equal (orc.attackPower.ToString (), GameObject.Find ("UI Root/EnemyAlmanac/Panel/Attack").GetComponent<UILabel> ().text);
+		Assert.Equal (orc.maxHP.ToString (), GameObject.Find ("UI Root/EnemyAlmanac/Panel/Hp").GetComponent<UILabel> ().text);
 
+		Click ("UI Root/EnemyAlmanac/Panel/CloseButton");
+		Assert.Equal (0, grid.childCount);
+	}
+
+	[Fact]
+	public void J13_EnemySeenInBattleIsSaved ()
+	{
+		Scene.Build ();
+		EngineLoop.Run (0.5f);
+		Assert.False (EnemyAlmanacManager.IsEnemySeen (15));
 		EnemyGenerator.SpawnEnemy (EnemyDatabase.GetData (15), Vector3.up * 10f);
 		Assert.True (EnemyAlmanacManager.IsEnemySeen (15));
 		Assert.Contains (15, CalriRio.PlayerPrefsX.GetIntList ("SeenMonsterIds"));

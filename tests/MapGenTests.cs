@@ -3,15 +3,13 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-public class MapGenTests
+public class MapGenTests : GameTest
 {
 	/// <summary>
 	/// The scene after its first second: the home world with its current map built.
 	/// </summary>
 	static void Fresh ()
 	{
-		EngineLoop.Reset ();
-		PlayerPrefs.DeleteAll ();
 		Scene.Build ();
 		EngineLoop.Run (1f);
 	}

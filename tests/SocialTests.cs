@@ -7,18 +7,13 @@ using Prime31;
 using UnityEngine;
 using Xunit;
 
-public class SocialTests
+public class SocialTests : GameTest
 {
 	/// <summary>
-	/// A fresh scene and a fresh, logged-out Facebook stand-in; the game's Facebook state emptied.
+	/// The scene after its first frame, logged out of Facebook.
 	/// </summary>
 	static void Fresh ()
 	{
-		EngineLoop.Reset ();
-		PlayerPrefs.DeleteAll ();
-		Facebook.Reset ();
-		GameFacebookState.Reset ();
-		GameFacebookState.SetMyScore (0);
 		Scene.Build ();
 		EngineLoop.RunFrame (0.05f);
 	}
@@ -212,6 +207,5 @@ public class SocialTests
 		I2.Loc.LocalizationManager.CurrentLanguage = "Chinese (Simplified)";
 		Assert.Equal ("zh-CN", KTPlay.preferredLanguage);
 		Assert.Equal (Language.ChineseSimplified, LocalizeUtils.currentLanguage);
-		I2.Loc.LocalizationManager.CurrentLanguage = "English";
 	}
 }

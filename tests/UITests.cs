@@ -1,12 +1,10 @@
 using UnityEngine;
 using Xunit;
 
-public class UITests
+public class UITests : GameTest
 {
 	static void Fresh ()
 	{
-		EngineLoop.Reset ();
-		PlayerPrefs.DeleteAll ();
 		Scene.Build ();
 		EngineLoop.RunFrame (0.05f);
 	}
@@ -42,10 +40,7 @@ public class UITests
 		Assert.Equal (1, PlayerPrefs.GetInt ("MAP_TUTORIAL1"));
 
 		// Restart: the saved flag keeps the step from starting again
-		PlayerPrefs.Save ();
-		EngineLoop.Reset ();
-		Scene.Build ();
-		EngineLoop.RunFrame (0.05f);
+		Restart ();
 		StartGame ();
 		Assert.False (TutorialManager.isRunningATutorial);
 	}
@@ -160,60 +155,23 @@ public class UITests
 	}
 
 	[Fact]
-	public void MissionScreen_SlotsFromPrefabsAndAcceptGoesToDungeon ()
+	public void J10_MissionScreenShowsEntriesAndAcceptGoesToDungeon ()
 	{
 		Fresh ();
+		// One timer ran out while away: a ready mission beside a countdown.
+		DateTimeUtils.SetPlayerPrefsX ("UpcomingMissionsDateTime", new[] { DateTimeUtils.Now ().AddSeconds (-10), DateTimeUtils.Now ().AddHours (6) });
 		Click ("UI Root/MainMenu/MissionsButton");
-		EngineLoop.RunFrame (0.05f);
 		Transform grid = GameObject.Find ("UI Root/Missions/ScrollView/Grid").transform;
 		Assert.Equal (2, grid.childCount);
-		Assert.NotNull (grid.GetChild (0).GetComponent<UIUpcomingMissionSlot> ());
 		Assert.NotEqual (grid.GetChild (0).localPosition, grid.GetChild (1).localPosition);
+		Assert.NotNull (grid.GetComponentInChildren<UIUpcomingMissionSlot> ());
+		UIMissionSlot slot = grid.GetComponentInChildren<UIMissionSlot> ();
+		Assert.NotEqual ("", slot.transform.Find ("Name").GetComponent<UILabel> ().text);
 
-		// A saved ready mission gets a mission slot; clicking it accepts it
-		MissionItem mission = new MissionItem (DatabaseManager.GetDatas<MissionData> () [0]);
-		MissionManager.newItemCreatedEvent (mission);
-		UIMissionSlot slot = grid.GetChild (2).GetComponent<UIMissionSlot> ();
-		Assert.NotEqual ("", GameObject.Find ("UI Root/Missions/ScrollView/Grid").transform.GetChild (2).Find ("Name").GetComponent<UILabel> ().text);
 		slot.SendMessage ("OnClick");
-		Assert.Same (mission, MissionManager.selectedMission);
+		Assert.True (MissionManager.onMission);
 		Assert.Equal (WorldType.Dungeon, WorldManager.currentWorldType);
 		Assert.False (GameObject.Find ("UI Root/Missions") != null);
 		Assert.True (GameObject.Find ("UI Root/MissionDetails/Panel").activeInHierarchy);
-	}
-
-	[Fact]
-	public void AlmanacScreen_OneSlotPerEnemyAndClickFillsDetail ()
-	{
-		Fresh ();
-		Click ("UI Root/MainMenu/AlmanacButton");
-		Transform grid = GameObject.Find ("UI Root/EnemyAlmanac/Panel/ScrollView/Grid").transform;
-		int visible = DatabaseManager.GetDatas<EnemyData> ().FindAll (d => d.visibleInAlmanc).Count;
-		Assert.Equal (visible, grid.childCount);
-
-		EnemyData last = DatabaseManager.GetDatas<EnemyData> ().FindLast (d => d.visibleInAlmanc);
-		grid.GetChild (visible - 1).SendMessage ("OnClick");
-		Assert.Equal (last.maxHP.ToString (), GameObject.Find ("UI Root/EnemyAlmanac/Panel/Hp").GetComponent<UILabel> ().text);
-
-		Click ("UI Root/EnemyAlmanac/Panel/CloseButton");
-		Assert.Equal (0, grid.childCount);
-	}
-
-	[Fact]
-	public void InGame_CardSlotsBuiltFromBattleDeckAndShownByBlockTaps ()
-	{
-		Fresh ();
-		PlayerPrefs.SetInt ("MAP_TUTORIAL1", 1);
-		StartGame ();
-		CardSlot[] slots = Object.FindObjectsOfType<CardSlot> ();
-		Assert.Empty (slots);
-		UIDeck.ShowOnTopDeck ();
-		slots = UIDeck.instance.topDeckGO.GetComponentsInChildren<CardSlot> ();
-		Assert.NotEmpty (slots);
-		Assert.NotEqual ("", slots [0].transform.Find ("Price").GetComponent<UILabel> ().text);
-		slots [0].SendMessage ("OnClick");
-		Assert.Same (slots [0], CardSlot.selectedCardSlot);
-		CardUIManager.HideInGameDeckUI ();
-		Assert.False (UIDeck.instance.topDeckGO.activeSelf);
 	}
 }

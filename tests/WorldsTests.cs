@@ -1,54 +1,21 @@
 using System;
 using System.Collections.Generic;
-using System.Reflection;
 using GameServer;
 using UnityEngine;
 using UnityEngine.Events;
 using Xunit;
 
-public class WorldsTests : IDisposable
+public class WorldsTests : GameTest
 {
 	const string GS_MAP_STARS = "mapStarsDict";
 
 	/// <summary>
-	/// A new install: empty prefs, the home campaign read anew, no mission selected, the scene
-	/// built and its first frame run.
+	/// The scene after its first frame.
 	/// </summary>
-	static void Fresh (Action beforeBuild = null)
+	static void Fresh ()
 	{
-		EngineLoop.Reset ();
-		PlayerPrefs.DeleteAll ();
-		if (beforeBuild != null)
-			beforeBuild ();
-		StartScene ();
-	}
-
-	static void StartScene ()
-	{
-		ReloadStatics ();
 		Scene.Build ();
 		EngineLoop.RunFrame (0.05f);
-	}
-
-	/// <summary>
-	/// The static managers read the prefs anew, as on a new start of the game.
-	/// </summary>
-	static void ReloadStatics ()
-	{
-		typeof (HometownManager).GetMethod ("LoadWorldItem", BindingFlags.NonPublic | BindingFlags.Static).Invoke (null, null);
-		HometownManager.UnlockUnlockingMap ();
-		HometownManager.ResetCurrentMapId ();
-		Scene.Set (typeof (MissionManager), "selectedMission", null);
-	}
-
-	/// <summary>
-	/// Leaves a new install behind for the other tests.
-	/// </summary>
-	public void Dispose ()
-	{
-		EngineLoop.Reset ();
-		PlayerPrefs.DeleteAll ();
-		ReloadStatics ();
 	}
 
 	static bool IsMapBuilt ()
@@ -117,12 +84,8 @@ public class WorldsTests : IDisposable
 		Assert.Equal (2, CalriRio.GameSaveManager.GetIntDictionary (GS_MAP_STARS, 0) [1]);
 
 		// Restart: prefs come back from the saved file
-		PlayerPrefs.Save ();
-		EngineLoop.Reset ();
-		StartScene ();
+		Restart ();
 		Assert.Equal (2, HometownManager.GetStarCount (1));
-		PlayerPrefs.DeleteAll ();
-		PlayerPrefs.Save ();
 	}
 
 	[Fact]
@@ -261,10 +224,9 @@ public class WorldsTests : IDisposable
 	[Fact]
 	public void J9_EnergyRegainsOfflineAndIsSpent ()
 	{
-		Fresh (() => {
-			PlayerPrefs.SetInt ("EnergyCount", 3);
-			DateTimeUtils.SetPlayerPrefs ("EnergyLastSavedDateTime", DateTimeUtils.Now ().AddSeconds (-1500));
-		});
+		PlayerPrefs.SetInt ("EnergyCount", 3);
+		DateTimeUtils.SetPlayerPrefs ("EnergyLastSavedDateTime", DateTimeUtils.Now ().AddSeconds (-1500));
+		Fresh ();
 		Assert.Equal (5, EnergyManager.energyCount);
 		Assert.InRange (EnergyManager.regenTimeSpan.TotalSeconds, 290d, 300d);
 
