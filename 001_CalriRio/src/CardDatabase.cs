@@ -26,13 +26,7 @@ public class CardDatabase : Database<CardData>
 
 	public static CardData GetData (int id)
 	{
-		DatabaseManager.Init ();
-
-		CardData data;
-		if (!_dataDict.TryGetValue (id, out data)) {
-			Debug.LogErrorFormat ("CardDatabase:GetData - Invalid id={0}", id);
-		}
-		return data;
+		return GetFromDict (_dataDict, id, "CardDatabase:GetData");
 	}
 
 	public static bool ContainsRank (int rank)

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using UnityEngine;
 
 public class ConsumableDatabase : Database<ConsumableData>
 {
@@ -16,23 +15,11 @@ public class ConsumableDatabase : Database<ConsumableData>
 
 	public static ConsumableData GetData (int id)
 	{
-		DatabaseManager.Init ();
-
-		ConsumableData data;
-		if (!_dataDict.TryGetValue (id, out data)) {
-			Debug.LogErrorFormat ("ConsumableDatabase:GetData - Invalid id={0}", id);
-		}
-		return data;
+		return GetFromDict (_dataDict, id, "ConsumableDatabase:GetData");
 	}
 
 	public static ConsumableData GetData (ConsumableType type)
 	{
-		DatabaseManager.Init ();
-
-		ConsumableData data;
-		if (!_typeDict.TryGetValue (type, out data)) {
-			Debug.LogErrorFormat ("ConsumableDatabase:GetData - No data for type={0}", type);
-		}
-		return data;
+		return GetFromDict (_typeDict, type, "ConsumableDatabase:GetData");
 	}
 }

@@ -32,6 +32,20 @@ public abstract class Database<T> where T : Data, new ()
 	{
 	}
 
+	/// <summary>
+	/// The row under key, after the tables are loaded; an unknown key is logged and gives null.
+	/// </summary>
+	protected static T GetFromDict<TKey> (Dictionary<TKey, T> dict, TKey key, string caller)
+	{
+		DatabaseManager.Init ();
+
+		T data;
+		if (!dict.TryGetValue (key, out data)) {
+			Debug.LogErrorFormat ("{0} - No data for {1}", caller, key);
+		}
+		return data;
+	}
+
 	private void Read (string text)
 	{
 		string[] lines = text.Replace ("\r", string.Empty).Split ('\n');

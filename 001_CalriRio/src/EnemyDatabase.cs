@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using UnityEngine;
 
 public class EnemyDatabase : Database<EnemyData>
 {
@@ -14,12 +13,6 @@ public class EnemyDatabase : Database<EnemyData>
 
 	public static EnemyData GetData (int id)
 	{
-		DatabaseManager.Init ();
-
-		EnemyData data;
-		if (!_dataDict.TryGetValue (id, out data)) {
-			Debug.LogErrorFormat ("EnemyDatabase:GetData - Invalid id={0}", id);
-		}
-		return data;
+		return GetFromDict (_dataDict, id, "EnemyDatabase:GetData");
 	}
 }

@@ -29,12 +29,6 @@ public class MissionDatabase : Database<MissionData>
 
 	public static MissionData GetDataById (int id)
 	{
-		DatabaseManager.Init ();
-
-		MissionData data;
-		if (!_dataDict.TryGetValue (id, out data)) {
-			Debug.LogErrorFormat ("MissionDatabase:GetDataById - Invalid id={0}", id);
-		}
-		return data;
+		return GetFromDict (_dataDict, id, "MissionDatabase:GetDataById");
 	}
 }

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using UnityEngine;
 
 public class ResourceDatabase : Database<ResourceData>
 {
@@ -14,12 +13,6 @@ public class ResourceDatabase : Database<ResourceData>
 
 	public static ResourceData GetData (ResourceData.ResourceType type)
 	{
-		DatabaseManager.Init ();
-
-		ResourceData data;
-		if (!_typeDict.TryGetValue (type, out data)) {
-			Debug.LogErrorFormat ("ResourceDatabase:GetData - No data for type={0}", type);
-		}
-		return data;
+		return GetFromDict (_typeDict, type, "ResourceDatabase:GetData");
 	}
 }

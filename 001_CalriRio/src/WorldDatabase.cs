@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using UnityEngine;
 
 public class WorldDatabase : Database<WorldData>
 {
@@ -14,12 +13,6 @@ public class WorldDatabase : Database<WorldData>
 
 	public static WorldData GetData (WorldType worldType)
 	{
-		DatabaseManager.Init ();
-
-		WorldData data;
-		if (!_typeDict.TryGetValue (worldType, out data)) {
-			Debug.LogErrorFormat ("WorldDatabase:GetData - No data for {0}", worldType);
-		}
-		return data;
+		return GetFromDict (_typeDict, worldType, "WorldDatabase:GetData");
 	}
 }
