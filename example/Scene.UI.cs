@@ -160,9 +160,16 @@ public static partial class Scene
 		tutorialsGO.SetActive (true);
 	}
 
+	/// <summary>
+	/// A step's hint, wired as the map 1 hint: a host click on it is the tap on its land slot.
+	/// </summary>
 	static void TutorialHint (Component validation)
 	{
-		Set (validation, "_hintGO", Node (validation.gameObject, "Hint", false).AddComponent<TutorialHintInstance> ().gameObject);
+		GameObject hintGO = Node (validation.gameObject, "Hint", false);
+		TutorialHintInstance hint = hintGO.AddComponent<TutorialHintInstance> ();
+		hintGO.AddComponent<TutorialLandSlotClick> ().tutorialInstance = hint;
+		EventDelegate.Add (hintGO.AddComponent<UIButton> ().onClick, () => hintGO.SendMessage ("OnMouseDown"));
+		Set (validation, "_hintGO", hintGO);
 	}
 
 	static void BuildUIPrefabs ()

@@ -61,5 +61,7 @@ public abstract class GameTest
 		// Game-time stamps: Time starts again at 0.
 		Scene.Set (typeof (AdsManager), "_lastInterstitialAdShownTime", 0f);
 		Scene.Set (typeof (AdsManager), "_lastAdShownTime", -100f);
+		// A new launch holds the daily cap until the start reads the saved count back.
+		Scene.Set (typeof (AdsManager), "_availableRewardedVideoCount", 15);
 	}
 }

@@ -108,6 +108,12 @@ public class SocialTests : GameTest
 		Assert.All (sent, r => Assert.Equal ("1", r ["data"]));	// playlife
 		Assert.False (Scene.facebookSelectFriends.transform.Find ("Panel").gameObject.activeSelf);
 
+		// Ask: the reused slots come back unpicked, so only the friend picked now is asked.
+		Click ("Social/AskForRequestsButton");
+		friends [1].ToggleSelect (true);
+		Click ("Social/SelectFriends/Panel/ConfirmButton");
+		Assert.Equal (new [] { "1002" }, RequestsFromMe ().Skip (2).Select (r => (string)((IDictionary)r ["to"]) ["id"]));
+
 		// Inbox: Anna's energy and Ben's ask, both accepted.
 		int energy = EnergyManager.energyCount;
 		List<UIFacebookRequestSlot> inbox = Slots<UIFacebookRequestSlot> ("Social/Requests/ScrollView/Grid");

@@ -46,6 +46,31 @@ public class UITests : GameTest
 	}
 
 	[Fact]
+	public void J18_BattleEndAbortsTheStepAndACompletedStepStaysDone ()
+	{
+		Fresh ();
+		StartGame ();
+		EngineLoop.RunFrame (0.05f);
+		Assert.False (UIClickDetection.isEnabled);	// the map 1 hint holds the taps
+		GameManager.EndGame ();
+		Assert.False (TutorialManager.isRunningATutorial);
+		Assert.True (UIClickDetection.isEnabled);
+
+		// Map 2's step: aborted at the battle's end it starts on the next launch; completed on its
+		// hint, never again.
+		for (int launch = 0; launch < 3; launch++) {
+			HometownManager.UnlockMapTo (2);
+			StartGame ();
+			EngineLoop.RunFrame (0.05f);
+			Assert.Equal (launch < 2, TutorialManager.isRunningATutorial);
+			if (launch == 1)
+				Click ("Tutorials/StaticMap2/Hint");
+			GameManager.EndGame ();
+			Restart ();
+		}
+	}
+
+	[Fact]
 	public void J18_StaticMapValidatorFiresOnItsMapAndWaveOnly ()
 	{
 		Fresh ();

@@ -28,6 +28,7 @@ public class GameManager : MonoBehaviour {
     /// </summary>
     private void Start() {
         PlayGameCenterManager.Authenticate();
+        AdsManager.CheckRewardedVideoResetDateTime();
         BackToMainMenu();
     }
 
@@ -97,6 +98,7 @@ public class GameManager : MonoBehaviour {
 
         UIInGame.DoToggle(false);
         StateManager.Set(State.MainMenu);
+        AdsManager.ShowInterstitial();
     }
     #endregion //Methods
 } //GameManager

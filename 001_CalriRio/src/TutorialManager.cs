@@ -3,11 +3,14 @@ using UnityEngine;
 
 /// <summary>
 /// Polls the scene's tutorial validators every frame and runs one step at a time: the first
-/// validator that holds starts its step and shows its hint; a Complete call ends it.
+/// validator that holds starts its step and shows its hint; a Complete call ends it and saves it
+/// as done, so it never starts again, while an Abort (as at the end of a battle) only ends it.
 /// </summary>
 public class TutorialManager : MonoBehaviour
 {
 	#region Static
+
+	private const string PREF_COMPLETED_TUTORIAL = "TutorialManagerCompleted";
 
 	private static TutorialValidator _currentValidator;
 
@@ -33,6 +36,11 @@ public class TutorialManager : MonoBehaviour
 
 		Debug.LogFormat("TutorialManager:CallMethod - {0} {1}", method, _currentValidator.name);
 
+		if (method == TutorialCall.Method.Complete)
+		{
+			PlayerPrefs.SetInt(PREF_COMPLETED_TUTORIAL + _currentValidator.name, 1);
+		}
+
 		_currentValidator.ToggleHint(false);
 		_currentValidator = null;
 	}
@@ -51,7 +59,32 @@ public class TutorialManager : MonoBehaviour
 		validator.ToggleHint(true);
 	}
 
+	private static bool IsCompleted(TutorialValidator validator)
+	{
+		return PlayerPrefs.GetInt(PREF_COMPLETED_TUTORIAL + validator.name, 0) == 1;
+	}
+
 	#endregion
+
+	void Awake()
+	{
+		GameManager.gameEndedEvent += OnGameEnded;
+	}
+
+	void OnDestroy()
+	{
+		GameManager.gameEndedEvent -= OnGameEnded;
+	}
+
+	/// <summary>
+	/// A step still running when the battle ends is aborted, and taps that its hint switched off
+	/// come back on.
+	/// </summary>
+	void OnGameEnded()
+	{
+		AbortCurrentTutorial();
+		UIClickDetection.ToggleAllowClick(true);
+	}
 
 	void Update()
 	{
@@ -62,7 +95,7 @@ public class TutorialManager : MonoBehaviour
 
 		foreach (TutorialValidator validator in GetAllValidators())
 		{
-			if (!validator.enabled || validator.IsCompletedForReturnPlayer())
+			if (!validator.enabled || validator.IsCompletedForReturnPlayer() || IsCompleted(validator))
 			{
 				continue;
 			}
