@@ -4,10 +4,16 @@ using UnityEngine;
 
 /// <summary>
 /// Starts the game: builds the main scene, runs frames and passes typed input to it.
-/// Input: `click <object path>` sends OnClick to that object, `wait <seconds>` runs frames, `quit` saves and ends.
+/// Input: `click <object path>` sends OnClick to that object, `tap <object path>` taps the screen where that
+/// object is seen, `wait <seconds>` runs frames, `quit` saves and ends.
 /// </summary>
 public static class Program
 {
+	/// <summary>
+	/// The battle screen's tap catcher: a tap on the screen that meets no button reaches it.
+	/// </summary>
+	const string SCREEN_PATH = "UI Root/InGame/ScreenClick";
+
 	public static int Main ()
 	{
 		Scene.Build ();
@@ -28,6 +34,19 @@ public static class Program
 				go.SendMessage ("OnClick", SendMessageOptions.DontRequireReceiver);
 				EngineLoop.RunFrame (0.05f);
 				break;
+			case "tap":
+				GameObject target = words.Length > 1 ? GameObject.Find (words [1]) : null;
+				GameObject screenGO = GameObject.Find (SCREEN_PATH);
+				if (target == null || screenGO == null || !screenGO.activeInHierarchy) {
+					Console.WriteLine ("No active object at " + (target == null ? (words.Length > 1 ? words [1] : "(no path)") : SCREEN_PATH));
+					break;
+				}
+				Collider collider = target.GetComponent<Collider> ();
+				Input.mousePosition = Camera.main.WorldToScreenPoint (collider != null ? collider.bounds.center : target.transform.position);
+				Console.WriteLine ("> tap " + words [1]);
+				UICamera.Notify (screenGO, "OnClick", null);
+				EngineLoop.RunFrame (0.05f);
+				break;
 			case "wait":
 				float seconds;
 				if (words.Length < 2 || !float.TryParse (words [1], NumberStyles.Float, CultureInfo.InvariantCulture, out seconds)) {
@@ -41,7 +60,7 @@ public static class Program
 				PlayerPrefs.Save ();
 				return 0;
 			default:
-				Console.WriteLine ("Unknown command: " + words [0] + " (click <object path>, wait <seconds>, quit)");
+				Console.WriteLine ("Unknown command: " + words [0] + " (click <object path>, tap <object path>, wait <seconds>, quit)");
 				break;
 			}
 		}

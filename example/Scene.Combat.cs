@@ -16,9 +16,10 @@ public static partial class Scene
 	{
 		Set (housePrefab.GetComponent<House> (), "_maxHp", 100);
 		CombatBlock (blockTopPrefab, CardData.PlacementType.TopBlock);
-		CombatBlock (blockSidePrefab, CardData.PlacementType.SideBlock);
-		CombatBlock (blockPathPrefab, CardData.PlacementType.Path);
-		CombatBlock (blockPathCornerPrefab, CardData.PlacementType.Path);
+		foreach (Transform faceTF in blockSidePrefab.transform)
+			CombatBlock (faceTF.gameObject, CardData.PlacementType.SideBlock);
+		CombatBlock (blockPathPrefab.transform.Find ("Top").gameObject, CardData.PlacementType.Path);
+		CombatBlock (blockPathCornerPrefab.transform.Find ("Top").gameObject, CardData.PlacementType.Path);
 
 		foreach (EnemyData enemyData in DatabaseManager.GetDatas<EnemyData> ()) {
 			if (enemyData.prefab == null || enemyData.prefab.GetComponent<Enemy> () != null)
@@ -81,15 +82,16 @@ public static partial class Scene
 
 	/// <summary>
 	/// The tower stands on the block's top. Its placement checker sits just above, clear of the
-	/// block and of its neighbours.
+	/// block and of its neighbours. A path card's checker refuses only what it overlaps.
 	/// </summary>
-	static void CombatChecker (GameObject prefab, bool onTopBlock)
+	static void CombatChecker (GameObject prefab, CardData.PlacementType placementType)
 	{
 		GameObject checkerGO = CombatRaised (prefab, "Checker", 0.2f);
 		checkerGO.AddComponent<MeshRenderer> ();
 		CombatTrigger (checkerGO, 0.15f);
-		WeaponPlaceableChecker checker = onTopBlock
-			? (WeaponPlaceableChecker)checkerGO.AddComponent<WeaponGroundPlaceableChecker> ()
+		WeaponPlaceableChecker checker = placementType == CardData.PlacementType.TopBlock
+			? checkerGO.AddComponent<WeaponGroundPlaceableChecker> ()
+			: placementType == CardData.PlacementType.Path ? checkerGO.AddComponent<WeaponPlaceableChecker> ()
 			: checkerGO.AddComponent<WeaponNonPathPlaceableChecker> ();
 		Set (checker, "_enableMat", new Material ((Shader)null) { name = "Placeable" });
 		Set (checker, "_disableMat", new Material ((Shader)null) { name = "NotPlaceable" });
@@ -105,9 +107,13 @@ public static partial class Scene
 		return go.AddComponent<Bullet> ();
 	}
 
+	/// <summary>
+	/// Kept inactive, so a launched copy is given its damage before it is enabled.
+	/// </summary>
 	static T CombatProjectile<T> (string name, float radius) where T : Bullet
 	{
 		GameObject prefab = PrefabWith<Rigidbody> (name);
+		prefab.SetActive (false);
 		CombatTrigger (prefab, radius);
 		return prefab.AddComponent<T> ();
 	}
@@ -124,7 +130,7 @@ public static partial class Scene
 			GameObject prefab = cardData.towerPrefab;
 			if (prefab == null || prefab.GetComponent<Weapon> () != null)
 				continue;
-			CombatChecker (prefab, cardData.placementType == CardData.PlacementType.TopBlock);
+			CombatChecker (prefab, cardData.placementType);
 			string name = prefab.name;
 			if (name.StartsWith ("Ballista")) {
 				prefab.AddComponent<Tower> ();
@@ -178,12 +184,15 @@ public static partial class Scene
 	}
 
 	/// <summary>
-	/// Built, its blast child is on: enemies touching it are hit.
+	/// Built, its blast child is on: enemies touching it are hit. Its grow and explode clips end
+	/// with an OnAnimEnd event.
 	/// </summary>
 	static T CombatPumpkin<T> (GameObject prefab) where T : GrowingPumpkin
 	{
 		prefab.AddComponent<Tower> ();
 		Animation animation = prefab.AddComponent<Animation> ();
+		animation.SetEndMessage ("GrowFromNothing", "OnAnimEnd");
+		animation.SetEndMessage ("Explode", "OnAnimEnd");
 		T pumpkin = prefab.AddComponent<T> ();
 		Set (pumpkin, "_myAnim", animation);
 		pumpkin._toggleGameObjectsOff = new GameObject[0];

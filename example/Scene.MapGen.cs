@@ -27,10 +27,18 @@ public static partial class Scene
 	static partial void BuildMapGen ()
 	{
 		// Blocks carry colliders (their placement types are set with the battle part); props a Rigidbody.
+		// Taps hit layer 12: the top block itself, a side block's faces and a path tile's top.
 		blockSidePrefab = PrefabWith<BoxCollider> ("BlockSide");
+		MapGenFace (blockSidePrefab, "Left", Vector3.left);
+		MapGenFace (blockSidePrefab, "Right", Vector3.right);
+		MapGenFace (blockSidePrefab, "Back", Vector3.back);
+		MapGenFace (blockSidePrefab, "Forward", Vector3.forward);
 		blockTopPrefab = PrefabWith<BoxCollider> ("BlockTop");
+		blockTopPrefab.layer = 12;
 		blockPathPrefab = PrefabWith<BoxCollider> ("BlockPath");
+		MapGenFace (blockPathPrefab, "Top", Vector3.up);
 		blockPathCornerPrefab = PrefabWith<BoxCollider> ("BlockPathCorner");
+		MapGenFace (blockPathCornerPrefab, "Top", Vector3.up);
 		stairsPrefab = PrefabWith<BoxCollider> ("Stairs");
 		housePrefab = PrefabWith<House> ("House");
 		decorationPrefabTFs = new Transform[] { Prefab.Create ("Tree").transform, Prefab.Create ("Rock").transform };
@@ -66,5 +74,20 @@ public static partial class Scene
 		Add<GadgetManager> ("GadgetManager", manager => Set (manager, "_gadgetPrefabs", new GameObject[] {
 			PrefabWith<Fence> ("Fence"), PrefabWith<FloatingLandsLine> ("FloatingLands"), PrefabWith<MasterCardGadget> ("MasterCard")
 		}));
+	}
+
+	/// <summary>
+	/// A face of a block on layer 12: a thin collider on the block's side given by normal, and the
+	/// face's local up pointing out of it (its forward runs down a side face), so what stands on the
+	/// face is placed 0.5 up from the block's centre.
+	/// </summary>
+	static void MapGenFace (GameObject blockPrefab, string name, Vector3 normal)
+	{
+		GameObject faceGO = Node (blockPrefab, name, true, true);
+		faceGO.layer = 12;
+		faceGO.transform.localRotation = normal == Vector3.up ? Quaternion.identity : Quaternion.LookRotation (Vector3.down, normal);
+		BoxCollider collider = faceGO.AddComponent<BoxCollider> ();
+		collider.center = Vector3.up * 0.5f;
+		collider.size = new Vector3 (1f, 0.02f, 1f);
 	}
 }

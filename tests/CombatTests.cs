@@ -46,12 +46,30 @@ public class CombatTests : GameTest
 	}
 
 	/// <summary>
-	/// Taps the block's top on screen, as a player does; the deck of its placement type shows.
+	/// The middle of the block's face (its top, or a side block's face), where a tower stands.
+	/// </summary>
+	static Vector3 Face (ClickDetection block)
+	{
+		return block.transform.position + block.transform.up * 0.5f;
+	}
+
+	/// <summary>
+	/// Taps the block's face on screen, as a player does; the deck of its placement type shows.
 	/// </summary>
 	static ClickDetection Tap (ClickDetection block)
 	{
-		UIClickDetection.TriggerClick (Camera.main.WorldToScreenPoint (block.transform.position + Vector3.up * 0.5f), false);
+		UIClickDetection.TriggerClick (Camera.main.WorldToScreenPoint (Face (block)), false);
 		return ClickDetection.lastHitClickDetection;
+	}
+
+	/// <summary>
+	/// A free block of the placement type whose face the camera sees.
+	/// </summary>
+	static ClickDetection SeenBlock (CardData.PlacementType placementType)
+	{
+		RaycastHit hit;
+		return Object.FindObjectsOfType<ClickDetection> ().First (c => c.placementType == placementType && c.IsLandAvailable ()
+			&& Physics.Raycast (Camera.main.ScreenPointToRay (Camera.main.WorldToScreenPoint (Face (c))), out hit, 1000f, 1 << 12) && hit.transform == c.transform);
 	}
 
 	static CardSlot Slot (int cardId)
@@ -186,6 +204,26 @@ public class CombatTests : GameTest
 	}
 
 	[Fact]
+	public void J6_TappedBlockOffersTheCardsThatFitAndBuildsThem ()
+	{
+		CardDatabase.SaveSelectCards (new[] { 1, 5, 7, 10 });
+		Fresh ();
+		GameManager.StartGame (false);
+		int[] cardIds = { 1, 5, 7 };
+		CardData.PlacementType[] placementTypes = { CardData.PlacementType.TopBlock, CardData.PlacementType.SideBlock, CardData.PlacementType.Path };
+		for (int i = 0; i < cardIds.Length; i++) {
+			ClickDetection block = SeenBlock (placementTypes [i]);
+			Assert.Equal (block, Tap (block));
+			Assert.Equal (new[] { cardIds [i], 10 }, Object.FindObjectsOfType<CardSlot> ().Where (s => s.gameObject.activeInHierarchy).Select (s => s.cardItem.data.id).OrderBy (id => id));
+			CardSlot slot = Slot (cardIds [i]);
+			slot.SendMessage ("OnClick");
+			EngineLoop.Run (0.2f);
+			slot.SendMessage ("OnClick");
+			Assert.False (block.IsLandAvailable (), "card " + cardIds [i]);
+		}
+	}
+
+	[Fact]
 	public void J6_ExtraCardSlotBuildsFreeUntilUsedUp ()
 	{
 		Fresh ();
@@ -228,13 +266,39 @@ public class CombatTests : GameTest
 			if (cardIds [i] == 5)
 				pos += tower.transform.forward * 1.5f;
 			Enemy enemy = StillEnemy (3, pos);
-			EngineLoop.Run (6f);
-			if (cardIds [i] == 8 || cardIds [i] == 11)
-				tower.SendMessage ("OnAnimEnd");
-			EngineLoop.Run (1f);
+			EngineLoop.Run (7f);
 			Assert.True (enemy.hp < enemy.maxHp, "card " + cardIds [i] + " left hp " + enemy.hp);
 			EnemyGenerator.DespawnAll ();
 		}
+
+		// A boulder flies on past an enemy it kills to the next one.
+		Tower rockfall = BuildTower (5, blocks [2]);
+		Vector3 ahead = rockfall.transform.position + Vector3.up * 0.3f + rockfall.transform.forward * 1.5f;
+		Enemy weak = StillEnemy (3, ahead);
+		weak.DealtDamage (weak.maxHp - 10, AttackType.Normal);
+		Enemy next = StillEnemy (3, ahead + rockfall.transform.forward);
+		EngineLoop.Run (0.9f);
+		Assert.False (weak.isAlive);
+		Assert.True (next.hp < next.maxHp);
+		EnemyGenerator.DespawnAll ();
+
+		// A pumpkin grows and explodes in turn; a proximity pumpkin, grown, waits for a target lock.
+		GrowingPumpkin pumpkin = BuildTower (8, blocks [3]).GetComponent<GrowingPumpkin> ();
+		var growing = new System.Collections.Generic.List<bool> ();
+		EngineLoop.Run (0.5f);
+		for (int i = 0; i < 3; i++, EngineLoop.Run (1f))
+			growing.Add ((bool)FieldValue (pumpkin, "isGrowing"));
+		Assert.Equal (new[] { true, false, true }, growing);
+		ProximityPumpkin proximity = BuildTower (11, blocks [4]).GetComponent<ProximityPumpkin> ();
+		Animation animation = proximity.GetComponent<Animation> ();
+		EngineLoop.Run (2.5f);
+		Assert.False ((bool)FieldValue (proximity, "isGrowing") || animation.isPlaying);
+		StillEnemy (3, proximity.transform.position + Vector3.up * 0.3f);
+		EngineLoop.Run (0.5f);
+		Assert.True (animation.isPlaying);
+		EngineLoop.Run (1f);
+		Assert.True ((bool)FieldValue (proximity, "isGrowing"));
+		EnemyGenerator.DespawnAll ();
 
 		int coins = CoinSystem.count;
 		BuildTower (13, blocks [cardIds.Length - 1]);

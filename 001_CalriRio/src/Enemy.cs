@@ -74,7 +74,7 @@ public class Enemy : MonoBehaviour
 
 		hp = Mathf.Max(0, hp - damage);
 		if (!isAlive) {
-			Debug.LogFormat("Enemy: {0} killed by {1}", data.name, attackType);
+			Debug.LogFormat("Enemy:DealtDamage - {0} killed by {1}", data.name, attackType);
 			EnemyCounter.AddKill();
 			EnemyGenerator.Despawn(this);
 		}
@@ -83,7 +83,7 @@ public class Enemy : MonoBehaviour
 	private void ReachHouse()
 	{
 		int attack = Mathf.RoundToInt(data.attackPower * BuffManager.GetAttackBuff());
-		Debug.LogFormat("Enemy: {0} reached the house, attack {1}", data.name, attack);
+		Debug.LogFormat("Enemy:ReachHouse - {0} reached the house, attack {1}", data.name, attack);
 		hp = 0;
 		EnemyGenerator.Despawn(this);
 		House.DealtDamage(attack);

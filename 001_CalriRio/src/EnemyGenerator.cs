@@ -32,7 +32,7 @@ public static class EnemyGenerator
 		Enemy enemy = Object.Instantiate(enemyData.prefab, position, Quaternion.identity).GetComponent<Enemy>();
 		_enemies.Add(enemy);
 		enemy.Init(enemyData, route, waypointIndex);
-		Debug.LogFormat("EnemyGenerator: {0} spawned at {1}", enemyData.name, position);
+		Debug.LogFormat("EnemyGenerator:SpawnEnemy - {0} spawned at {1}", enemyData.name, position);
 		return enemy;
 	}
 

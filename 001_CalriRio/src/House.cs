@@ -61,7 +61,7 @@ public class House : MonoBehaviour
 	private void SetHp(int newHp)
 	{
 		hp = newHp;
-		Debug.LogFormat("House: HP {0}/{1}", hp, _maxHp);
+		Debug.LogFormat("House:SetHp - HP {0}/{1}", hp, _maxHp);
 		if (houseHPUpdateEvent != null) {
 			houseHPUpdateEvent(hp, _maxHp);
 		}

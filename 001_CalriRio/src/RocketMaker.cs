@@ -38,7 +38,10 @@ public class RocketMaker : MonoBehaviour, IWeaponDamage<int>
 		}
 
 		_nextFireTime = Time.time + _fireInterval;
+		// Launched before it is enabled (its prefab is kept inactive), so its OnEnable reads the card's
+		// damage: a boulder's hit points are set from it.
 		Bullet bullet = Instantiate(_bulletPrefab, transform.position, transform.rotation);
 		bullet.Launch(_aimer != null ? _aimer.target : null, _bulletSpeed, _damage);
+		bullet.gameObject.SetActive(true);
 	}
 }

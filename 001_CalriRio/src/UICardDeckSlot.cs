@@ -34,6 +34,8 @@ public class UICardDeckSlot : MonoBehaviour
 		bool hasCard = item != null && item.data != null;
 		_icon.mainTexture = hasCard ? item.data.texture : null;
 		_emptyGO.SetActive(!hasCard);
+		// Named after its card, so a slot can be told from the others in its grid.
+		name = hasCard ? item.data.name : "Empty";
 	}
 
 	void OnClick()

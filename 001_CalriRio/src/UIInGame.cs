@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// The battle screen: shown while a game runs, with one card slot per battle-deck card in the
-/// deck that fits the tapped block.
+/// deck that fits the tapped block; that deck shows only the cards that fit the block.
 /// </summary>
 public class UIInGame : UIBase
 {
@@ -89,6 +89,8 @@ public class UIInGame : UIBase
 	private void AddCardSlot(UIGrid grid, CardData data)
 	{
 		GameObject go = NGUITools.AddChild(grid.gameObject, _cardSlotPrefab);
+		// Named after its card, so a slot can be told from the others in its grid.
+		go.name = data.name;
 		go.GetComponent<CardSlot>().InitSlot(new CardItem(data));
 	}
 
@@ -100,6 +102,15 @@ public class UIInGame : UIBase
 		{
 			return;
 		}
+
+		UIGrid grid = placementType == CardData.PlacementType.SideBlock ? _sideCardGrid : _topCardGrid;
+		// Only the cards that fit the tapped block are shown; any-block cards fit every block.
+		foreach (CardSlot slot in grid.GetComponentsInChildren<CardSlot>(true))
+		{
+			CardData.PlacementType slotPlacementType = slot.cardItem.data.placementType;
+			slot.gameObject.SetActive(slotPlacementType == placementType || slotPlacementType == CardData.PlacementType.AnyBlock);
+		}
+		grid.Reposition();
 
 		if (placementType == CardData.PlacementType.SideBlock)
 		{

@@ -110,7 +110,7 @@ public class WaveManager : MonoBehaviour
 		}
 
 		currentWave++;
-		Debug.LogFormat("WaveManager: wave {0}/{1}", currentWave, maxWaves);
+		Debug.LogFormat("WaveManager:GenerateNewWave - wave {0}/{1}", currentWave, maxWaves);
 		if (waveChangedEvent != null) {
 			waveChangedEvent(currentWave, maxWaves);
 		}
@@ -152,7 +152,7 @@ public class WaveManager : MonoBehaviour
 	{
 		StopGenerating();
 		EnemyGenerator.DespawnAll();
-		Debug.LogFormat("WaveManager: battle {0} at wave {1}/{2}, {3} stars", stars > 0 ? "won" : "lost", currentWave, maxWaves, stars);
+		Debug.LogFormat("WaveManager:EndBattle - battle {0} at wave {1}/{2}, {3} stars", stars > 0 ? "won" : "lost", currentWave, maxWaves, stars);
 		if (WorldManager.currentWorldController != null) {
 			WorldManager.currentWorldController.SetStarCount(stars);
 		}

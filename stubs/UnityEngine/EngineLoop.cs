@@ -18,7 +18,7 @@ namespace UnityEngine
         static float _fixedAccumulator;
 
         #region Host entry points
-        /// One frame: Start, FixedUpdate steps, Update, coroutines, Invoke timers, triggers, LateUpdate, end of frame, destroys.
+        /// One frame: Start, FixedUpdate steps, Update, coroutines, Invoke timers, animation ends, triggers, LateUpdate, end of frame, destroys.
         public static void RunFrame(float deltaTime)
         {
             Time.Advance(deltaTime);
@@ -39,6 +39,7 @@ namespace UnityEngine
             Broadcast("Update");
             ResumeCoroutines(Coroutine.Wait.Frame);
             RunInvokes();
+            Animation.SendEndMessages();
             Physics.UpdateTriggers();
             Broadcast("LateUpdate");
             ResumeCoroutines(Coroutine.Wait.EndOfFrame);
