@@ -74,7 +74,9 @@ public static partial class Scene
 		clickGO.AddComponent<UIClickDetection> ();
 
 		GameObject worldGO = Node (uiRoot, "World");
-		Set (worldGO.AddComponent<UIWorld> (), "_goButtonGO", Button (worldGO, "GoButton", () => GameManager.StartGame (true)).gameObject);
+		GameObject goButtonGO = Button (worldGO, "GoButton", () => GameManager.StartGame (true)).gameObject;
+		goButtonGO.SetActive (false);
+		Set (worldGO.AddComponent<UIWorld> (), "_goButtonGO", goButtonGO);
 
 		// Card deck: the collection grid and the eight-slot battle deck
 		GameObject cardDeckGO = Node (uiRoot, "CardDeck");

@@ -2,8 +2,9 @@ using UnityEngine;
 
 /// <summary>
 /// Worlds part of the scene: the main camera rig, one WorldMapController per generator variant,
-/// the world controllers (with the battle part's wave managers) under the WorldManager, the
-/// EnvironmentManager with its weather, the EnergyManager and the GameManager that starts the game.
+/// the world controllers (with the battle part's wave managers, the home world's static map and
+/// the whale) under the WorldManager, the EnvironmentManager with its weather, the EnergyManager
+/// and the GameManager that starts the game.
 /// </summary>
 public static partial class Scene
 {
@@ -47,6 +48,7 @@ public static partial class Scene
 		WorldMapController[] maps = worldMapControllers;
 		hometownWorld = World<HometownWorldController> (worldsGO, WorldType.Hometown, waveManager,
 			maps [0], maps [1], maps [2], maps [3], maps [4], maps [5]);
+		Set (hometownWorld, "_staticMapGOs", new GameObject[] { StaticMapPrefab () });
 		dungeonWorld = World<DungeonWorldController> (worldsGO, WorldType.Dungeon, waveManager, maps [0]);
 		endlessWorld = World<EndlessWorldController> (worldsGO, WorldType.Endless, waveManager, maps [1]);
 		// Gold rush is a score run like endless, on the square 7 x 7 map
@@ -106,6 +108,49 @@ public static partial class Scene
 			CombatBlock (block, CardData.PlacementType.TopBlock);
 			block.layer = 12;
 		}
+		PrefabHouse (whale, new Vector3 (3f, 0.5f, 0f));
 		return whale;
+	}
+
+	/// <summary>
+	/// Home map 2, built by hand: a 5 x 5 field of land blocks on layer 12 with a path of tiles on
+	/// layer 13 up its left edge and across to the house, and the StaticMap with its start, size
+	/// and route (a waypoint above each tile, as a generated map's).
+	/// </summary>
+	static GameObject StaticMapPrefab ()
+	{
+		GameObject map = Prefab.Create ("StaticMap2");
+		StaticMap staticMap = map.AddComponent<StaticMap> ();
+		staticMap.mapId = 2;
+		staticMap.width = 5;
+		staticMap.length = 5;
+		Vector3[] path = { new Vector3 (-2f, 0f, -2f), new Vector3 (-2f, 0f, -1f), new Vector3 (-2f, 0f, 0f),
+			new Vector3 (-1f, 0f, 0f), new Vector3 (0f, 0f, 0f), new Vector3 (1f, 0f, 0f) };
+		for (int x = -2; x <= 2; x++) {
+			for (int z = -2; z <= 2; z++) {
+				bool isPath = System.Array.IndexOf (path, new Vector3 (x, 0f, z)) >= 0;
+				GameObject block = Node (map, (isPath ? "BlockPath" : "BlockTop") + map.transform.childCount.ToString ("D3"), true, true);
+				block.transform.localPosition = new Vector3 (x, 0f, z);
+				block.AddComponent<BoxCollider> ();
+				CombatBlock (block, isPath ? CardData.PlacementType.Path : CardData.PlacementType.TopBlock);
+				block.layer = isPath ? 13 : 12;
+			}
+		}
+		foreach (Vector3 tile in path)
+			staticMap.waypoints.Add (tile + Vector3.up);
+		staticMap.startPos = staticMap.waypoints [0];
+		staticMap.totalStep = path.Length;
+		PrefabHouse (map, new Vector3 (2f, 1.5f, 0f));
+		return map;
+	}
+
+	/// <summary>
+	/// A house on a hand-built prefab, with the hit points of the maps' house prefab.
+	/// </summary>
+	static void PrefabHouse (GameObject parent, Vector3 localPosition)
+	{
+		GameObject houseGO = Node (parent, "House", true, true);
+		houseGO.transform.localPosition = localPosition;
+		Set (houseGO.AddComponent<House> (), "_maxHp", housePrefab.GetComponent<House> ().maxHp);
 	}
 }

@@ -105,29 +105,36 @@ public class MapGenTests : GameTest
 	}
 
 	[Fact]
-	public void J4_StaticMapPrefabIsUsedInsteadOfAGeneratedMap ()
+	public void J4_StaticMapIsBuiltWithItsOwnRouteAndHouse ()
 	{
 		Fresh ();
-		GameObject prefab = Prefab.Create ("StaticMap7");
-		StaticMap staticMap = prefab.AddComponent<StaticMap> ();
-		staticMap.mapId = 7;
-		staticMap.width = 6;
-		staticMap.length = 6;
-		staticMap.totalStep = 9;
-		Scene.Set (Scene.hometownWorld, "_staticMapGOs", new GameObject[] { prefab });
-
-		Scene.hometownWorld.ChangeMap (7, 1f);
+		// Map 1 has a second route; the scene's static map 2 replaces both routes with its own
+		Assert.NotEmpty (WaypointManager.GetWaypoints (1));
+		HometownManager.UnlockMapTo (2);
+		HometownManager.GoToMap (2);
 		EngineLoop.Run (0.2f);
 		Assert.Empty (LandBlocks ());
-		Transform lotTF = MapGeneratorController.containerTF.GetComponentsInChildren<StaticMap> ().Single (s => s.mapId == 7).transform;
-		Assert.True (lotTF.gameObject.activeInHierarchy);
-		Assert.Equal (9, PathGenerator.step);
+		StaticMap staticMap = MapGeneratorController.containerTF.GetComponentsInChildren<StaticMap> ().Single (s => s.mapId == 2);
+		Assert.Equal (staticMap.totalStep, PathGenerator.step);
 		Assert.False (PathGenerator.hasSecondPath);
+		List<Vector3> route = WaypointManager.GetWaypoints (0);
+		Assert.Equal (staticMap.waypoints, route);
+		Assert.Empty (WaypointManager.GetWaypoints (1));
+		Assert.Equal (staticMap.startPos, EnemySpawnPoint.position);
+		Assert.True (House.instanceTF.IsChildOf (staticMap.transform));
+		Assert.True (FlatDistance (route [route.Count - 1], House.position) < 2f);
+		// Lost, the map is built again from the same copy, its house whole
+		GameManager.StartGame (false);
+		House.DealtDamage (1000);
+		EngineLoop.Run (4f);
+		Assert.True (House.instanceTF.IsChildOf (staticMap.transform));
+		Assert.Equal (House.instance.maxHp, House.instance.hp);
 
-		Scene.hometownWorld.ChangeMap (8, 1f);
+		Scene.hometownWorld.ChangeMap (3, 1f);
 		EngineLoop.Run (0.2f);
 		Assert.NotEmpty (LandBlocks ());
-		Assert.False (lotTF.gameObject.activeInHierarchy);
+		Assert.False (staticMap.gameObject.activeInHierarchy);
+		Assert.False (House.instanceTF.IsChildOf (staticMap.transform));
 	}
 
 	[Fact]

@@ -150,6 +150,13 @@ public class WorldsTests : GameTest
 		Assert.Same (Scene.hometownWorld, WorldManager.currentWorldController);
 		Assert.Same (accepted, mission);
 		Assert.False (MissionManager.onMission);
+		Assert.Equal (0, CurrencyManager.coinCount);
+		// A won run pays its rewards (the coin row first)
+		MissionManager.SetActiveMission (accepted);
+		GameManager.StartGame (false);
+		Scene.dungeonWorld.SetStarCount (1);
+		GameManager.EndGame ();
+		Assert.Equal (accepted.rewards [0].amount, CurrencyManager.coinCount);
 
 		// Endless: the run's stars and wave go to the leaderboard stand-in
 		WorldManager.GoToWorld (WorldType.Endless);
@@ -189,6 +196,30 @@ public class WorldsTests : GameTest
 			if (block.name.StartsWith ("Back") && !block.IsLandAvailable ())
 				count++;
 		return count;
+	}
+
+	/// <summary>
+	/// The whale's battle runs by its waves to the end, against the whale's own house.
+	/// </summary>
+	[Fact]
+	public void J8_WhaleBattlesEndWithStarsOnEachVisit_GoButtonOnlyThere ()
+	{
+		Fresh ();
+		GameObject goButtonGO = GameObject.Find ("UI Root/World").transform.Find ("GoButton").gameObject;
+		Assert.False (goButtonGO.activeSelf);
+		for (int visit = 1; visit <= 2; visit++) {
+			WorldManager.GoToWorld (WorldType.Whale);
+			EngineLoop.Run (0.2f);
+			Assert.True (goButtonGO.activeSelf);
+			Assert.Same (GameObject.Find ("Back0").transform.parent, House.instanceTF.parent);
+			GameManager.StartGame (false);
+			for (int i = 0; i < 200 && GameManager.isInGame; i++)
+				EngineLoop.Run (1f);
+			Assert.False (GameManager.isInGame);
+			Assert.True (Scene.whaleWorld.starCount > 0);
+			WorldManager.GoHome ();
+			Assert.False (goButtonGO.activeSelf);
+		}
 	}
 
 	[Fact]

@@ -21,6 +21,13 @@ public class DungeonWorldController : WorldController {
         MapGenerator.StartGenerate(mapId, percentage);
     }
 
+    /// <summary>
+    /// Records the run: any star is a success, which pays the mission's rewards.
+    /// </summary>
+    public override void OnPreEndGame() {
+        MissionManager.SetMissionComplete(starCount > 0);
+    }
+
     public override void OnPostEndGame() {
         MissionManager.ClearMissionToHome();
     }

@@ -20,13 +20,16 @@ public class House : MonoBehaviour
 	public int hp { get; private set; }
 	public int maxHp { get { return _maxHp; } }
 
-	private void Awake()
+	/// <summary>
+	/// A house shown again (the whale's, a static map's) takes the instance back at full hit points.
+	/// </summary>
+	private void OnEnable()
 	{
 		instance = this;
 		hp = _maxHp;
 	}
 
-	private void OnDestroy()
+	private void OnDisable()
 	{
 		if (instance == this) {
 			instance = null;

@@ -3,8 +3,8 @@ using UnityEngine;
 using UnityEngine.Events;
 
 /// <summary>
-/// A hand-built map prefab: its id, where its path starts, its size and number of path steps.
-/// Its blocks take no card taps (see UIClickDetection).
+/// A hand-built map prefab: its id, where its path starts, its size, number of path steps and
+/// enemy route. Its blocks take no card taps (see UIClickDetection).
 /// </summary>
 public class StaticMap : MonoBehaviour {
     #region Variables
@@ -13,6 +13,10 @@ public class StaticMap : MonoBehaviour {
     public int width;
     public int length;
     public int totalStep;
+    /// <summary>
+    /// The route from startPos to beside the house, in world positions as startPos.
+    /// </summary>
+    public List<Vector3> waypoints = new List<Vector3>();
 
     private static List<StaticMap> _activeMaps = new List<StaticMap>();
     #endregion //Variables
@@ -23,10 +27,13 @@ public class StaticMap : MonoBehaviour {
 
     #region Constructors
     /// <summary>
-    /// A built copy announces its path start, so the enemy portal moves there.
+    /// A built copy hands its route (it has no second one) to WaypointManager and announces its
+    /// path start, so the enemy portal moves there.
     /// </summary>
     private void OnEnable() {
         _activeMaps.Add(this);
+        WaypointManager.Init();
+        WaypointManager.AddWaypoints(0, waypoints, false);
         if (newStartingPathGeneratedEvent != null) newStartingPathGeneratedEvent(startPos);
     }
 
