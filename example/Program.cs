@@ -77,8 +77,11 @@ public static class Program
 	{
 		WorldController worldController = WorldManager.currentWorldController;
 		Transform landHolderTF = MapGeneratorController.landHolderTF;
-		string world = worldController == null ? "No world" : string.Format ("{0} world, map {1} built: {2} blocks",
-			worldController.worldType, worldController.mapId, landHolderTF != null ? landHolderTF.childCount : 0);
+		// A static map is built from its prefab, outside the generated land.
+		StaticMap staticMap = UnityEngine.Object.FindObjectOfType<StaticMap> ();
+		string world = worldController == null ? "No world" : string.Format ("{0} world, {1}map {2} built: {3} blocks",
+			worldController.worldType, staticMap != null ? "static " : "", worldController.mapId,
+			staticMap != null ? staticMap.width * staticMap.length : landHolderTF != null ? landHolderTF.childCount : 0);
 		if (world != _lastWorld)
 			Console.WriteLine (world);
 		_lastWorld = world;
