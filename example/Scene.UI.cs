@@ -48,13 +48,20 @@ public static partial class Scene
 		Set (loading, "_label", Node (loadingPanelGO, "Label").AddComponent<UILabel> ());
 		Button (loadingPanelGO, "CancelButton", loading.OnCancelClick);
 
-		// Main menu with the start button
+		// Main menu with the start button, the locked map's unlock buttons and the energy
 		GameObject menuGO = Node (uiRoot, "MainMenu");
 		Set (menuGO.AddComponent<UIMainMenu> (), "_sidePanelGO", Node (menuGO, "SidePanel"));
 		GameObject startGO = Node (menuGO, "StartButtons");
 		UIStartButtons startButtons = startGO.AddComponent<UIStartButtons> ();
 		Set (startButtons, "_startButtonGO", Button (startGO, "StartButton", startButtons.OnStartClick).gameObject);
-		Set (startButtons, "_lockedGO", Node (startGO, "Locked"));
+		GameObject lockedGO = Node (startGO, "Locked");
+		Set (startButtons, "_lockedGO", lockedGO);
+		Button (lockedGO, "UnlockWithCurrencyButton", HometownManager.UnlockMapWithCurrency);
+		Button (lockedGO, "UnlockWithVideoRewardButton", HometownManager.UnlockMapWithVideoReward);
+		GameObject energyGO = Node (menuGO, "Energy");
+		UIEnergy energy = energyGO.AddComponent<UIEnergy> ();
+		Set (energy, "_energyLabel", Node (energyGO, "Count").AddComponent<UILabel> ());
+		Set (energy, "_timerLabel", Node (energyGO, "Timer").AddComponent<UILabel> ());
 		Button (menuGO, "CardDeckButton", UICardDeck.ShowCardDeck);
 		Button (menuGO, "MissionsButton", () => MissionManager.ToggleSelectMission (true));
 		Button (menuGO, "AlmanacButton", () => EnemyAlmanacManager.ToggleUI (true));

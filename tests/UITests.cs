@@ -82,12 +82,14 @@ public class UITests : GameTest
 	public void J19_DemoMapEndGoesToMainMenuWithLogo ()
 	{
 		Fresh ();
-		PlayerPrefs.SetInt ("MAP_TUTORIAL1", 1);
-		StartGame ();
+		HometownManager.UnlockMapTo (2);
+		WorldManager.GoToDemo ();
+		GameManager.StartGame (false);
 		Transform holder = GameObject.Find ("UI Root/Camera/Holder").transform;
 		Assert.Equal (0, holder.childCount);
 		GameObject overlay = GameObject.Find ("UI Root/Fader").transform.Find ("Overlay").gameObject;
 
+		IntroManager.EndGame ();
 		Object.FindObjectOfType<DemoMapEventHelper> ().CallDemoMapEndGame ();
 		EngineLoop.Run (0.5f);
 		Assert.True (overlay.activeInHierarchy);
@@ -98,6 +100,9 @@ public class UITests : GameTest
 		Assert.True (StateManager.Compare (State.MainMenu));
 		Assert.True (GameObject.Find ("UI Root/MainMenu").activeInHierarchy);
 		Assert.False (overlay.activeInHierarchy);
+		// Back on the latest map, not on the demo's map 0
+		Assert.Equal (2, Scene.hometownWorld.mapId);
+		Assert.NotNull (GameObject.Find ("UI Root/MainMenu/StartButtons/StartButton"));
 	}
 
 	[Fact]

@@ -107,25 +107,40 @@ public class WorldsTests : GameTest
 		Assert.Equal (new[] { 11, 12, 13, 14, 15 }, CalriRio.PlayerPrefsX.GetIntArray ("MapUnlockIds"));
 	}
 
+	const string LOCKED = "UI Root/MainMenu/StartButtons/Locked/";
+
+	static void Click (string path)
+	{
+		GameObject.Find (path).SendMessage ("OnClick");
+		EngineLoop.Run (0.5f);
+	}
+
 	[Fact]
-	public void J3_UnlockMapWithCurrency_NeedsEnoughGems ()
+	public void J3_LockedPanelPaysTheBatchWithAVideoOrEnoughGems ()
 	{
 		Fresh ();
 		HometownManager.UnlockMapTo (11);
 		HometownManager.CheckStarCount (1);
 		HometownManager.SetUnlockingNewMap ();
-		Assert.Equal (0, CurrencyManager.gemCount);
-
-		HometownManager.UnlockMapWithCurrency ();
-		Assert.Equal (CalriRio.MessageFormat.QuickShop, CalriRio.Message.current.format);
-		Assert.False (HometownManager.IsMapUnlocked (12));
-
-		CurrencyManager.AddGems (100);
-		HometownManager.UnlockMapWithCurrency ();
-		Assert.Equal (80, CurrencyManager.gemCount);
+		HometownManager.GoToMap (12);
+		Click (LOCKED + "UnlockWithVideoRewardButton");
 		for (int id = 12; id <= 16; id++)
 			Assert.True (HometownManager.IsMapUnlocked (id));
+		Assert.NotNull (GameObject.Find ("UI Root/MainMenu/StartButtons/StartButton"));
+
+		HometownManager.SetUnlockingNewMap ();
+		HometownManager.GoToMap (17);
+		CurrencyManager.AddGems (20);
+		Click (LOCKED + "UnlockWithCurrencyButton");
+		Assert.Equal (0, CurrencyManager.gemCount);
+		Assert.True (HometownManager.IsMapUnlocked (21));
 		Assert.Equal (TimeSpan.Zero, HometownManager.GetMapUnlockTimeSpan ());
+
+		HometownManager.SetUnlockingNewMap ();
+		HometownManager.GoToMap (22);
+		Click (LOCKED + "UnlockWithCurrencyButton");
+		Assert.Equal (CalriRio.MessageFormat.QuickShop, CalriRio.Message.current.format);
+		Assert.False (HometownManager.IsMapUnlocked (22));
 	}
 
 	[Fact]
@@ -235,6 +250,13 @@ public class WorldsTests : GameTest
 		Assert.False (EnergyManager.ConsumeEnergy (1));
 		EnergyManager.DoAddEnergy (2);
 		Assert.Equal (2, PlayerPrefs.GetInt ("EnergyCount"));
+
+		// While the game runs: the menu's energy view grants the point when it falls due
+		Scene.Set (Scene.energyManager, "_regenDateTime", DateTimeUtils.Now ());
+		EngineLoop.Run (1f);
+		Assert.Equal (3, EnergyManager.energyCount);
+		Assert.Equal ("3/10", GameObject.Find ("UI Root/MainMenu/Energy/Count").GetComponent<UILabel> ().text);
+		Assert.StartsWith ("0:09:5", GameObject.Find ("UI Root/MainMenu/Energy/Timer").GetComponent<UILabel> ().text);
 
 		List<BaseItem> shop = null;
 		UnityAction<bool, List<BaseItem>> onShop = (show, items) => shop = items;

@@ -92,6 +92,8 @@ public static class IntroManager {
             Resources.Load<GameObject>("Logo")
         );
 		UIInGame.DoToggle(false);
+		// The demo left map 0 as current; the menu comes back on the player's latest map.
+		HometownManager.SetCurrentMapIdToLatest();
 		GameManager.BackToMainMenu();
 	}
 	#endregion
