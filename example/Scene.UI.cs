@@ -101,9 +101,11 @@ public static partial class Scene
 
 		// Missions: the list, then the details panel
 		GameObject missionsGO = Node (uiRoot, "Missions");
-		UIMissions missions = ScrollList<UIMissions> (missionsGO, missionsGO, missionSlotPrefab);
+		GameObject missionsPanelGO = Node (missionsGO, "Panel");
+		UIMissions missions = ScrollList<UIMissions> (missionsGO, missionsPanelGO, missionSlotPrefab);
+		Set (missions, "_panelGO", missionsPanelGO);
 		Set (missions, "_upcomingMissionPrefab", upcomingMissionSlotPrefab);
-		Button (missionsGO, "BackButton", missions.OnBackClick);
+		Button (missionsPanelGO, "BackButton", missions.OnBackClick);
 		GameObject detailsGO = Node (uiRoot, "MissionDetails");
 		UIMissionDetails details = detailsGO.AddComponent<UIMissionDetails> ();
 		GameObject detailsPanelGO = Node (detailsGO, "Panel", false);
@@ -128,7 +130,7 @@ public static partial class Scene
 		// Shown by their managers' events; their Awake has subscribed them.
 		UIInGame.DoToggle (false);
 		clickGO.SetActive (false);
-		missionsGO.SetActive (false);
+		missionsPanelGO.SetActive (false);
 
 		BuildTutorials ();
 	}

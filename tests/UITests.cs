@@ -187,11 +187,11 @@ public class UITests : GameTest
 	[Fact]
 	public void J10_MissionScreenShowsEntriesAndAcceptGoesToDungeon ()
 	{
-		Fresh ();
 		// One timer ran out while away: a ready mission beside a countdown.
 		DateTimeUtils.SetPlayerPrefsX ("UpcomingMissionsDateTime", new[] { DateTimeUtils.Now ().AddSeconds (-10), DateTimeUtils.Now ().AddHours (6) });
+		Fresh ();
 		Click ("UI Root/MainMenu/MissionsButton");
-		Transform grid = GameObject.Find ("UI Root/Missions/ScrollView/Grid").transform;
+		Transform grid = GameObject.Find ("UI Root/Missions/Panel/ScrollView/Grid").transform;
 		Assert.Equal (2, grid.childCount);
 		Assert.NotEqual (grid.GetChild (0).localPosition, grid.GetChild (1).localPosition);
 		Assert.NotNull (grid.GetComponentInChildren<UIUpcomingMissionSlot> ());
@@ -201,7 +201,7 @@ public class UITests : GameTest
 		slot.SendMessage ("OnClick");
 		Assert.True (MissionManager.onMission);
 		Assert.Equal (WorldType.Dungeon, WorldManager.currentWorldType);
-		Assert.False (GameObject.Find ("UI Root/Missions") != null);
+		Assert.False (GameObject.Find ("UI Root/Missions/Panel") != null);
 		Assert.True (GameObject.Find ("UI Root/MissionDetails/Panel").activeInHierarchy);
 	}
 }

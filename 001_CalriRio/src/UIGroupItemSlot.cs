@@ -9,6 +9,11 @@ public class UIGroupItemSlot : MonoBehaviour
 	[SerializeField] protected UIGrid _grid;
 	[SerializeField] protected GameObject _slotPrefab;
 	[SerializeField] protected UIScrollView _scrollView;
+	/// <summary>
+	/// What Toggle shows and hides: the list itself stays active, so it can reposition its grid
+	/// while hidden.
+	/// </summary>
+	[SerializeField] protected GameObject _panelGO;
 
 	protected virtual void Init(List<BaseItem> items, bool resetView)
 	{
@@ -41,7 +46,7 @@ public class UIGroupItemSlot : MonoBehaviour
 
 	protected virtual void Toggle(bool isShown = true)
 	{
-		gameObject.SetActive(isShown);
+		_panelGO.SetActive(isShown);
 	}
 
 	/// <summary>
