@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// UI part of the scene: the NGUI root and camera (its Holder takes the logo), fader, floating
 /// texts, loading overlay, main menu with the start button, battle screen with its card decks and
-/// tap catcher, world Go button, card deck, mission and almanac screens; and the tutorial steps
+/// tap catcher, world Go button, card deck, mission, almanac and shop screens; and the tutorial steps
 /// with their hints. Screens are shown and hidden by their managers' events.
 /// </summary>
 public static partial class Scene
@@ -125,6 +125,11 @@ public static partial class Scene
 		}
 		Button (almanacPanelGO, "CloseButton", () => EnemyAlmanacManager.ToggleUI (false));
 
+		// Shops: the currency shop (a state of its own) and the energy shop over the main menu
+		GameObject shopSlotPrefab = PrefabWith<UIShopSlot> ("ShopSlot");
+		ShopScreen<UICurrencyShop> ("Shop", shopSlotPrefab);
+		Button (ShopScreen<UIEnergyShop> ("EnergyShop", shopSlotPrefab), "AskFriendButton", EnergyManager.AskFriendForEnergy);
+
 		uiRoot.SetActive (true);
 
 		// Shown by their managers' events; their Awake has subscribed them.
@@ -181,6 +186,19 @@ public static partial class Scene
 		hintGO.AddComponent<TutorialLandSlotClick> ().tutorialInstance = hint;
 		EventDelegate.Add (hintGO.AddComponent<UIButton> ().onClick, () => hintGO.SendMessage ("OnMouseDown"));
 		Set (validation, "_hintGO", hintGO);
+	}
+
+	/// <summary>
+	/// A shop screen: its hidden panel with the scroll list of shop slots and the Back button.
+	/// </summary>
+	static GameObject ShopScreen<T> (string name, GameObject slotPrefab) where T : UIGroupItemSlot
+	{
+		GameObject go = Node (uiRoot, name);
+		GameObject panelGO = Node (go, "Panel", false);
+		T list = ScrollList<T> (go, panelGO, slotPrefab);
+		Set (list, "_panelGO", panelGO);
+		Button (panelGO, "BackButton", list.OnBackClick);
+		return panelGO;
 	}
 
 	static void BuildUIPrefabs ()

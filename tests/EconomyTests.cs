@@ -34,23 +34,46 @@ public class EconomyTests : GameTest
 		Assert.NotNull (CardDatabase.GetDatasByRank (1) [0].towerPrefab);
 	}
 
+	const string SHOP = "UI Root/Shop/Panel/";
+	const string SHOP_GRID = SHOP + "ScrollView/Grid";
+
 	[Fact]
-	public void J11_ShopPaysWithGemsAndRewardedVideo ()
+	public void J11_CurrencyShopScreenSellsAndGoesBack ()
 	{
 		Scene.Build ();
 		EngineLoop.Run (0.5f);
-		CurrencyManager.AddGems (10);
-		ShopItem pack = ShopRow ("500Coins");
-		bool failed = false;
-		ShopManager.CheckBuyShop (pack, () => ShopManager.ApplyPurchase (pack), () => failed = true);
-		Assert.False (failed);
-		Assert.Equal (500, CurrencyManager.coinCount);
-		Assert.Equal (5, CurrencyManager.gemCount);
+		// A map under construction, and no gems to pay for it: the quick shop opens the shop
+		HometownManager.UnlockMapTo (11);
+		HometownManager.CheckStarCount (1);
+		HometownManager.SetUnlockingNewMap ();
+		HometownManager.GoToMap (12);
+		Click ("UI Root/MainMenu/StartButtons/Locked/UnlockWithCurrencyButton");
+		Assert.True (StateManager.Compare (State.Shop));
+		Assert.Null (GameObject.Find ("UI Root/MainMenu"));
+		List<string> names = new List<string> ();
+		foreach (Transform slot in GameObject.Find (SHOP_GRID).transform)
+			names.Add (slot.name);
+		Assert.Equal (new[] { "500Coins", "3000Coins", "FreeCoins", "CoinPack", "30Gems", "FreeGems" }, names);
 
-		ShopItem freeCoins = ShopRow ("FreeCoins");
-		ShopManager.CheckBuyShop (freeCoins, () => ShopManager.ApplyPurchase (freeCoins));
+		Click (SHOP_GRID + "/FreeGems");
 		EngineLoop.Run (1f);
-		Assert.Equal (600, CurrencyManager.coinCount);
+		Assert.Equal (2, CurrencyManager.gemCount);
+		Click (SHOP_GRID + "/30Gems");
+		Assert.Equal (2, CurrencyManager.gemCount);
+		Click (SHOP + "BackButton");
+		Assert.True (StateManager.Compare (State.MainMenu));
+		Assert.True (GameObject.Find ("UI Root/MainMenu/StartButtons/Locked").activeInHierarchy);
+
+		CurrencyManager.AddGems (23);
+		Click ("UI Root/MainMenu/StartButtons/Locked/UnlockWithCurrencyButton");
+		Assert.True (HometownManager.IsMapUnlocked (12));
+
+		// Opened again, it lists each row once and spends gems on coins
+		ShopManager.ShowCurrencyShop ();
+		Click (SHOP_GRID + "/500Coins");
+		Assert.Equal (6, GameObject.Find (SHOP_GRID).transform.childCount);
+		Assert.Equal (500, CurrencyManager.coinCount);
+		Assert.Equal (0, CurrencyManager.gemCount);
 	}
 
 	[Fact]

@@ -108,6 +108,7 @@ public class WorldsTests : GameTest
 	}
 
 	const string LOCKED = "UI Root/MainMenu/StartButtons/Locked/";
+	const string ENERGY_SHOP = "UI Root/EnergyShop/Panel/";
 
 	static void Click (string path)
 	{
@@ -279,8 +280,14 @@ public class WorldsTests : GameTest
 		Assert.True (EnergyManager.ConsumeEnergy (5));
 		Assert.Equal (0, EnergyManager.energyCount);
 		Assert.False (EnergyManager.ConsumeEnergy (1));
-		EnergyManager.DoAddEnergy (2);
+		// Start without energy opens the energy shop over the menu; its video adds two
+		Click ("UI Root/MainMenu/StartButtons/StartButton");
+		Assert.Equal (3, GameObject.Find (ENERGY_SHOP + "ScrollView/Grid").transform.childCount);
+		Click (ENERGY_SHOP + "ScrollView/Grid/VideoRewardEnergy");
 		Assert.Equal (2, PlayerPrefs.GetInt ("EnergyCount"));
+		Click (ENERGY_SHOP + "BackButton");
+		Assert.Null (GameObject.Find ("UI Root/EnergyShop/Panel"));
+		Assert.True (GameObject.Find ("UI Root/MainMenu/StartButtons/StartButton").activeInHierarchy);
 
 		// While the game runs: the menu's energy view grants the point when it falls due
 		Scene.Set (Scene.energyManager, "_regenDateTime", DateTimeUtils.Now ());
@@ -288,13 +295,6 @@ public class WorldsTests : GameTest
 		Assert.Equal (3, EnergyManager.energyCount);
 		Assert.Equal ("3/10", GameObject.Find ("UI Root/MainMenu/Energy/Count").GetComponent<UILabel> ().text);
 		Assert.StartsWith ("0:09:5", GameObject.Find ("UI Root/MainMenu/Energy/Timer").GetComponent<UILabel> ().text);
-
-		List<BaseItem> shop = null;
-		UnityAction<bool, List<BaseItem>> onShop = (show, items) => shop = items;
-		EnergyManager.energyShopToggledEvent += onShop;
-		EnergyManager.ToggleShopUI (true);
-		EnergyManager.energyShopToggledEvent -= onShop;
-		Assert.Equal (3, shop.Count);
 	}
 
 	[Fact]

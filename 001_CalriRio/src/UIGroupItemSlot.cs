@@ -15,8 +15,12 @@ public class UIGroupItemSlot : MonoBehaviour
 	/// </summary>
 	[SerializeField] protected GameObject _panelGO;
 
+	/// <summary>
+	/// Replaces the slots with one per item.
+	/// </summary>
 	protected virtual void Init(List<BaseItem> items, bool resetView)
 	{
+		NGUITools.DestroyChildren(_grid.transform);
 		for (int i = 0, len = items.Count; i < len; ++i)
 		{
 			GameObject go = NGUITools.AddChild(_grid.gameObject, _slotPrefab);
