@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// The battle screen: shown while a game runs, with one card slot per battle-deck card in the
-/// deck that fits the tapped block; that deck shows only the cards that fit the block.
+/// The battle screen: shown while a game runs, with one card slot per battle-deck card; a tapped
+/// block shows the deck of its kind with only the cards that fit it.
 /// </summary>
 public class UIInGame : UIBase
 {

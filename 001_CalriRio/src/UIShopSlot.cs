@@ -1,5 +1,3 @@
-using UnityEngine;
-
 /// <summary>
 /// One item of a shop list, named after its row; a click buys it and grants it once paid.
 /// </summary>
