@@ -39,8 +39,17 @@ public class AdsTests : GameTest
 		for (int i = 0; i < 2; i++) {
 			GameManager.StartGame (false);
 			GameManager.EndGame ();
-			EngineLoop.Run (1.5f);
+			bool adOn = false, muted = false;
+			for (int frame = 0; frame < 30; frame++) {
+				EngineLoop.RunFrame (0.05f);
+				adOn |= AdsManager.isInterstitialAdOn;
+				muted |= SettingManager.isMusicMuted;
+			}
 			Assert.Equal (shown + 1, HZInterstitialAd.showCount);
+			// The shown ad is known to be on and mutes the music while it plays; both end with it.
+			Assert.Equal (i == 0, adOn);
+			Assert.Equal (i == 0, muted);
+			Assert.False (AdsManager.isInterstitialAdOn || SettingManager.isMusicMuted);
 		}
 
 		AdsManager.RemoveAds ();

@@ -201,6 +201,15 @@ public class CombatTests : GameTest
 		slot.SendMessage ("OnClick");
 		Assert.Equal (coins, CoinSystem.count);
 		Assert.True (side.IsLandAvailable ());
+
+		// A preview that a reset took away is not built by the next click on the card
+		ClickDetection free = Tap (FreeTopBlock ());
+		slot.SendMessage ("OnClick");
+		EngineLoop.Run (0.2f);
+		UIClickDetection.ToggleAllowClick (true);
+		slot.SendMessage ("OnClick");
+		Assert.Equal (coins, CoinSystem.count);
+		Assert.True (free.IsLandAvailable ());
 	}
 
 	[Fact]

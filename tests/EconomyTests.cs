@@ -169,7 +169,9 @@ public class EconomyTests : GameTest
 		Assert.Equal (DatabaseManager.GetDatas<EnemyData> ().FindAll (e => e.visibleInAlmanc).Count, grid.childCount);
 
 		EnemyData orc = EnemyDatabase.GetData (3);
-		Array.Find (grid.GetComponentsInChildren<UIEnemyAlmanacSlot> (), slot => slot.name.EndsWith ("003")).SendMessage ("OnClick");
+		UIEnemyAlmanacSlot orcSlot = Array.Find (grid.GetComponentsInChildren<UIEnemyAlmanacSlot> (), slot => slot.name.EndsWith ("003"));
+		Assert.True (orcSlot.transform.Find ("LockMask").gameObject.activeSelf);	// not seen yet
+		orcSlot.SendMessage ("OnClick");
 		Assert.Equal (orc.attackPower.ToString (), GameObject.Find ("UI Root/EnemyAlmanac/Panel/Attack").GetComponent<UILabel> ().text);
 		Assert.Equal (orc.maxHP.ToString (), GameObject.Find ("UI Root/EnemyAlmanac/Panel/Hp").GetComponent<UILabel> ().text);
 

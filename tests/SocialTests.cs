@@ -184,6 +184,17 @@ public class SocialTests : GameTest
 	}
 
 	[Fact]
+	public void J17_SquareCameraIsSquareOnAWideScreen ()
+	{
+		GameObject go = new GameObject ("SquareCamera");
+		go.SetActive (false);
+		Camera camera = go.AddComponent<Camera> ();
+		Scene.Set (go.AddComponent<ScreenshotCamera> (), "_isSquare", true);
+		go.SetActive (true);
+		Assert.Equal (Screen.width * camera.rect.width, Screen.height * camera.rect.height, 2);
+	}
+
+	[Fact]
 	public void J15_KTPlayRewardsPayAndGameFollows ()
 	{
 		Fresh ();

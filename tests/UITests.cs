@@ -182,6 +182,9 @@ public class UITests : GameTest
 			scriptGO.AddComponent (type);
 		}
 		EngineLoop.Run (1f);
+		// homing flies at its speed toward the house
+		Rigidbody homingBody = GameObject.Find ("homing").GetComponent<Rigidbody> ();
+		Assert.Equal (5f, homingBody.velocity.magnitude, 3);
 	}
 
 	[Fact]

@@ -158,8 +158,9 @@ using Firebase;
 					SettingManager.SetMusic();
 				}
 			};
-            // The listener is registered before the first fetch in CacheAds.
+            // The listener is registered for both ad kinds before the first fetch in CacheAds.
             Heyzap.HZIncentivizedAd.SetDisplayListener(listener);
+            Heyzap.HZInterstitialAd.SetDisplayListener(listener.Invoke);
 	        CacheAds();
         }
 

@@ -7,7 +7,7 @@ public class ConsumableTutorialValidation : StaticMapTutorialValidation
 		var meteorCard = ConsumableManager.GetConsumableItem(ConsumableType.Meteor);
 		
 		if (meteorCard == null)
-			meteorCard = new ConsumableItem(ConsumableDatabase.GetData(3), 1);
+			meteorCard = new ConsumableItem(ConsumableDatabase.GetData(3), 0);
 		
 		// Adds one meteor only when the held amount is zero or less.
 		if (meteorCard.amount > 0) return;

@@ -48,6 +48,7 @@ public class DifficultyGenerator {
             }
 
             EnemyData selectedEnemyData = ChooseEnemy(diffSeed, dif);
+            if (selectedEnemyData == null) continue;
 
             EnemyWaveData enemies = new EnemyWaveData();
             enemies.enemyData = selectedEnemyData;

@@ -79,7 +79,7 @@ public static class GiftManager {
 		} 
 
 		#if NOVIDEO
-		else if (CHANCE_RESOURCE >= random){
+		else if (CHANCE_RESOURCE + CHANCE_RARE_CARD >= random){
 		#else
 		else if (CHANCE_RESOURCE + CHANCE_RARE_CARD >= random){
 		#endif
@@ -93,7 +93,7 @@ public static class GiftManager {
 			giftItem = new ResourceItem(ResourceDatabase.GetData(resourceType), RESOURCE_AMOUNT);
 		}
 		#if NOVIDEO
-		else if ( CHANCE_CONSUMABLE >= random ) {
+		else if ( CHANCE_CONSUMABLE + CHANCE_RESOURCE + CHANCE_RARE_CARD >= random ) {
 		#else
 		else if ( CHANCE_CONSUMABLE + CHANCE_RESOURCE + CHANCE_RARE_CARD>= random ) {
 		#endif
@@ -107,7 +107,7 @@ public static class GiftManager {
 			giftItem = new ConsumableItem(ConsumableDatabase.GetData(type), CONSUMABLE_AMOUNT);
 		}
 		#if NOVIDEO
-		else if ( CHANCE_GEM >= random ) {
+		else if ( CHANCE_GEM + CHANCE_CONSUMABLE + CHANCE_RESOURCE + CHANCE_RARE_CARD >= random ) {
 		#else
 		else if ( CHANCE_GEM + CHANCE_CONSUMABLE + CHANCE_RESOURCE + CHANCE_RARE_CARD >= random ) {
 		#endif

@@ -34,7 +34,7 @@ public class GrowingPumpkin : WeaponWithMultipleToggle
 	private void OnTowerDespawned(Tower despawningTower)
 	{
 		// Only this pumpkin's own tower stops its animation.
-		if(_myTower == despawningTower) {
+		if(_myTower == despawningTower && _myAnim != null) {
 			_myAnim.Stop();
 		}
 	}

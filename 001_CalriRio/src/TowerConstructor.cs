@@ -237,6 +237,7 @@ public class TowerConstructor : Singleton<TowerConstructor>
 		if(_previewTowerGO != null && _previewTowerGO.activeSelf) {
 			TowerGenerator.Despawn(_previewTowerGO.transform);
 		}
+		_previewTowerGO = null;
 
 		if(_currentIndecatorGO != null) {
 			_currentIndecatorGO.transform.SetParent(s_InstanceTF);

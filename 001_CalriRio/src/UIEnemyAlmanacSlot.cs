@@ -97,6 +97,6 @@ public class UIEnemyAlmanacSlot : UISlot
         {
             return;
         }
-        _lockMaskGO.SetActive(false);
+        _lockMaskGO.SetActive(!isUnlock);
     }
 }

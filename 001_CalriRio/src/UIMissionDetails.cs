@@ -29,7 +29,7 @@ public class UIMissionDetails : UIMissionSlot
 
 		MissionData data = mission.data;
 
-		_missionNameLabel.text	= data.name;
+		_missionNameLabel.text	= LocalizeUtils.Localize(TermCategory.Mission, data.name);
 		
 		SetIcon(data);
 

@@ -19,6 +19,8 @@ public class WeaponGroundPlaceableChecker : WeaponPlaceableChecker
 	{
 		// The cast runs one frame after Init, after the material is reset to the enable one.
 		yield return null;
+		// A spot blocked in the meantime keeps its disable material.
+		if (!enabled) yield break;
 		
 		_renderer.material = _enableMat;
 		_renderer.enabled = true;

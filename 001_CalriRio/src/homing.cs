@@ -7,14 +7,14 @@ public class homing : MonoBehaviour
     [SerializeField] public float speed = 5f;
     [SerializeField] public float rotatingspeed = 200f;
 
-    void start()
+    void Start()
     {
         target = GameObject.FindGameObjectWithTag("home");
         rb = GetComponent<Rigidbody>();
 
     }
 
-    void FixUpdate()
+    void FixedUpdate()
     {
         // Normalised, so speed alone sets the velocity's magnitude.
         Vector3 from = (House.instance.transform.position - transform.position).normalized;
