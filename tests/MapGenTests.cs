@@ -105,6 +105,46 @@ public class MapGenTests : GameTest
 	}
 
 	[Fact]
+	public void J4_SpiralMapsKeepTheirTerrainUnderTheRoute ()
+	{
+		Fresh ();
+		foreach (int mapId in new[] { 2, 8, 12 }) {
+			Generate (Scene.generatorSpiral, mapId, mapId);
+			string map = "spiral map " + mapId;
+			// Without gap rows every column of the map holds terrain blocks
+			List<Transform> terrain = LandBlocks ().Where (t => !t.name.EndsWith ("(Clone)") && !t.name.StartsWith ("BlockPath")).ToList ();
+			Assert.True (MapGenerator.currentWidth * MapGenerator.currentLength == terrain.Select (t => new Vector2 (t.position.x, t.position.z)).Distinct ().Count (), map);
+			// The route leaves the house down its column, each tile there on a block
+			foreach (Transform tile in LandBlocks ().Where (t => t.name.StartsWith ("BlockPath") && t.position.x == House.position.x - 0.5f
+				&& t.position.z < House.position.z && t.position.z > -MapGenerator.currentLength / 2f))
+				Assert.True (terrain.Any (t => t.position == tile.position + Vector3.down), map + " " + tile.position);
+		}
+	}
+
+	[Fact]
+	public void J4_RouteStartsOnTheMapEdgeWithItsTileOpenToIt ()
+	{
+		Fresh ();
+		for (int seed = 1; seed <= 20; seed++) {
+			Generate (Scene.generatorOriginal, 12, seed);
+			List<Vector3> route = WaypointManager.GetWaypoints (0);
+			float x = route [0].x + MapGenerator.currentWidth / 2f, z = route [0].z + MapGenerator.currentLength / 2f;
+			Vector3 offMap = x == 0 ? Vector3.left : x == MapGenerator.currentWidth - 1 ? Vector3.right : z == 0 ? Vector3.back : Vector3.forward;
+			Vector3 toNext = Vector3.Scale (route [1] - route [0], new Vector3 (1, 0, 1));
+			// The first tile opens off the map and towards the second point: a straight tile at 0 opens
+			// back and forward, a corner back and right
+			Transform tile = LandBlocks ().Single (t => t.name.StartsWith ("BlockPath") && FlatDistance (t.position, route [0]) < 0.01f);
+			Vector3 open = tile.rotation * (tile.name.StartsWith ("BlockPathCorner") ? Vector3.right : Vector3.forward), back = tile.rotation * Vector3.back;
+			Assert.True (open == offMap && back == toNext || open == toNext && back == offMap, "seed " + seed + " " + tile.name);
+		}
+		// The array walk stays on its grid wherever it is boxed in
+		for (int seed = 0; seed < 10; seed++) {
+			Random.InitState (seed);
+			Assert.NotNull (new MapArrayGenerator ().getIm ());
+		}
+	}
+
+	[Fact]
 	public void J4_StaticMapIsBuiltWithItsOwnRouteAndHouse ()
 	{
 		Fresh ();
@@ -155,7 +195,8 @@ public class MapGenTests : GameTest
 		GameObject linex2 = Prefab.Create ("Linex2");
 		linex2.AddComponent<FloatingLandsLinex2> ();
 		GadgetGenerator.SpawnGadget (linex2.transform, House.position);
-		Assert.Equal (3 * ((int)seaScale.z + 1), Lands ());
+		// One piece on each x side per step, none stacked on another
+		Assert.Equal (2 * ((int)seaScale.z + 1), Lands ());
 	}
 
 	[Fact]

@@ -20,7 +20,6 @@ public class FloatingLandsLinex2 : FloatingLandsX2
                 var num2 = -Mathf.CeilToInt(localScale.x / 2);
                 var gadgetPosition = new Vector3(num2 - posX, posY, num - posZ);
                 GadgetGenerator.SpawnGadget(tf, gadgetPosition);
-                GadgetGenerator.SpawnGadget(tf, gadgetPosition);
                 gadgetPosition.x = Mathf.Abs(gadgetPosition.x + 1f);
                 GadgetGenerator.SpawnGadget(tf, gadgetPosition);
             }

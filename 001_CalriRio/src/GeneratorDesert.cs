@@ -61,7 +61,7 @@ public class GeneratorDesert : Generator
                 // Ids with %4 == 1 get a height-0 cross through the middle band. For width 8 that
                 // is indices 3 to 5 on each axis. Other ids get a ramp i/slope+1, or a flat 3 when
                 // slope is 0.
-                if (currentMapIndex % 4 == 1 && ((i > width / 4 && i < width * 3 / 4) || (j > width / 4 && j < width * 3 / 4)))
+                if (currentMapIndex % 4 == 1 && ((i > width / 4 && i < width * 3 / 4) || (j > length / 4 && j < length * 3 / 4)))
                     terrain[i, j] = 0;
                 else if (currentMapIndex % 11 == 0)
                     terrain[i, j] = 0;
@@ -357,17 +357,17 @@ public class GeneratorDesert : Generator
             }
             else
             {
-                // For the spawn cell, the entry direction comes from the map edge it lies on, with
-                // down as the fallback.
+                // For the spawn cell, the direction into the map comes from the edge it lies on, with
+                // down (from the far edge) as the fallback.
                 if (current_x == 0)
                 {
                     pathVector = Vector2.right;
                 }
-                else if (current_x == width)
+                else if (current_x == width - 1)
                 {
                     pathVector = Vector2.left;
                 }
-                else if (current_y == length)
+                else if (current_y == 0)
                 {
                     pathVector = Vector2.up;
                 }

@@ -57,15 +57,16 @@ public class MapArrayGenerator {
 
     // directions: (0 - Left, 1 - Up, 2 - Right, 3 - Down)
     private int[] getHeuristics(Vector2 pos, int lastDirection) {
-        // Index order is Left, Up, Right, Down. Directions that leave the grid keep a score of 0.
-        int[] h = new int[] { 0, 0, 0, 0 };
+        // Index order is Left, Up, Right, Down. Directions that leave the grid keep a score of
+        // -1000, below any cell inside it.
+        int[] h = new int[] { -1000, -1000, -1000, -1000 };
         Vector2 left = new Vector2(pos.x - 1, pos.y);
         Vector2 up = new Vector2(pos.x, pos.y + 1);
         Vector2 right = new Vector2(pos.x + 1, pos.y);
         Vector2 down = new Vector2(pos.x, pos.y - 1);
 
         if(pos.x - 1 >= 0) {
-            h[0] += getHeuristicForPositionBasedOnNumSurroundings(left);
+            h[0] = getHeuristicForPositionBasedOnNumSurroundings(left);
             if(lastDirection == 0) {
                 // Going straight gets an extra 0 to 2 on top of the 15, which favours long
                 // straight runs.
@@ -75,21 +76,21 @@ public class MapArrayGenerator {
 
         // x indexes rows and y indexes columns, hence MAX_COLS for y and MAX_ROWS for x.
         if(pos.y + 1 < MAX_COLS) {
-            h[1] += getHeuristicForPositionBasedOnNumSurroundings(up);
+            h[1] = getHeuristicForPositionBasedOnNumSurroundings(up);
             if(lastDirection == 1) {
                 h[1] += UnityEngine.Random.Range(0, 3);
             }
         }
 
         if(pos.x + 1 < MAX_ROWS) {
-            h[2] += getHeuristicForPositionBasedOnNumSurroundings(right);
+            h[2] = getHeuristicForPositionBasedOnNumSurroundings(right);
             if(lastDirection == 2) {
                 h[2] += UnityEngine.Random.Range(0, 3);
             }
         }
 
         if(pos.y - 1 >= 0) {
-            h[3] += getHeuristicForPositionBasedOnNumSurroundings(down);
+            h[3] = getHeuristicForPositionBasedOnNumSurroundings(down);
             if(lastDirection == 3) {
                 h[3] += UnityEngine.Random.Range(0, 3);
             }

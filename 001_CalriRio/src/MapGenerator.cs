@@ -478,6 +478,8 @@ public abstract class MapGenerator : MonoBehaviour {
                     Vector3 position = new Vector3(x, height, z);
                     GameObject landBlock = SpawnObject(blockPrefab, position);
                     landBlock.name = blockPrefab.name + (_blockCount++).ToString("D3");
+                    // Land blocks use layer 12 and path tiles layer 13.
+                    landBlock.layer = 12;
 
                     spawnedBlockCount++;
                     // Below 0.8, lands stop at that share of the estimate, e.g. 20x20x10/2 = 2000
@@ -499,9 +501,6 @@ public abstract class MapGenerator : MonoBehaviour {
                             }
                         }
                     }
-
-                    // Land blocks use layer 12 and path tiles layer 13.
-                    landBlock.layer = 12;
                 }
             }
         }
@@ -562,12 +561,12 @@ public abstract class MapGenerator : MonoBehaviour {
                     isCorner = _pathPoints[i - 1].z != pathEndPoint.z && _pathPoints[i - 1].x != pathEndPoint.x;
                 }
             } else {
-                // The first point takes its direction from the map edge it lies on.
+                // The first point takes its direction into the map from the edge it lies on.
                 if(x == 0) {
                     direction = PathPoint.right;
-                } else if(x == _width) {
+                } else if(x == _width - 1) {
                     direction = PathPoint.left;
-                } else if(z == _length) {
+                } else if(z == 0) {
                     direction = PathPoint.forward;
                 } else {
                     direction = PathPoint.back;

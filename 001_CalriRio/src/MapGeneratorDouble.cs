@@ -234,7 +234,7 @@ public class MapGeneratorDouble : MapGenerator
             {
                 if (position.z + 5 >= _length)
                 {
-                    return Vector2.up * (position.z - 1);
+                    return Vector2.up * (_length - 1 - position.z);
                 }
                 return Vector2.up * (int)RandomUtils.Range(_randomSeed, 5, _length - position.z);
             }

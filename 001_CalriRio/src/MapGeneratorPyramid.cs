@@ -244,7 +244,7 @@ public class MapGeneratorPyramid : MapGenerator
         }
 
         // Props stay more than 1.5 times the prop size from the peak platform, e.g. size 3 gives
-        // 4.5.
-        return Vector3.Distance(position, _peakPropPlatformPosition) > (_peakPropSize / 2f) * 3;
+        // 4.5. Without a peak prop there is no platform to keep clear.
+        return _peakPropPrefab == null || Vector3.Distance(position, _peakPropPlatformPosition) > (_peakPropSize / 2f) * 3;
     }
 }

@@ -76,7 +76,7 @@ public class MapGeneratorSpiral : MapGenerator
                     }
                     if (_currentMapIndex % 17 == 12)
                     {
-                        if (x > _skipColumnIndex || z > _skipColumnIndex)
+                        if (_skipColumnIndex > 0 && (x > _skipColumnIndex || z > _skipColumnIndex))
                         {
                             SetTerrain(x, z, 0);
                             continue;
@@ -204,7 +204,7 @@ public class MapGeneratorSpiral : MapGenerator
 
     protected override bool ShouldSkipBlock(int x, int y, int z)
     {
-        return (x == _width / 2) && (z < _length / 2) && (y >= _housePlatformPosition.z - 2) || (_skipColumnIndex > 0 && (x % _skipColumnIndex == 0 || z % _skipColumnIndex == 0) && (y != _housePlatformPosition.y - 1));
+        return (x == _width / 2) && (z < _length / 2) && (y >= _housePlatformPosition.y - 2) || (_skipColumnIndex > 0 && (x % _skipColumnIndex == 0 || z % _skipColumnIndex == 0) && (y != _housePlatformPosition.y - 1));
     }
     protected override void GeneratePaths() { }
 }
