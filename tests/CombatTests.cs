@@ -324,6 +324,11 @@ public class CombatTests : GameTest
 			Assert.Equal (EnemyData.EnemyType.Air, spawn.Key.data.enemyType);
 			Assert.InRange (new Vector2 (spawn.Value.x, spawn.Value.z).magnitude, 25f, 35f);
 		}
+
+		// A zeppelin spawned below the house first rises to two above it
+		Enemy zeppelin = EnemyGenerator.SpawnEnemy (DatabaseManager.GetDataByPredicate<EnemyData> (e => e.name == "Zeppelin"), new Vector3 (30f, -5f, 0f));
+		EngineLoop.Run (2f);
+		Assert.InRange (zeppelin.transform.position.y, House.position.y + 1.9f, House.position.y + 2.01f);
 	}
 
 	static object FieldValue (object target, string field)

@@ -185,6 +185,27 @@ public class UITests : GameTest
 	}
 
 	[Fact]
+	public void J21_ARToggleTellsItsListenersAndTapsGoThroughTheMainCamera ()
+	{
+		Fresh ();
+		var toggles = new System.Collections.Generic.List<bool> ();
+		UnityEngine.Events.UnityAction<bool> onToggled = on => toggles.Add (on);
+		ARKitManager.arToggledEvent += onToggled;
+		try {
+			ARKitManager.ToggleAR (true);
+			// No AR manager is in the scene: a tap on a block takes the main camera's ray
+			Collider block = GameObject.Find ("BlockTop004").GetComponent<Collider> ();
+			UIClickDetection.TriggerClick (Camera.main.WorldToScreenPoint (block.bounds.center), false);
+			Assert.Same (block.gameObject, ClickDetection.lastHitClickDetection.gameObject);
+			ARKitManager.ToggleAR (false);
+		} finally {
+			ARKitManager.arToggledEvent -= onToggled;
+			ARKitManager.ToggleAR (false, false);
+		}
+		Assert.Equal (new[] { true, false }, toggles);
+	}
+
+	[Fact]
 	public void J10_MissionScreenShowsEntriesAndAcceptGoesToDungeon ()
 	{
 		// One timer ran out while away: a ready mission beside a countdown.

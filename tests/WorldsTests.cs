@@ -244,6 +244,10 @@ public class WorldsTests : GameTest
 		Fresh ();
 		WorldManager.GoToWorld (WorldType.Whale);
 		EngineLoop.Run (0.2f);
+		// A new player opens the whale world on map 1, unlocked and reached
+		Assert.Equal (1, Scene.whaleWorld.mapId);
+		Assert.True (Scene.whaleWorld.IsMapUnlocked (1));
+		Assert.Equal (WorldDatabase.GetData (WorldType.Whale).requiredStars, Scene.whaleWorld.GetStarCount (1));
 		Vector3 top = GameObject.Find ("Back0").transform.position + Vector3.up * 0.5f;
 		PlayerPrefs.SetString ("TestTowers", string.Format (System.Globalization.CultureInfo.InvariantCulture, "1,{0},{1},{2}", top.x, top.y, top.z));
 		Tower.LoadAllTowers ("TestTowers", null);

@@ -68,10 +68,10 @@ public class ARKitManager : Singleton<ARKitManager>
     public static event UnityAction< ARState > stateChangedEvent;
 
     /// <summary>
-    /// Falls back to Camera.main when the instance exists but no AR camera is assigned.
+    /// Falls back to Camera.main when no instance exists or no AR camera is assigned.
     /// </summary>
     public static Camera camera { get {
-            if ( s_InstanceExists && s_Instance._arCamera == null ) {
+            if ( !s_InstanceExists || s_Instance._arCamera == null ) {
                 return Camera.main;
             }
 
@@ -151,7 +151,7 @@ public class ARKitManager : Singleton<ARKitManager>
                 if ( Physics.Raycast( _arCamera.ScreenPointToRay( v2 ), out hitInfo ) ) {
                     Transform meshTF = hitInfo.transform;
                     // The hit mesh is a child; its parent must carry the ARPlane.
-                    ARPlane ap = meshTF.parent.GetComponent< ARPlane >();
+                    ARPlane ap = meshTF.parent != null ? meshTF.parent.GetComponent< ARPlane >() : null;
 
                     if ( ap == null ) {
                         return;
@@ -168,6 +168,11 @@ public class ARKitManager : Singleton<ARKitManager>
     }
 
     void OnDisable() {
+        UnityARSessionNativeInterface.ARAnchorAddedEvent -= AddAnchor;
+        UnityARSessionNativeInterface.ARAnchorUpdatedEvent -= UpdateAnchor;
+        UnityARSessionNativeInterface.ARAnchorRemovedEvent -= RemoveAnchor;
+
+        GameManager.gameStartedEvent -= HideAllPlanes;
     }
 
     private static void EnableAR() {
@@ -183,6 +188,10 @@ public class ARKitManager : Singleton<ARKitManager>
 
         SetState( isOn ? ARState.LookingForPlane : ARState.None );
         ToggleLockPlane( !on );
+
+        if ( fireEvent && arToggledEvent != null ) {
+            arToggledEvent( isOn );
+        }
     }
 
     private void WaitAndCheckPlaneNotFound() {
@@ -214,7 +223,7 @@ public class ARKitManager : Singleton<ARKitManager>
             return;
         }
 
-        GameObject go = _testARPlane.gameObject;
+        GameObject go = Instantiate( _arPlanePrefab );
 
         ARPlane arPlane = go.GetComponent< ARPlane >();
 

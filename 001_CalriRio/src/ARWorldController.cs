@@ -31,11 +31,11 @@ public class ARWorldController : WorldController {
     }
 
     public override void NextMap() {
-        ChangeMap(++mapId, 1f);
+        ChangeMap(mapId + 1, 1f);
     }
 
     public override void PrevMap() {
-        ChangeMap(--mapId, 1f);
+        ChangeMap(mapId - 1, 1f);
     }
 
     public override void OnPostEndGame() {

@@ -103,6 +103,11 @@ public class EnergyManager : MonoBehaviour
         NotificationLocalManager.scheduleNotificationsStartedEvent += ScheduleNotification;
 	}
 
+    private void OnDestroy()
+    {
+        NotificationLocalManager.scheduleNotificationsStartedEvent -= ScheduleNotification;
+    }
+
     void ScheduleNotification()
     {
         if (energyCount < maxEnergy)

@@ -55,6 +55,7 @@ public class MM_Rush : MapModel
 	/// </summary>
 	public override void ChangeMap(int i, float percentage = 1.0f)
 	{
+		mapNum = i;
 		RandomUtils.InitState(i);
 		
 		SetEnvironment();

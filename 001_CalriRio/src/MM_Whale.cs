@@ -34,13 +34,19 @@ public class MM_Whale : MapModel
 		Load();
 		
 		// A downloaded server save replaces the map ids loaded locally.
+		GameSaveManager.serverGameSaveDownloadedEvent -= Load;
 		GameSaveManager.serverGameSaveDownloadedEvent += Load;
+	}
+	
+	void OnDestroy()
+	{
+		GameSaveManager.serverGameSaveDownloadedEvent -= Load;
 	}
 	
 	void Load()
 	{
-		mapNum = GameSaveManager.GetInt(GS_WHALE_CURRENT_MAP_ID, 0, true);
-		_highestMapId = GameSaveManager.GetInt(GS_WHALE_HIGHEST_MAP_ID, 0, true);
+		mapNum = GameSaveManager.GetInt(GS_WHALE_CURRENT_MAP_ID, 1, true);
+		_highestMapId = GameSaveManager.GetInt(GS_WHALE_HIGHEST_MAP_ID, 1, true);
 	}
 	
 	void OnEnable()
@@ -139,7 +145,7 @@ public class MM_Whale : MapModel
 	
 	public override bool IsMapUnlocked(int mapId)
 	{
-		return mapId <= GameSaveManager.GetInt(GS_WHALE_CURRENT_MAP_ID, 0, true);
+		return mapId <= GameSaveManager.GetInt(GS_WHALE_CURRENT_MAP_ID, 1, true);
 	}
 
 	protected override void UpdateProgress()

@@ -48,6 +48,8 @@ public class WhaleDifficulty
 		
 			// Choose enemy to generate
 			var enemyData = ChooseEnemy(seed, currentDif);
+			// A share with no Air enemy in its level window adds no wave.
+			if (enemyData == null) continue;
 			
 			// Set data
 			var enemyWave = new EnemyWaveData();

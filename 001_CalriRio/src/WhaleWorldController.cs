@@ -36,9 +36,9 @@ public class WhaleWorldController : WorldController {
 
     #region Functions
     private void Load() {
-        // Both values fall back to 0 when nothing is saved.
-        mapId = CalriRio.GameSaveManager.GetInt(GS_WHALE_CURRENT_MAP_ID, 0);
-        _highestMapId = CalriRio.GameSaveManager.GetInt(GS_WHALE_HIGHEST_MAP_ID, 0);
+        // Both values fall back to map 1 when nothing is saved.
+        mapId = CalriRio.GameSaveManager.GetInt(GS_WHALE_CURRENT_MAP_ID, 1);
+        _highestMapId = CalriRio.GameSaveManager.GetInt(GS_WHALE_HIGHEST_MAP_ID, 1);
     }
 
     /// <summary>
@@ -98,7 +98,7 @@ public class WhaleWorldController : WorldController {
     /// Reads the save directly, so every id up to the saved current id counts as unlocked.
     /// </summary>
     public override bool IsMapUnlocked(int mapId) {
-        return mapId <= CalriRio.GameSaveManager.GetInt(GS_WHALE_CURRENT_MAP_ID, 0);
+        return mapId <= CalriRio.GameSaveManager.GetInt(GS_WHALE_CURRENT_MAP_ID, 1);
     }
 #endregion //Map
 

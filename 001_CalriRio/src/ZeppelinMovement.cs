@@ -2,8 +2,8 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// Enemy that moves toward the House through two waypoints set from its spawn position. Each
-/// arrival at a waypoint starts the next tween.
+/// Enemy that moves toward the House through two waypoints set from its spawn position, or from
+/// where it ends a first rise. Each arrival at a waypoint starts the next tween.
 /// </summary>
 public class ZeppelinMovement : Enemy
 {
@@ -18,7 +18,9 @@ public class ZeppelinMovement : Enemy
 	[SerializeField] private float _speed = 0.5f; 
 	void OnEnable () {
 		FirstShow ();
-		// Waypoints are computed once per enable, from the position at that moment.
+		// Waypoints are computed once per enable, from the position at that moment; a zeppelin
+		// that rises first computes them and sets off when the rise ends.
+		if (LeanTween.isTweening (gameObject)) return;
 		Calculation ();
 		MovingNext ();
 	}
@@ -51,8 +53,8 @@ public class ZeppelinMovement : Enemy
 		// leanTween show that zeppelin go up first to avoid running fail due to small height
 			if (_myTF.position.y < House.instance.transform.position.y + _height) {
 				
-				// Rises to House height plus 2, the same value as _height.
-				LeanTween.moveY (gameObject, House.instance.transform.position.y + 2, 1.5f).setEase (LeanTweenType.easeInBack);
+				// Rises to House height plus 2, the same value as _height, before the path move starts.
+				LeanTween.moveY (gameObject, House.instance.transform.position.y + 2, 1.5f).setEase (LeanTweenType.easeInBack).setOnComplete (() => { Calculation (); MovingNext (); });
 			}
 	}
 
@@ -87,7 +89,7 @@ public class ZeppelinMovement : Enemy
 		float _time = 4;
 		Debug.Log("moving! start at the time: " + Time.time);
 
-		// The target is picked by height. Point one sits 0.01 below the spawn height and point two
+		// The target is picked by height. Point one sits 0.01 below the starting height and point two
 		// 0.05 below, so each lower y means the next leg.
 		if(gameObject.transform.position.y > _pointone.y) 
 		{

@@ -11,6 +11,7 @@ public class LTDescr
 	float _time, _passed, _speed;
 	bool _started;
 	LeanTweenType _ease = LeanTweenType.linear, _loopType = LeanTweenType.once;
+	System.Action _onComplete;
 
 	internal LTDescr(GameObject target, Kind kind, Vector3 to, float time)
 	{
@@ -23,6 +24,7 @@ public class LTDescr
 	public LTDescr setEase(LeanTweenType easeType) { _ease = easeType; return this; }
 	public LTDescr setSpeed(float speed) { _speed = speed; return this; }
 	public LTDescr setLoopType(LeanTweenType loopType) { _loopType = loopType; return this; }
+	public LTDescr setOnComplete(System.Action onComplete) { _onComplete = onComplete; return this; }
 
 	Vector3 current {
 		get { return _kind == Kind.MoveLocalY ? target.transform.localPosition : target.transform.position; }
@@ -45,7 +47,7 @@ public class LTDescr
 		Vector3 c = current;
 		current = _kind == Kind.Move ? p : new Vector3(c.x, p.y, c.z);
 		if (t < 1f) return true;
-		if (_loopType != LeanTweenType.pingPong) return false;
+		if (_loopType != LeanTweenType.pingPong) { _onComplete?.Invoke(); return false; }
 		Vector3 f = _from; _from = _to; _to = f;
 		_passed = 0f;
 		return true;
