@@ -71,7 +71,11 @@ public class SocialTests : GameTest
 	[Fact]
 	public void J14_ScoreAndCelebrateStoryReachTheStandIn ()
 	{
-		Fresh ();
+		PlayerPrefs.SetString (GameFacebookState.PREF_MY_PLAYER, "1000,Robin,7");	// saved without a date
+		Restart ();
+		Assert.Equal (7, GameFacebookState.myPlayer.score);
+		Assert.Equal ("Robin", GameFacebookState.myName);
+
 		GameFacebookManager.Login ();
 		EngineLoop.RunFrame (0.05f);
 		GameFacebookManager.PostScore (42);	// read permission only: not posted
@@ -126,6 +130,73 @@ public class SocialTests : GameTest
 		Dictionary<string, object> back = RequestsFromMe ().Last ();
 		Assert.Equal ("1002", ((IDictionary)back ["to"]) ["id"]);
 		Assert.Equal ("1", back ["data"]);
+	}
+
+	[Fact]
+	public void J14_PostsQueuedWhileLoggedOutArePostedOncePublishingIsAllowed ()
+	{
+		Fresh ();
+		// A scene that asks for publish permission only when a post needs it.
+		Scene.Set (Scene.gameFacebookManager, "_askPublishPermissionOnLogin", false);
+		GameFacebookManager.PostScore (42, true);	// logs in for reading, then asks for publishing
+		EngineLoop.Run (0.2f);
+		Assert.Equal (42L, Facebook.instance.scores ["1000"]);
+
+		GameFacebookManager.Logout ();
+		GameFacebookManager.PostCelebrateStory ("map/3", true, true);
+		EngineLoop.Run (0.2f);
+		Assert.Contains (Facebook.instance.posts, p => (string)p ["path"] == "me/games.celebrate" && ((string)p ["victory"]).EndsWith ("map/3"));
+
+		GameFacebookManager.Logout ();
+		GameFacebookManager.PostScoreToWall (42);
+		EngineLoop.Run (0.2f);
+		Assert.Contains (Facebook.instance.posts, p => (string)p ["path"] == "me/feed");
+	}
+
+	[Fact]
+	public void J14_PickerInvitesAndItsSlotsShowPicturesThatArriveLater ()
+	{
+		Fresh ();
+		foreach (string id in new [] { "1001", "1002", "1003" }) {
+			GameFacebookManager.DeleteProfileImage (id);	// no picture saved yet
+		}
+		Facebook.instance.AddRequest ("2001", "1000", ((int)FacebookGameRequestActionType.askforlife).ToString (), "Hey! Can you send me some energies?");	// not a friend
+		Click ("Social/ConnectButton");
+
+		// Inbox: the stranger's ask is accepted with the others; Ben's gets energy back.
+		List<UIFacebookRequestSlot> inbox = Slots<UIFacebookRequestSlot> ("Social/Requests/ScrollView/Grid");
+		Assert.Equal (3, inbox.Count);
+		inbox.ForEach (slot => slot.ToggleSelect (true));
+		Click ("Social/Requests/ConfirmButton");
+		Assert.Empty (GameFacebookState.requests);
+		Assert.Equal (new [] { "1002" }, RequestsFromMe ().Select (r => (string)((IDictionary)r ["to"]) ["id"]));
+
+		// Invite mode sends an app invite, not an energy request.
+		GameFacebookManager.ShowSelectFriendsUI (GameFacebookState.friendPlayers, FacebookSelectFriendMode.Invite);
+		List<UIFacebookPlayerSlot> friends = Slots<UIFacebookPlayerSlot> ("Social/SelectFriends/Panel/ScrollView/Grid");
+		friends [0].ToggleSelect (true);
+		Click ("Social/SelectFriends/Panel/ConfirmButton");
+		Assert.Single (RequestsFromMe ());
+		Assert.Contains (Facebook.instance.posts, p => (string)p ["path"] == "app_invite");
+
+		// Reopened after closing mid-wait, a slot still picks up its friend's picture when it is saved.
+		Click ("Social/AskForRequestsButton");
+		UITexture picture = friends [0].transform.Find ("Picture").GetComponent<UITexture> ();
+		Texture shown = picture.mainTexture;
+		File.WriteAllBytes (Path.Combine (Application.persistentDataPath, "profile_pic_1001.jpg"), new Texture2D (2, 2).EncodeToJPG ());
+		EngineLoop.Run (1.1f);
+		Assert.NotSame (shown, picture.mainTexture);
+
+		// Anna leaves: the reused slot now waits for Ben's picture.
+		Facebook.instance.RemoveFriend ("1001");
+		GameFacebookManager.Login ();
+		EngineLoop.RunFrame (0.05f);
+		Click ("Social/AskForRequestsButton");
+		Assert.Equal ("1002", friends [0].player.id);
+		shown = picture.mainTexture;
+		File.WriteAllBytes (Path.Combine (Application.persistentDataPath, "profile_pic_1002.jpg"), new Texture2D (2, 2).EncodeToJPG ());
+		EngineLoop.Run (1.1f);
+		Assert.NotSame (shown, picture.mainTexture);
 	}
 
 	[Fact]

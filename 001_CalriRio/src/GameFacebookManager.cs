@@ -183,10 +183,14 @@ public class GameFacebookManager : MonoBehaviour
 			if (_debugMode)
 				Debug.LogFormat("GameFacebookManager:OnSessionOpened - nextAction={0}", _nextAction);
 			
-			switch (_nextAction)
+			// Cleared before the replayed call runs, so what it queues itself (such as a post
+			// waiting for publish permission) stays queued for the next session-opened event.
+			NextAction nextAction = _nextAction;
+			_nextAction = NextAction.None;
+			switch (nextAction)
 			{
 				case NextAction.PostScore:
-					PostScore(_tmpScore);
+					PostScore(_tmpScore, true);
 					break;
 
 				case NextAction.PostScoreToWall:
@@ -194,7 +198,7 @@ public class GameFacebookManager : MonoBehaviour
 					break;
 
 				case NextAction.PostStory:
-					PostStory(_tmpStrings[0], _tmpStrings[1], _tmpStrings[2]);
+					PostStory(_tmpStrings[0], _tmpStrings[1], _tmpStrings[2], true);
 					break;
 
 				case NextAction.PostImage:
@@ -208,10 +212,6 @@ public class GameFacebookManager : MonoBehaviour
 				default:
 					break;
 			}
-
-			// Cleared after the switch runs. The replayed call runs first, so anything it queues
-			// itself is wiped here.
-			_nextAction = NextAction.None;
 		}
 	}
 	
@@ -334,7 +334,6 @@ public class GameFacebookManager : MonoBehaviour
 
 		string imageUrl = "http://graph.facebook.com/" + fbId + "/picture?type=square";
 		WWW www = new WWW(imageUrl);
-		yield return www;
 
 		float elapsedTime = 15.0f;
 		while (!www.isDone)
@@ -347,6 +346,10 @@ public class GameFacebookManager : MonoBehaviour
 			}
 			yield return null;
 		}
+
+		// A failed or timed-out download saves nothing: no error texture becomes the picture.
+		if (!www.isDone || !string.IsNullOrEmpty(www.error))
+			yield break;
 
 		// The file name pattern profile_pic_{id}.jpg must match the paths used by
 		// CheckProfileImageExists, GetProfileImage and DeleteProfileImage.

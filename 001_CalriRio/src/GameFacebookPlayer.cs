@@ -10,7 +10,7 @@ public class GameFacebookPlayer : FacebookFriend
 
     /// <summary>
     /// Parses the playerPrefs format "id,name,score,binaryDate". Input with two or fewer fields
-    /// leaves every field at its default.
+    /// leaves every field at its default, and input without the date leaves the date at its default.
     /// </summary>
     public GameFacebookPlayer(string rawData)
     {
@@ -20,7 +20,8 @@ public class GameFacebookPlayer : FacebookFriend
             id = strings[0];
             name = strings[1];
             score = DataUtils.GetInt(strings[2]);
-            lastSendRequestDateTime = DateTimeUtils.GetDataTimeFromBinaryString(strings[3]);
+            if (strings.Length > 3)
+                lastSendRequestDateTime = DateTimeUtils.GetDataTimeFromBinaryString(strings[3]);
         }
     }
     

@@ -28,6 +28,12 @@ public class UIFacebookPlayerSlot : UISelectableSlot
             StartWaitAndSetProfileImageCoroutine ();
         }
     }
+
+    void OnDisable ()
+    {
+        // Deactivating the object stops the poll, so the next Set or OnEnable may start another.
+        _waitAndSetProfileImageCoroutine = null;
+    }
     #endregion
 
     #region Public functions
@@ -76,7 +82,8 @@ public class UIFacebookPlayerSlot : UISelectableSlot
 
     /// <summary>
     /// Polls once a second with one reused WaitForSeconds and reads player on each tick, so a later
-    /// Set changes what it waits for. It never times out.
+    /// Set changes what it waits for. It never times out; once the image is set the field is freed
+    /// for the next poll.
     /// </summary>
     IEnumerator WaitAndSetProfileImageCoroutine ()
     {
@@ -84,6 +91,7 @@ public class UIFacebookPlayerSlot : UISelectableSlot
         while (true) {
             if (player.profileImage != null) {
                 _profileImageTexture.mainTexture = player.profileImage;
+                _waitAndSetProfileImageCoroutine = null;
                 yield break;
             }
 

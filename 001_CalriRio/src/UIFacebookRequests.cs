@@ -81,13 +81,16 @@ public class UIFacebookRequests : UIScrollSelectableSlots
                 usedSlots.Add (requestSlot);
 
                 // Each accepted playlife adds one energy; askforlife senders are collected so that
-                // a single request sends energy back to all of them.
+                // a single request sends energy back to all of them (a sender not stored as a
+                // friend has no fromInfo and gets none).
                 switch (requestSlot.request.requestActionType) {
                     case FacebookGameRequestActionType.playlife:
                         EnergyManager.DoAddEnergy (1);
                         break;
                     case FacebookGameRequestActionType.askforlife:
-                        fromIds.Add (requestSlot.request.fromInfo.id);
+                        if (requestSlot.request.fromInfo != null) {
+                            fromIds.Add (requestSlot.request.fromInfo.id);
+                        }
                         break;
                 }
 

@@ -93,6 +93,8 @@ public class UIFacebookSelectFriends : UIScrollSelectableSlots
                 // friend for 24 hours after this stamp.
                 GameFacebookState.WriteFriendPlayers ();
                 CalriRio.GameFacebookManager.SendGameRequest (LocalizeUtils.Localize (TermCategory.Social, "Send Energies"), LocalizeUtils.Localize (TermCategory.Social, "Hey! Here's a energy!"), friendIds, FacebookGameRequestActionType.playlife);
+            } else if (_mode == FacebookSelectFriendMode.Invite) {
+                CalriRio.GameFacebookManager.InviteFriends ();
             } else {
                 CalriRio.GameFacebookManager.SendGameRequest (LocalizeUtils.Localize (TermCategory.Social, "Request Energies"), LocalizeUtils.Localize (TermCategory.Social, "Hey! Can you send me some energies?"), friendIds, FacebookGameRequestActionType.askforlife);
             }
