@@ -334,6 +334,7 @@ public class GameFacebookManager : MonoBehaviour
 
 		string imageUrl = "http://graph.facebook.com/" + fbId + "/picture?type=square";
 		WWW www = new WWW(imageUrl);
+		yield return www;
 
 		float elapsedTime = 15.0f;
 		while (!www.isDone)
