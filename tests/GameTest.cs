@@ -53,6 +53,8 @@ public abstract class GameTest
 		GameFacebookState.Reset ();
 		GameFacebookState.myPlayer = new CalriRio.GameFacebookPlayer (PlayerPrefs.GetString (GameFacebookState.PREF_MY_PLAYER));
 		Scene.Set (typeof (EnemyAlmanacManager), "_enemySeenId", CalriRio.PlayerPrefsX.GetIntList ("SeenMonsterIds"));
+		foreach (AlmanacEntry entry in ((IDictionary)typeof (EnemyAlmanacManager).GetField ("_almanacDict", STATIC).GetValue (null)).Values)
+			entry.ToggleUnlocked (EnemyAlmanacManager.IsEnemySeen (entry.data.id));
 		DifficultyController.SetEasy ();
 		((IDictionary)typeof (ResourceManager).GetField ("_counts", STATIC).GetValue (null)).Clear ();
 		Scene.Set (typeof (MissionManager), "selectedMission", null);
