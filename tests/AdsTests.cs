@@ -5,7 +5,7 @@ using Xunit;
 public class AdsTests : GameTest
 {
 	[Fact]
-	public void J16_RewardedVideoDailyCapInterstitialSpacingAndRemoveAds ()
+	public void RewardedVideoDailyCapInterstitialSpacingAndRemoveAds ()
 	{
 		Scene.Build ();
 		EngineLoop.Run (0.2f);

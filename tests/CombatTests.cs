@@ -96,7 +96,7 @@ public class CombatTests : GameTest
 	}
 
 	[Fact]
-	public void J5_BattleWonGivesStarsFromHouseHp ()
+	public void BattleWonGivesStarsFromHouseHp ()
 	{
 		Fresh ();
 		int mapId = HometownManager.currentMapId;
@@ -114,7 +114,7 @@ public class CombatTests : GameTest
 	}
 
 	[Fact]
-	public void J5_HouseFallsLosesWithNoStars ()
+	public void HouseFallsLosesWithNoStars ()
 	{
 		Fresh ();
 		SetHouseHp (1);
@@ -129,7 +129,7 @@ public class CombatTests : GameTest
 	}
 
 	[Fact]
-	public void J5_StarsFromHouseHp ()
+	public void StarsFromHouseHp ()
 	{
 		Fresh ();
 		SetHouseHp (10);
@@ -143,7 +143,7 @@ public class CombatTests : GameTest
 	}
 
 	[Fact]
-	public void J6_CardBuildsTowerForCoinsAndPriceFollowsUse ()
+	public void CardBuildsTowerForCoinsAndPriceFollowsUse ()
 	{
 		Fresh ();
 		GameManager.StartGame (false);
@@ -165,7 +165,7 @@ public class CombatTests : GameTest
 	}
 
 	[Fact]
-	public void J6_NotEnoughCoinsBuildsNothing ()
+	public void NotEnoughCoinsBuildsNothing ()
 	{
 		Fresh ();
 		GameManager.StartGame (false);
@@ -180,7 +180,7 @@ public class CombatTests : GameTest
 	}
 
 	[Fact]
-	public void J6_OccupiedOrWrongBlockIsRefused ()
+	public void OccupiedOrWrongBlockIsRefused ()
 	{
 		Fresh ();
 		GameManager.StartGame (false);
@@ -213,7 +213,7 @@ public class CombatTests : GameTest
 	}
 
 	[Fact]
-	public void J6_TappedBlockOffersTheCardsThatFitAndBuildsThem ()
+	public void TappedBlockOffersTheCardsThatFitAndBuildsThem ()
 	{
 		CardDatabase.SaveSelectCards (new[] { 1, 5, 7, 10 });
 		Fresh ();
@@ -233,7 +233,7 @@ public class CombatTests : GameTest
 	}
 
 	[Fact]
-	public void J6_ExtraCardSlotBuildsFreeUntilUsedUp ()
+	public void ExtraCardSlotBuildsFreeUntilUsedUp ()
 	{
 		Fresh ();
 		GameManager.StartGame (false);
@@ -261,7 +261,7 @@ public class CombatTests : GameTest
 	}
 
 	[Fact]
-	public void J7_WeaponsDamageEnemiesInRange ()
+	public void WeaponsDamageEnemiesInRange ()
 	{
 		Fresh ();
 		GameManager.StartGame (false);
@@ -316,7 +316,7 @@ public class CombatTests : GameTest
 	}
 
 	[Fact]
-	public void J8_AirWaveSpawnsAroundTheSpawnRadius ()
+	public void AirWaveSpawnsAroundTheSpawnRadius ()
 	{
 		Fresh ();
 		WaveManager.SetInstance (Scene.airWaveManager);

@@ -18,7 +18,7 @@ public class EconomyTests : GameTest
 	}
 
 	[Fact]
-	public void J1_TablesLoadAndAnswerLookups ()
+	public void TablesLoadAndAnswerLookups ()
 	{
 		List<EnemyData> enemies = DatabaseManager.GetDatas<EnemyData> ();
 		Assert.NotEmpty (enemies);
@@ -38,7 +38,7 @@ public class EconomyTests : GameTest
 	const string SHOP_GRID = SHOP + "ScrollView/Grid";
 
 	[Fact]
-	public void J11_CurrencyShopScreenSellsAndGoesBack ()
+	public void CurrencyShopScreenSellsAndGoesBack ()
 	{
 		Scene.Build ();
 		EngineLoop.Run (0.5f);
@@ -77,7 +77,7 @@ public class EconomyTests : GameTest
 	}
 
 	[Fact]
-	public void J11_NotEnoughGemsCallsOnFailed ()
+	public void NotEnoughGemsCallsOnFailed ()
 	{
 		CurrencyManager.AddGems (2);
 		ShopItem pack = ShopRow ("500Coins");
@@ -89,7 +89,7 @@ public class EconomyTests : GameTest
 	}
 
 	[Fact]
-	public void J11_UnpaidStoreGrantsNothing ()
+	public void UnpaidStoreGrantsNothing ()
 	{
 		ShopItem gems = ShopRow ("30Gems");
 		bool failed = false;
@@ -108,7 +108,7 @@ public class EconomyTests : GameTest
 	}
 
 	[Fact]
-	public void J11_ApplyPurchaseGrantsEachTypeAndPricesThem ()
+	public void ApplyPurchaseGrantsEachTypeAndPricesThem ()
 	{
 		Scene.Build ();
 		EngineLoop.Run (0.5f);
@@ -135,7 +135,7 @@ public class EconomyTests : GameTest
 	}
 
 	[Fact]
-	public void J12_GiftIsRolledOpenedAndRewardsPay ()
+	public void GiftIsRolledOpenedAndRewardsPay ()
 	{
 		Scene.Set (typeof (GiftManager), "_nextGiftDateTime", DateTime.Now.AddSeconds (-1));
 		Assert.Equal (TimeSpan.Zero, GiftManager.GetNextGiftTimeSpan ());
@@ -160,7 +160,7 @@ public class EconomyTests : GameTest
 	}
 
 	[Fact]
-	public void J13_AlmanacScreenListsVisibleEnemiesAndFillsDetail ()
+	public void AlmanacScreenListsVisibleEnemiesAndFillsDetail ()
 	{
 		Scene.Build ();
 		EngineLoop.Run (0.5f);
@@ -180,7 +180,7 @@ public class EconomyTests : GameTest
 	}
 
 	[Fact]
-	public void J13_EnemySeenInBattleIsSaved ()
+	public void EnemySeenInBattleIsSaved ()
 	{
 		Scene.Build ();
 		EngineLoop.Run (0.5f);

@@ -46,7 +46,7 @@ public class MapGenTests : GameTest
 	}
 
 	[Fact]
-	public void J4_EveryVariantBuildsTerrainHousePathAndRouteToTheHouse ()
+	public void EveryVariantBuildsTerrainHousePathAndRouteToTheHouse ()
 	{
 		Fresh ();
 		foreach (MapGenerator generator in new MapGenerator[] { Scene.generatorOriginal, Scene.generatorSquare, Scene.generatorLong,
@@ -66,7 +66,7 @@ public class MapGenTests : GameTest
 	}
 
 	[Fact]
-	public void J4_SameSeedSameMap_OtherSeedOtherMap_SecondRouteJoinsTheMain ()
+	public void SameSeedSameMap_OtherSeedOtherMap_SecondRouteJoinsTheMain ()
 	{
 		Fresh ();
 		string map = Generate (Scene.generatorOriginal, 12, 12);
@@ -81,7 +81,7 @@ public class MapGenTests : GameTest
 	}
 
 	[Fact]
-	public void J4_LongSquareAndSpiralHandOffTheirMaps ()
+	public void LongSquareAndSpiralHandOffTheirMaps ()
 	{
 		Fresh ();
 		// Long: map % 4 == 1 to Original, map % 3 == 0 to Spiral; Square: map % 3 == 0 to Original;
@@ -94,7 +94,7 @@ public class MapGenTests : GameTest
 	}
 
 	[Fact]
-	public void J4_PartialBuildPlacesFewerPathTiles ()
+	public void PartialBuildPlacesFewerPathTiles ()
 	{
 		Fresh ();
 		Generate (Scene.generatorOriginal, 12, 12);
@@ -105,7 +105,7 @@ public class MapGenTests : GameTest
 	}
 
 	[Fact]
-	public void J4_SpiralMapsKeepTheirTerrainUnderTheRoute ()
+	public void SpiralMapsKeepTheirTerrainUnderTheRoute ()
 	{
 		Fresh ();
 		foreach (int mapId in new[] { 2, 8, 12 }) {
@@ -122,7 +122,7 @@ public class MapGenTests : GameTest
 	}
 
 	[Fact]
-	public void J4_RouteStartsOnTheMapEdgeWithItsTileOpenToIt ()
+	public void RouteStartsOnTheMapEdgeWithItsTileOpenToIt ()
 	{
 		Fresh ();
 		for (int seed = 1; seed <= 20; seed++) {
@@ -145,7 +145,7 @@ public class MapGenTests : GameTest
 	}
 
 	[Fact]
-	public void J4_StaticMapIsBuiltWithItsOwnRouteAndHouse ()
+	public void StaticMapIsBuiltWithItsOwnRouteAndHouse ()
 	{
 		Fresh ();
 		// Map 1 has a second route; the scene's static map 2 replaces both routes with its own
@@ -178,7 +178,7 @@ public class MapGenTests : GameTest
 	}
 
 	[Fact]
-	public void J8_FloatingLandsLayTopBlocksBesideTheMap ()
+	public void FloatingLandsLayTopBlocksBesideTheMap ()
 	{
 		Fresh ();
 		Vector3 seaScale = SeaEnemySpawner.s_Instance.transform.localScale;
@@ -200,7 +200,7 @@ public class MapGenTests : GameTest
 	}
 
 	[Fact]
-	public void J8_GadgetsUnlockWithTheCampaignAndArePlacedOnTheMap ()
+	public void GadgetsUnlockWithTheCampaignAndArePlacedOnTheMap ()
 	{
 		Fresh ();
 		Assert.Equal (0, GadgetManager.GetBuffEnergy ());

@@ -40,7 +40,7 @@ public class SocialTests : GameTest
 	}
 
 	[Fact]
-	public void J14_ConnectLogsInListsLeaderboardAndLogsOut ()
+	public void ConnectLogsInListsLeaderboardAndLogsOut ()
 	{
 		Fresh ();
 		GameObject.Find ("Social/ConnectButton").SendMessage ("OnClick");
@@ -69,7 +69,7 @@ public class SocialTests : GameTest
 	}
 
 	[Fact]
-	public void J14_ScoreAndCelebrateStoryReachTheStandIn ()
+	public void ScoreAndCelebrateStoryReachTheStandIn ()
 	{
 		PlayerPrefs.SetString (GameFacebookState.PREF_MY_PLAYER, "1000,Robin,7");	// saved without a date
 		Restart ();
@@ -95,7 +95,7 @@ public class SocialTests : GameTest
 	}
 
 	[Fact]
-	public void J14_EnergySentAcceptedAndAskedBack ()
+	public void EnergySentAcceptedAndAskedBack ()
 	{
 		Fresh ();
 		Click ("Social/ConnectButton");
@@ -133,7 +133,7 @@ public class SocialTests : GameTest
 	}
 
 	[Fact]
-	public void J14_PostsQueuedWhileLoggedOutArePostedOncePublishingIsAllowed ()
+	public void PostsQueuedWhileLoggedOutArePostedOncePublishingIsAllowed ()
 	{
 		Fresh ();
 		// A scene that asks for publish permission only when a post needs it.
@@ -154,7 +154,7 @@ public class SocialTests : GameTest
 	}
 
 	[Fact]
-	public void J14_PickerInvitesAndItsSlotsShowPicturesThatArriveLater ()
+	public void PickerInvitesAndItsSlotsShowPicturesThatArriveLater ()
 	{
 		Fresh ();
 		foreach (string id in new [] { "1001", "1002", "1003" }) {
@@ -200,7 +200,7 @@ public class SocialTests : GameTest
 	}
 
 	[Fact]
-	public void J14_FriendsGoneFromTheServerAreExactlyTheOnesDeleted ()
+	public void FriendsGoneFromTheServerAreExactlyTheOnesDeleted ()
 	{
 		Fresh ();
 		Facebook.instance.AddFriend ("1004", "Dan");
@@ -216,7 +216,7 @@ public class SocialTests : GameTest
 	}
 
 	[Fact]
-	public void J17_ScreenshotSavedAndSharedOnFacebook ()
+	public void ScreenshotSavedAndSharedOnFacebook ()
 	{
 		Fresh ();
 		string file = Path.Combine (Application.persistentDataPath, ScreenshotCamera.SCREENSHOT_FILENAME);
@@ -234,7 +234,7 @@ public class SocialTests : GameTest
 	}
 
 	[Fact]
-	public void J17_DelayedScreenshotSharedThroughTheShareSheet ()
+	public void DelayedScreenshotSharedThroughTheShareSheet ()
 	{
 		Fresh ();
 		string file = Path.Combine (Application.persistentDataPath, ScreenshotCamera.SCREENSHOT_FILENAME);
@@ -255,7 +255,7 @@ public class SocialTests : GameTest
 	}
 
 	[Fact]
-	public void J17_SquareCameraIsSquareOnAWideScreen ()
+	public void SquareCameraIsSquareOnAWideScreen ()
 	{
 		GameObject go = new GameObject ("SquareCamera");
 		go.SetActive (false);
@@ -266,7 +266,7 @@ public class SocialTests : GameTest
 	}
 
 	[Fact]
-	public void J15_KTPlayRewardsPayAndGameFollows ()
+	public void KTPlayRewardsPayAndGameFollows ()
 	{
 		Fresh ();
 		Assert.Equal ("en", KTPlay.preferredLanguage);

@@ -24,7 +24,7 @@ public class UITests : GameTest
 	}
 
 	[Fact]
-	public void J18_Map1TutorialStartsCompletesOnHintAndNotAgain ()
+	public void Map1TutorialStartsCompletesOnHintAndNotAgain ()
 	{
 		Fresh ();
 		StartGame ();
@@ -46,7 +46,7 @@ public class UITests : GameTest
 	}
 
 	[Fact]
-	public void J18_BattleEndAbortsTheStepAndACompletedStepStaysDone ()
+	public void BattleEndAbortsTheStepAndACompletedStepStaysDone ()
 	{
 		Fresh ();
 		StartGame ();
@@ -71,7 +71,7 @@ public class UITests : GameTest
 	}
 
 	[Fact]
-	public void J18_StaticMapValidatorFiresOnItsMapAndWaveOnly ()
+	public void StaticMapValidatorFiresOnItsMapAndWaveOnly ()
 	{
 		Fresh ();
 		PlayerPrefs.SetInt ("MAP_TUTORIAL1", 1);
@@ -104,7 +104,7 @@ public class UITests : GameTest
 	}
 
 	[Fact]
-	public void J19_DemoMapEndGoesToMainMenuWithLogo ()
+	public void DemoMapEndGoesToMainMenuWithLogo ()
 	{
 		Fresh ();
 		HometownManager.UnlockMapTo (2);
@@ -131,7 +131,7 @@ public class UITests : GameTest
 	}
 
 	[Fact]
-	public void J20_BattleDeckShowsSelectedCardsAndSwitchSaves ()
+	public void BattleDeckShowsSelectedCardsAndSwitchSaves ()
 	{
 		Fresh ();
 		UIDeck.ShowOnTopDeck ();
@@ -158,7 +158,7 @@ public class UITests : GameTest
 	}
 
 	[Fact]
-	public void J21_LabelIntegerLerperCountsAndCallsBack ()
+	public void LabelIntegerLerperCountsAndCallsBack ()
 	{
 		Fresh ();
 		GameObject go = new GameObject ("Lerper");
@@ -188,7 +188,7 @@ public class UITests : GameTest
 	}
 
 	[Fact]
-	public void J21_ARToggleTellsItsListenersAndTapsGoThroughTheMainCamera ()
+	public void ARToggleTellsItsListenersAndTapsGoThroughTheMainCamera ()
 	{
 		Fresh ();
 		var toggles = new System.Collections.Generic.List<bool> ();
@@ -209,7 +209,7 @@ public class UITests : GameTest
 	}
 
 	[Fact]
-	public void J10_MissionScreenShowsEntriesAndAcceptGoesToDungeon ()
+	public void MissionScreenShowsEntriesAndAcceptGoesToDungeon ()
 	{
 		// One timer ran out while away: a ready mission beside a countdown.
 		DateTimeUtils.SetPlayerPrefsX ("UpcomingMissionsDateTime", new[] { DateTimeUtils.Now ().AddSeconds (-10), DateTimeUtils.Now ().AddHours (6) });

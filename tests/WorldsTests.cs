@@ -24,7 +24,7 @@ public class WorldsTests : GameTest
 	}
 
 	[Fact]
-	public void J2_StartOpensHomeMapAndWorldsSwitch ()
+	public void StartOpensHomeMapAndWorldsSwitch ()
 	{
 		Fresh ();
 		Assert.Same (Scene.hometownWorld, WorldManager.currentWorldController);
@@ -61,7 +61,7 @@ public class WorldsTests : GameTest
 	}
 
 	[Fact]
-	public void J3_LockedMapShownAndStarsKeptAcrossRestart ()
+	public void LockedMapShownAndStarsKeptAcrossRestart ()
 	{
 		Fresh ();
 		int[] changed = null;
@@ -89,7 +89,7 @@ public class WorldsTests : GameTest
 	}
 
 	[Fact]
-	public void J3_NextMapUnlocksThenFiveMapBatch ()
+	public void NextMapUnlocksThenFiveMapBatch ()
 	{
 		Fresh ();
 		HometownManager.UnlockMapTo (9);
@@ -117,7 +117,7 @@ public class WorldsTests : GameTest
 	}
 
 	[Fact]
-	public void J3_LockedPanelPaysTheBatchWithAVideoOrEnoughGems ()
+	public void LockedPanelPaysTheBatchWithAVideoOrEnoughGems ()
 	{
 		Fresh ();
 		HometownManager.UnlockMapTo (11);
@@ -145,7 +145,7 @@ public class WorldsTests : GameTest
 	}
 
 	[Fact]
-	public void J8_DungeonEndlessAndWhaleWorlds ()
+	public void DungeonEndlessAndWhaleWorlds ()
 	{
 		Fresh ();
 		// Dungeon: accepting a mission builds a dungeon map; its end goes home and replaces the entry
@@ -185,7 +185,7 @@ public class WorldsTests : GameTest
 	}
 
 	[Fact]
-	public void J8_WhaleMovesOnWithRequiredStarsUpToMaxLevel ()
+	public void WhaleMovesOnWithRequiredStarsUpToMaxLevel ()
 	{
 		Fresh ();
 		WorldData data = WorldDatabase.GetData (WorldType.Whale);
@@ -218,7 +218,7 @@ public class WorldsTests : GameTest
 	/// The whale's battle runs by its waves to the end, against the whale's own house.
 	/// </summary>
 	[Fact]
-	public void J8_WhaleBattlesEndWithStarsOnEachVisit_GoButtonOnlyThere ()
+	public void WhaleBattlesEndWithStarsOnEachVisit_GoButtonOnlyThere ()
 	{
 		Fresh ();
 		GameObject goButtonGO = GameObject.Find ("UI Root/World").transform.Find ("GoButton").gameObject;
@@ -239,7 +239,7 @@ public class WorldsTests : GameTest
 	}
 
 	[Fact]
-	public void J8_WhaleTowersSavedRebuiltAndClearedOnZeroStars ()
+	public void WhaleTowersSavedRebuiltAndClearedOnZeroStars ()
 	{
 		Fresh ();
 		WorldManager.GoToWorld (WorldType.Whale);
@@ -273,7 +273,7 @@ public class WorldsTests : GameTest
 	}
 
 	[Fact]
-	public void J9_EnergyRegainsOfflineAndIsSpent ()
+	public void EnergyRegainsOfflineAndIsSpent ()
 	{
 		PlayerPrefs.SetInt ("EnergyCount", 3);
 		DateTimeUtils.SetPlayerPrefs ("EnergyLastSavedDateTime", DateTimeUtils.Now ().AddSeconds (-1500));
@@ -302,7 +302,7 @@ public class WorldsTests : GameTest
 	}
 
 	[Fact]
-	public void J10_MissionEntriesStayTwoAndExpiredTimersBecomeReady ()
+	public void MissionEntriesStayTwoAndExpiredTimersBecomeReady ()
 	{
 		Fresh ();
 		List<BaseItem> shown = null;
