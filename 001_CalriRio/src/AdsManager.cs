@@ -180,18 +180,18 @@ using Firebase;
 
 	        foreach (var item in htArray)
 	        {
-	            if (item.ContainsKey((object)"name") && item.ContainsKey((object)"ratio"))
+	            if (item.ContainsKey("name") && item.ContainsKey("ratio"))
 	            {
-	                switch (item[(object)"name"] as string)
+	                switch (item["name"] as string)
 	                {
 	                    case "admob":
-	                        admobRatio = DataUtils.GetInt(item[(object)"ratio"] as string, 0, string.Empty);
+	                        admobRatio = DataUtils.GetInt(item["ratio"] as string, 0, string.Empty);
 	                        break;
 	                    case "chartboost":
-	                        chartboostRatio = DataUtils.GetInt(item[(object)"ratio"] as string, 0, string.Empty);
+	                        chartboostRatio = DataUtils.GetInt(item["ratio"] as string, 0, string.Empty);
 	                        break;
 	                    case "unityads":
-	                        unityAdsRatio = DataUtils.GetInt(item[(object)"ratio"] as string, 0, string.Empty);
+	                        unityAdsRatio = DataUtils.GetInt(item["ratio"] as string, 0, string.Empty);
 	                        break;
 	                }
 	            }
