@@ -160,14 +160,14 @@ public class MapArrayGenerator {
 
     private int numEmptySurrounding(Vector2 pos) {
         bool[] surrou = nextEmpty(pos);
-        int x = 0;
+        int count = 0;
 
         for (int i = 0; i < surrou.Length; i++) {
             if (surrou[i]) {
-                x += 1;
+                count += 1;
             }
         }
-        return x;
+        return count;
     }
 
     // checks if a position is empty
@@ -228,14 +228,14 @@ public class MapArrayGenerator {
 	private static int maxFromIntArray(int[] arr) {
         // Ties keep every index and one is picked at random. {15, -100, 15, 0} gives 0 or 2.
         List<int> max = new List<int>();
-        int tmp = 0;
-        max.Add(tmp);
+        int maxIndex = 0;
+        max.Add(maxIndex);
         for (int i = 1; i < arr.Length; i++) {
-            if (arr[i] > arr[tmp]) {
+            if (arr[i] > arr[maxIndex]) {
                 max.Clear();
-                tmp = i;
+                maxIndex = i;
                 max.Add(i);
-            } else if (arr[i] == arr[tmp]) {
+            } else if (arr[i] == arr[maxIndex]) {
                 max.Add(i);
             }
         }

@@ -365,16 +365,16 @@ public abstract class MapGenerator : MonoBehaviour {
         float rd = RandomUtils.Value(_randomSeed);
 
         // We make the tend to go higher if the ending point is quite high
-        float minHeight = _housePlatformPosition.y > 4 ? 0.03f : 0.15f;
+        float riseChance = _housePlatformPosition.y > 4 ? 0.03f : 0.15f;
 
         // More chance to goes up if it is quite low in the range
-        minHeight += lastHeight <= 2 ? 0.4f : 0;
-        minHeight -= PathGenerator.hasSecondPath ? 0.3f : -0.05f;
+        riseChance += lastHeight <= 2 ? 0.4f : 0;
+        riseChance -= PathGenerator.hasSecondPath ? 0.3f : -0.05f;
 
         // Adjust the height a bit
-        if(rd < minHeight && lastHeight < _maxHeight) {
+        if(rd < riseChance && lastHeight < _maxHeight) {
             SetTerrain(pathPoint.x, pathPoint.z, ++lastHeight);
-        } else if(rd > minHeight && lastHeight > 1) {
+        } else if(rd > riseChance && lastHeight > 1) {
             SetTerrain(pathPoint.x, pathPoint.z, --lastHeight);
         } else if(_currentMapIndex > 10) {
             // && binds tighter than ||, so this is two alternatives, each requiring the platform
@@ -659,11 +659,11 @@ public abstract class MapGenerator : MonoBehaviour {
     protected GameObject SpawnObject(GameObject prefab, Vector3 position, bool isProp = false) {
         // Props go under propsHolderTF, everything else under landHolderTF, which PostGenerate
         // batches.
-        Transform obj = Instantiate(prefab, isProp ? MapGeneratorController.propsHolderTF : MapGeneratorController.landHolderTF).transform;
+        Transform spawnedTF = Instantiate(prefab, isProp ? MapGeneratorController.propsHolderTF : MapGeneratorController.landHolderTF).transform;
 
-        obj.position = position - _terrainOffset;
+        spawnedTF.position = position - _terrainOffset;
 
-        return (obj.gameObject);
+        return (spawnedTF.gameObject);
     }
 
     protected GameObject SpawnPath(Vector3 position, bool isStair, int rotation, bool isDownStair, bool isCorner) {

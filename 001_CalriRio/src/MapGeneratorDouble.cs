@@ -43,9 +43,9 @@ public class MapGeneratorDouble : MapGenerator
     protected override void SetupPaths() { }
 
     /// <summary>
-    /// Builds two parallel enemy routes from the house toward the first or last row. list1 is the
-    /// main lane and list2 runs one block to the side. Both are stored relative to the terrain
-    /// centre.
+    /// Builds two parallel enemy routes from the house toward the first or last row. mainWaypoints
+    /// is the main lane and secondaryWaypoints runs one block to the side. Both are stored relative
+    /// to the terrain centre.
     /// </summary>
     protected override void SetupWaypoints()
     {
@@ -55,8 +55,8 @@ public class MapGeneratorDouble : MapGenerator
 
         int lostCheck = 0;
         WaypointManager.Init();
-        List<Vector3> _list1 = new List<Vector3>();
-        List<Vector3> _list2 = new List<Vector3>();
+        List<Vector3> mainWaypoints = new List<Vector3>();
+        List<Vector3> secondaryWaypoints = new List<Vector3>();
 
         // The route heads away from the half the house is in: -1 walks toward z = 0.
         int finalDirectionZ = _housePosition.z < _length / 2 ? 1 : -1;
@@ -85,18 +85,18 @@ public class MapGeneratorDouble : MapGenerator
             }
 
             // Tile rotation by heading: +x 270, -x 90, +z 180, -z 0.
-            int eulerZ = 0;
+            int pathRotation = 0;
             if (_nextDirection.x > 0)
             {
-                eulerZ = 270;
+                pathRotation = 270;
             }
             else if (_nextDirection.x < 0)
             {
-                eulerZ = 90;
+                pathRotation = 90;
             }
             else if (_nextDirection.y > 0)
             {
-                eulerZ = 180;
+                pathRotation = 180;
             }
 
             for (int i = 0; i < _nextDirection.magnitude; i++)
@@ -107,7 +107,7 @@ public class MapGeneratorDouble : MapGenerator
                 _lastHeight = _pathPoint.y;
                 // Only inner blocks follow the terrain. The first two and last two blocks of a leg
                 // keep the previous height, so corners stay flat.
-                _pathPoint.y = (int)_terrain[(int)_pathPoint.x, (int)_pathPoint.z] - 1;
+                _pathPoint.y = _terrain[(int)_pathPoint.x, (int)_pathPoint.z] - 1;
                 if (i > 1 && i < _nextDirection.magnitude - 2)
                 {
                 }
@@ -121,7 +121,7 @@ public class MapGeneratorDouble : MapGenerator
                 if (Mathf.Abs(_pathPoint.y - _lastHeight) > 1) { _pathPoint.y = _lastHeight + (_pathPoint.y > _lastHeight ? 1 : -1); }
 
                 bool hasSlope = _pathPoint.y != _lastHeight;
-                SpawnPath(_pathPoint, hasSlope, eulerZ, _pathPoint.y < _lastHeight, _nextDirection != _lastDirection);
+                SpawnPath(_pathPoint, hasSlope, pathRotation, _pathPoint.y < _lastHeight, _nextDirection != _lastDirection);
                 Vector3 _secondaryPoint = _pathPoint + Vector3.up;
                 // At the first and last block of a leg, lane two gets a block only for some turns.
                 // Everywhere else it runs beside every block.
@@ -130,21 +130,21 @@ public class MapGeneratorDouble : MapGenerator
                     _pathPoint.y = _lastHeight;
                     if (_lastDirection.y != 0 && _normalized.x < 0)
                     {
-                        SpawnPath(_pathPoint + _lastSecondaryPointOffset, hasSlope, eulerZ, _pathPoint.y < _lastHeight, _nextDirection != _lastDirection);
+                        SpawnPath(_pathPoint + _lastSecondaryPointOffset, hasSlope, pathRotation, _pathPoint.y < _lastHeight, _nextDirection != _lastDirection);
                         _secondaryPoint = _pathPoint + _lastSecondaryPointOffset + Vector3.up;
-                        _list2.Add(_secondaryPoint - _terrainOffset);
+                        secondaryWaypoints.Add(_secondaryPoint - _terrainOffset);
                     }
                     else if (_lastDirection.x > 0)
                     {
-                        SpawnPath(_pathPoint + _lastSecondaryPointOffset, hasSlope, eulerZ, _pathPoint.y < _lastHeight, _nextDirection != _lastDirection);
+                        SpawnPath(_pathPoint + _lastSecondaryPointOffset, hasSlope, pathRotation, _pathPoint.y < _lastHeight, _nextDirection != _lastDirection);
                         _secondaryPoint = _pathPoint + _lastSecondaryPointOffset + Vector3.up;
-                        _list2.Add(_secondaryPoint - _terrainOffset);
+                        secondaryWaypoints.Add(_secondaryPoint - _terrainOffset);
                     }
                     else if (lostCheck == 0)
                     {
-                        SpawnPath(_pathPoint + _lastSecondaryPointOffset, hasSlope, eulerZ, _pathPoint.y < _lastHeight, _nextDirection != _lastDirection);
+                        SpawnPath(_pathPoint + _lastSecondaryPointOffset, hasSlope, pathRotation, _pathPoint.y < _lastHeight, _nextDirection != _lastDirection);
                         _secondaryPoint = _pathPoint + _lastSecondaryPointOffset + Vector3.up;
-                        _list2.Add(_secondaryPoint - _terrainOffset);
+                        secondaryWaypoints.Add(_secondaryPoint - _terrainOffset);
                     }
                 }
                 else if (i == _nextDirection.magnitude - 1)
@@ -152,31 +152,31 @@ public class MapGeneratorDouble : MapGenerator
                     _pathPoint.y = _lastHeight;
                     if (_pathPoint.z == 0 || _pathPoint.z == _length - 1)
                     {
-                        SpawnPath(_pathPoint + _lastSecondaryPointOffset, hasSlope, eulerZ, _pathPoint.y < _lastHeight, _nextDirection != _lastDirection);
+                        SpawnPath(_pathPoint + _lastSecondaryPointOffset, hasSlope, pathRotation, _pathPoint.y < _lastHeight, _nextDirection != _lastDirection);
                         _secondaryPoint = _pathPoint + _lastSecondaryPointOffset + Vector3.up;
-                        _list2.Add(_secondaryPoint - _terrainOffset);
+                        secondaryWaypoints.Add(_secondaryPoint - _terrainOffset);
                     }
                     else if (_nextDirection.x > 0 || (_nextDirection.y != 0 && FindNextPath(_nextDirection, _pathPoint, finalDirectionZ).x < 0))
                     {
-                        SpawnPath(_pathPoint + _lastSecondaryPointOffset, hasSlope, eulerZ, _pathPoint.y < _lastHeight, _nextDirection != _lastDirection);
+                        SpawnPath(_pathPoint + _lastSecondaryPointOffset, hasSlope, pathRotation, _pathPoint.y < _lastHeight, _nextDirection != _lastDirection);
                         _secondaryPoint = _pathPoint + _lastSecondaryPointOffset + Vector3.up;
-                        _list2.Add(_secondaryPoint - _terrainOffset);
-                        SpawnPath(_pathPoint + _lastSecondaryPointOffset + new Vector3(_normalized.x, 0, _normalized.y), hasSlope, eulerZ, _pathPoint.y < _lastHeight, _nextDirection != _lastDirection);
+                        secondaryWaypoints.Add(_secondaryPoint - _terrainOffset);
+                        SpawnPath(_pathPoint + _lastSecondaryPointOffset + new Vector3(_normalized.x, 0, _normalized.y), hasSlope, pathRotation, _pathPoint.y < _lastHeight, _nextDirection != _lastDirection);
                         _secondaryPoint = _pathPoint + _lastSecondaryPointOffset + Vector3.up + new Vector3(_normalized.x, 0, _normalized.y);
-                        _list2.Add(_secondaryPoint - _terrainOffset);
-                        SpawnPath(_pathPoint + new Vector3(_normalized.x, 0, _normalized.y), hasSlope, eulerZ, _pathPoint.y < _lastHeight, _nextDirection != _lastDirection);
+                        secondaryWaypoints.Add(_secondaryPoint - _terrainOffset);
+                        SpawnPath(_pathPoint + new Vector3(_normalized.x, 0, _normalized.y), hasSlope, pathRotation, _pathPoint.y < _lastHeight, _nextDirection != _lastDirection);
                         _secondaryPoint = _pathPoint + new Vector3(_normalized.x, 0, _normalized.y) + Vector3.up;
-                        _list2.Add(_secondaryPoint - _terrainOffset);
+                        secondaryWaypoints.Add(_secondaryPoint - _terrainOffset);
                     }
                 }
                 else
                 {
-                    SpawnPath(_pathPoint + _lastSecondaryPointOffset, hasSlope, eulerZ, _pathPoint.y < _lastHeight, _nextDirection != _lastDirection);
+                    SpawnPath(_pathPoint + _lastSecondaryPointOffset, hasSlope, pathRotation, _pathPoint.y < _lastHeight, _nextDirection != _lastDirection);
                     _secondaryPoint = _pathPoint + _lastSecondaryPointOffset + Vector3.up;
-                    _list2.Add(_secondaryPoint - _terrainOffset);
+                    secondaryWaypoints.Add(_secondaryPoint - _terrainOffset);
                 }
                 Vector3 foundPoint = _pathPoint + Vector3.up;
-                _list1.Add(foundPoint - _terrainOffset);
+                mainWaypoints.Add(foundPoint - _terrainOffset);
             }
 
             _lastDirection = _normalized;
@@ -185,21 +185,21 @@ public class MapGeneratorDouble : MapGenerator
 
         // The far end of each lane is its spawn point. Both lists must hold at least one point or
         // the index is -1.
-        _pathStartPosition = _list1[_list1.Count - 1];
+        _pathStartPosition = mainWaypoints[mainWaypoints.Count - 1];
         OnStartingPathGenerated();
-        WaypointManager.AddWaypoints(0, _list1, true);
-        EnemySecondarySpawnPoint.SetPosition(_list2[_list2.Count - 1]);
-        WaypointManager.AddWaypoints(1, _list2, true);
+        WaypointManager.AddWaypoints(0, mainWaypoints, true);
+        EnemySecondarySpawnPoint.SetPosition(secondaryWaypoints[secondaryWaypoints.Count - 1]);
+        WaypointManager.AddWaypoints(1, secondaryWaypoints, true);
 
         // Both lanes are converted back to grid cells by re-adding the offset and truncating to
         // int.
         _pathPoints.Clear();
-        foreach (Vector3 foundPoint in _list1)
+        foreach (Vector3 foundPoint in mainWaypoints)
         {
             Vector3 foundPos = foundPoint + _terrainOffset;
             _pathPoints.Add(new PathPoint((int)foundPos.x, (int)foundPos.z));
         }
-        foreach (Vector3 foundPoint in _list2)
+        foreach (Vector3 foundPoint in secondaryWaypoints)
         {
             Vector3 foundPos = foundPoint + _terrainOffset;
             _pathPoints.Add(new PathPoint((int)foundPos.x, (int)foundPos.z));

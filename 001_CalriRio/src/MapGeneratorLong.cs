@@ -128,8 +128,8 @@ public class MapGeneratorLong : MapGenerator
     protected override void SetupPaths() { }
 
     /// <summary>
-    /// Two lanes run down the two centre columns from row _length - 3 to row 0. list1 is the left
-    /// column and list2 the right one. tryCount caps the walk at 40 rows.
+    /// Two lanes run down the two centre columns from row _length - 3 to row 0. mainWaypoints is
+    /// the left column and secondaryWaypoints the right one. tryCount caps the walk at 40 rows.
     /// </summary>
     protected override void SetupWaypoints()
     {
@@ -146,8 +146,8 @@ public class MapGeneratorLong : MapGenerator
         bool isStair = false;
         WaypointManager.Init();
 
-        List<Vector3> list1 = new List<Vector3>();
-        List<Vector3> list2 = new List<Vector3>();
+        List<Vector3> mainWaypoints = new List<Vector3>();
+        List<Vector3> secondaryWaypoints = new List<Vector3>();
 
         while (tryCount < 40)
         {
@@ -191,8 +191,8 @@ public class MapGeneratorLong : MapGenerator
                 secondaryPoint += Vector3.up * 0.5f;
             }
 
-            list1.Add(foundPoint - _terrainOffset);
-            list2.Add(secondaryPoint - _terrainOffset);
+            mainWaypoints.Add(foundPoint - _terrainOffset);
+            secondaryWaypoints.Add(secondaryPoint - _terrainOffset);
 
             // Each stair raises all later rows by one, so the path height equals stairCount.
             pathPoint.y = stairCount;
@@ -200,12 +200,12 @@ public class MapGeneratorLong : MapGenerator
             tryCount += 1;
         }
 
-        _pathStartPosition = list1[list1.Count - 1];
+        _pathStartPosition = mainWaypoints[mainWaypoints.Count - 1];
         OnStartingPathGenerated();
 
-        WaypointManager.AddWaypoints(0, list1, true);
-        EnemySecondarySpawnPoint.SetPosition(list2[list2.Count - 1]);
-        WaypointManager.AddWaypoints(1, list2, true);
+        WaypointManager.AddWaypoints(0, mainWaypoints, true);
+        EnemySecondarySpawnPoint.SetPosition(secondaryWaypoints[secondaryWaypoints.Count - 1]);
+        WaypointManager.AddWaypoints(1, secondaryWaypoints, true);
     }
 
     /// <summary>

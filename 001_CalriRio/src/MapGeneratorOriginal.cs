@@ -57,8 +57,8 @@ public class MapGeneratorOriginal : MapGenerator
 
     protected override void RandomizeTerrain()
     {
-        int vacantXIndex = RandomUtils.Range(_randomSeed, 0, _length / 2);
-        int vacantXIndex2 = RandomUtils.Range(_randomSeed, vacantXIndex, _length - 1);
+        int vacantZIndex = RandomUtils.Range(_randomSeed, 0, _length / 2);
+        int vacantZIndex2 = RandomUtils.Range(_randomSeed, vacantZIndex, _length - 1);
         for (int x = 0; x < _width; x++)
         {
             for (int z = 0; z < _length; z++)
@@ -67,7 +67,7 @@ public class MapGeneratorOriginal : MapGenerator
                 {
                     // From map 11 on, every row from the first random z index to the second is
                     // emptied.
-                    if (_currentMapIndex > 10 && z >= vacantXIndex && z <= vacantXIndex2)
+                    if (_currentMapIndex > 10 && z >= vacantZIndex && z <= vacantZIndex2)
                     {
                         _terrain[x, z] = 0;
                     }

@@ -206,9 +206,9 @@ public class MapGeneratorPyramid : MapGenerator
             }
             else if (i > 0 && i < roundbackCheck - 1)
             {
-                float temp = RandomUtils.Value(_randomSeed);
-                positiveSlope = currentHeight > 1 && temp < 0.25f;
-                negativeSlope = currentHeight < _maxHeight - 1 && temp >= 0.25f && temp < 0.5f;
+                float slopeRoll = RandomUtils.Value(_randomSeed);
+                positiveSlope = currentHeight > 1 && slopeRoll < 0.25f;
+                negativeSlope = currentHeight < _maxHeight - 1 && slopeRoll >= 0.25f && slopeRoll < 0.5f;
                 if (positiveSlope)
                 {
                     currentHeight -= 1;
@@ -221,8 +221,8 @@ public class MapGeneratorPyramid : MapGenerator
             }
 
             // SpawnPath takes 90 and 270 swapped relative to the walking direction.
-            int temp2 = currentEulerY == 90 ? 270 : currentEulerY == 270 ? 90 : currentEulerY;
-            SpawnPath(position.ToVector3(currentHeight), hasSlope, temp2, positiveSlope, isLastPos);
+            int pathRotation = currentEulerY == 90 ? 270 : currentEulerY == 270 ? 90 : currentEulerY;
+            SpawnPath(position.ToVector3(currentHeight), hasSlope, pathRotation, positiveSlope, isLastPos);
             _pathPoints.Add(position);
             SetTerrain(position.x, position.z, currentHeight + 1);
             waypointsList.Add(PositionToWaypoint(position.ToVector3(currentHeight), positiveSlope, negativeSlope));

@@ -189,8 +189,8 @@ public class MapGeneratorSpiral : MapGenerator
                 hasSlope = true;
             }
 
-            int temp2 = currentEulerY == 90 ? 270 : currentEulerY == 270 ? 90 : currentEulerY;
-            SpawnPath(position.ToVector3(height), hasSlope, temp2, true, isLastPos);
+            int pathRotation = currentEulerY == 90 ? 270 : currentEulerY == 270 ? 90 : currentEulerY;
+            SpawnPath(position.ToVector3(height), hasSlope, pathRotation, true, isLastPos);
             _pathPoints.Add(position);
             waypointsList.Add(PositionToWaypoint(position.ToVector3(height), hasSlope, false));
         }
