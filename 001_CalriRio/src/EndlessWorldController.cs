@@ -30,7 +30,7 @@ public class EndlessWorldController : WorldController {
 
 #region Game
     public override void OnPreEndGame() {
-        EndlessManager.SubmitScores((int)starCount, (int)WaveManager.currentWave);
+        EndlessManager.SubmitScores((int)starCount, WaveManager.currentWave);
     }
 
     /// <summary>

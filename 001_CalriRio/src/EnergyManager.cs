@@ -115,10 +115,10 @@ public class EnergyManager : MonoBehaviour
             // Seconds until full are the wait for the next point plus one period for each point
             // still missing after it. For example, 7 of 10 with 120 seconds to the next point
             // gives 120 + 2 × 600 = 1320.
-            float todf = (float)DateTimeUtils.GetSecondsFromNow(_regenDateTime) + (maxEnergy - energyCount - 1) * _regenSeconds;
+            float secondsUntilFull = DateTimeUtils.GetSecondsFromNow(_regenDateTime) + (maxEnergy - energyCount - 1) * _regenSeconds;
             // Only refills more than 15 minutes away get a reminder.
-            if (todf > 900f)
-                NotificationLocalManager.ScheduleDelayedNotification("Energy refilled, come back for battles!", (long)todf, "notification.wav");
+            if (secondsUntilFull > 900f)
+                NotificationLocalManager.ScheduleDelayedNotification("Energy refilled, come back for battles!", (long)secondsUntilFull, "notification.wav");
         }
     }
 
