@@ -30,13 +30,13 @@ public static class EnemyAlmanacManager
         // entries are built, because each entry's unlocked flag comes from IsEnemySeen.
         _enemySeenId = PlayerPrefsX.GetIntList(PREF_SEEN_ENEMY_IDS);
         var allEnemySetting = DatabaseManager.GetDatas<EnemyData>();
-        foreach (EnemyData ms in allEnemySetting)
+        foreach (EnemyData enemyData in allEnemySetting)
         {
-            if (ms.visibleInAlmanc)
+            if (enemyData.visibleInAlmanc)
             {
                 // Only enemies with visibleInAlmanc get an entry. A duplicate id in the database
                 // would make Dictionary.Add throw.
-                _almanacDict.Add(ms.id, new AlmanacEntry(ms, IsEnemySeen(ms.id)));
+                _almanacDict.Add(enemyData.id, new AlmanacEntry(enemyData, IsEnemySeen(enemyData.id)));
             }
         }
     }

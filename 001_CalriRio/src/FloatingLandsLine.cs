@@ -16,9 +16,9 @@ public class FloatingLandsLine : FloatingLandsX2
             var posY = House.yPosition - 1.5f;
             for (var i = 0; i < localScale.x; i++)
             {
-                var num = (int)(localScale.x * -0.5f) + i + 1;
-                var num2 = -(int)(localScale.z / 2f);
-                var gadgetPosition = new Vector3(num - posX, posY, num2 - posZ);
+                var pieceX = (int)(localScale.x * -0.5f) + i + 1;
+                var edgeZ = -(int)(localScale.z / 2f);
+                var gadgetPosition = new Vector3(pieceX - posX, posY, edgeZ - posZ);
                 GadgetGenerator.SpawnGadget(tf, gadgetPosition);
                 gadgetPosition.z = Mathf.Abs(gadgetPosition.z + 1f);
                 GadgetGenerator.SpawnGadget(tf, gadgetPosition);

@@ -16,9 +16,9 @@ public class FloatingLandsLinex2 : FloatingLandsX2
             var posY = House.yPosition - 1.5f;
             for (var i = 0; i < localScale.z + 1; i++)
             {
-                var num = Mathf.CeilToInt(localScale.z * -0.5f) + i + 2;
-                var num2 = -Mathf.CeilToInt(localScale.x / 2);
-                var gadgetPosition = new Vector3(num2 - posX, posY, num - posZ);
+                var pieceZ = Mathf.CeilToInt(localScale.z * -0.5f) + i + 2;
+                var edgeX = -Mathf.CeilToInt(localScale.x / 2);
+                var gadgetPosition = new Vector3(edgeX - posX, posY, pieceZ - posZ);
                 GadgetGenerator.SpawnGadget(tf, gadgetPosition);
                 gadgetPosition.x = Mathf.Abs(gadgetPosition.x + 1f);
                 GadgetGenerator.SpawnGadget(tf, gadgetPosition);

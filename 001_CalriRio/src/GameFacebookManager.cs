@@ -336,11 +336,11 @@ public class GameFacebookManager : MonoBehaviour
 		WWW www = new WWW(imageUrl);
 		yield return www;
 
-		float elapsedTime = 15.0f;
+		float timeLeft = 15.0f;
 		while (!www.isDone)
 		{
-			elapsedTime -= Time.deltaTime;
-			if (elapsedTime < 0)
+			timeLeft -= Time.deltaTime;
+			if (timeLeft < 0)
 			{
 				Debug.LogFormat("GameFacebookManager:FetchProfileImageCoroutine - Timeout on: imageUrl={0}", imageUrl);
 				break;

@@ -197,8 +197,8 @@ public static class MissionManager
 	{
 		// 21600 seconds is six hours. Each new entry is spaced by its list position: with one
 		// entry already pending, the new one arrives in 12 hours.
-		double secsInHour = 21600d;
-		DateTime dateTime = DateTimeUtils.Now().AddSeconds(secsInHour * (_upcomingMissionList.Count + 1));
+		double secsInSixHours = 21600d;
+		DateTime dateTime = DateTimeUtils.Now().AddSeconds(secsInSixHours * (_upcomingMissionList.Count + 1));
 		UpcomingMissionItem result = GenerateUpcomingMission(dateTime);
 
 		if(fireEvent && result != null)

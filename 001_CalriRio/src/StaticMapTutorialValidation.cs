@@ -49,10 +49,10 @@ public class StaticMapTutorialValidation : TutorialValidator
 		
 		foreach (var validator in TutorialManager.GetAllValidators())
 		{
-			var staticMap = validator as StaticMapTutorialValidation;
+			var staticMapValidation = validator as StaticMapTutorialValidation;
 			
-			if (staticMap == null) continue;
-			staticMap.ResetValidation();
+			if (staticMapValidation == null) continue;
+			staticMapValidation.ResetValidation();
 		}
 	}
 	

@@ -129,21 +129,21 @@ public class UIClickDetection : MonoBehaviour
         TowerConstructor.Reset();
         CardSlot.ClearSelect();
 
-        RaycastHit rayhit2;
-        var raydetected = Raycast(mousePos, out rayhit2, 1 << 12);
+        RaycastHit blockHit;
+        var raydetected = Raycast(mousePos, out blockHit, 1 << 12);
         if (raydetected) {
-            var hitGO = rayhit2.transform;
+            var hitTF = blockHit.transform;
 
-            var clickDetection = hitGO.GetComponent<ClickDetection>();
+            var clickDetection = hitTF.GetComponent<ClickDetection>();
             // Returns before the card slots are toggled, so they keep their current state.
-            if (checkStaticMapRestriction && StaticMap.Contains(hitGO)) {
+            if (checkStaticMapRestriction && StaticMap.Contains(hitTF)) {
                 return;
             }
 
             if (clickDetection == null) {
                 ToggleCardSlots(false);
 
-                var interactible = hitGO.GetComponent<IInteractible>();
+                var interactible = hitTF.GetComponent<IInteractible>();
                 if(interactible != null) {
                     interactible.Interact();
                 }
@@ -166,18 +166,18 @@ public class UIClickDetection : MonoBehaviour
                 }
 
                 if (clickDetection.placementType == CardData.PlacementType.TopBlock) { // Top
-                    TowerConstructor.SetConstructor(rayhit2, TowerConstructor.Placing.Top);
+                    TowerConstructor.SetConstructor(blockHit, TowerConstructor.Placing.Top);
                     if (tower == null) {
                         ToggleCardSlots(true, CardData.PlacementType.TopBlock);
                     }
                 } else if (clickDetection.placementType == CardData.PlacementType.SideBlock) { // Side
-                    TowerConstructor.SetConstructor(rayhit2, TowerConstructor.Placing.Side);
+                    TowerConstructor.SetConstructor(blockHit, TowerConstructor.Placing.Side);
                     if (tower == null) {
                         ToggleCardSlots(true, CardData.PlacementType.SideBlock);
                     }
                 } else if (clickDetection.placementType == CardData.PlacementType.Path) { // Path
                     // Path blocks use the top indicator.
-                    TowerConstructor.SetConstructor(rayhit2, TowerConstructor.Placing.Top);
+                    TowerConstructor.SetConstructor(blockHit, TowerConstructor.Placing.Top);
                     if (tower == null) {
                         ToggleCardSlots(true, CardData.PlacementType.Path);
                     }

@@ -54,7 +54,7 @@ public class UIEnemyAlmanac : UIScrollSlots
     protected override void Set(List<Item> items)
     {
         Debug.LogFormat("UIEnemyAlmanac:Set - items.Count={0}", items.Count);
-        bool dump = false;
+        bool isInMap = false;
         // When GetSlot gives no UIEnemyAlmanacSlot for an index, that item is skipped.
         for (int i = 0, count = items.Count; i < count; i++)
         {
@@ -70,13 +70,13 @@ public class UIEnemyAlmanac : UIScrollSlots
                     continue ;
                 }
                 
-                // dump is true for enemies in the current map's list. Toggle fills that list
+                // isInMap is true for enemies in the current map's list. Toggle fills that list
                 // before Init raises the event that calls Set.
-                dump = _enemyDataList.Contains(entry.data);
+                isInMap = _enemyDataList.Contains(entry.data);
                 // The name carries A for in-map or B for other enemies, then the id padded to
                 // three digits. An in-map enemy with id 7 gives "EnemyAlmanacSlotA007".
-                slot.name = string.Format("EnemyAlmanacSlot{0}{1:D3}", dump ? "A" : "B", entry.data.id);
-                slot.ToggleMonsterInGame(dump);
+                slot.name = string.Format("EnemyAlmanacSlot{0}{1:D3}", isInMap ? "A" : "B", entry.data.id);
+                slot.ToggleMonsterInGame(isInMap);
             }
         }
 
@@ -99,19 +99,19 @@ public class UIEnemyAlmanac : UIScrollSlots
         _attackLabel.text = _selectedEnemyData.attackPower.ToString();
         _hpLabel.text = _selectedEnemyData.maxHP.ToString();
 
-        string dump = LocalizeUtils.Localize(TermCategory.Enemy,"Normal");
+        string speedText = LocalizeUtils.Localize(TermCategory.Enemy,"Normal");
         // Speed bands by moveSeconds are Fast below 1 and Slow above 1.25. Values from 1 to 1.25
         // inclusive read Normal.
         if (_selectedEnemyData.moveSeconds < 1f)
         {
-            dump = LocalizeUtils.Localize(TermCategory.Enemy,"Fast");
+            speedText = LocalizeUtils.Localize(TermCategory.Enemy,"Fast");
         }
         else if (_selectedEnemyData.moveSeconds > 1.25f)
         {
-            dump = LocalizeUtils.Localize(TermCategory.Enemy,"Slow");
+            speedText = LocalizeUtils.Localize(TermCategory.Enemy,"Slow");
         }
 
-        _speedLabel.text = dump;
+        _speedLabel.text = speedText;
     }
 
     protected override void Toggle(bool show)

@@ -23,8 +23,7 @@ public class UIUpcomingMissionSlot : UIBaseSlot
 
 		// Adds a number from 0 to 999, e.g. "Slot" becomes "Slot417"; two slots can still share a
 		// name.
-		string name = gameObject.name + Random.Range(0, 1000);
-		gameObject.name = name;
+		gameObject.name = gameObject.name + Random.Range(0, 1000);
 	}
 
 	private void UpdateTimer()

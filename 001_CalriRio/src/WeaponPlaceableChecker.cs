@@ -61,15 +61,15 @@ public class WeaponPlaceableChecker : MonoBehaviour
 
 	protected virtual void OnTriggerEnter(Collider other)
 	{
-		var weaponLayer = other.gameObject.layer;
+		var otherLayer = other.gameObject.layer;
 		// Objects on layers 11, 12 or 13 always block.
-		if(weaponLayer == 11 || weaponLayer == 12 || weaponLayer == 13) {
+		if(otherLayer == 11 || otherLayer == 12 || otherLayer == 13) {
 			DisableBuild();
 		} else {
-			var otherWeapon = other.GetComponent<WeaponPlaceableChecker>();
-			if(otherWeapon != null) {
+			var otherChecker = other.GetComponent<WeaponPlaceableChecker>();
+			if(otherChecker != null) {
 				// Ignore myself when upgrade detection is in progress
-				if(UITowerControl.selectedTower == null || UITowerControl.selectedTower.weapon != otherWeapon._weapon) {
+				if(UITowerControl.selectedTower == null || UITowerControl.selectedTower.weapon != otherChecker._weapon) {
 					DisableBuild();
 				}
 			}

@@ -54,7 +54,7 @@ public class ZeppelinMovement : Enemy
 			if (_myTF.position.y < House.instance.transform.position.y + _height) {
 				
 				// Rises to House height plus 2, the same value as _height, before the path move starts.
-				LeanTween.moveY (gameObject, House.instance.transform.position.y + 2, 1.5f).setEase (LeanTweenType.easeInBack).setOnComplete (() => { Calculation (); MovingNext (); });
+				LeanTween.moveY (gameObject, House.instance.transform.position.y + _height, 1.5f).setEase (LeanTweenType.easeInBack).setOnComplete (() => { Calculation (); MovingNext (); });
 			}
 	}
 

@@ -17,8 +17,8 @@ public class homing : MonoBehaviour
     void FixedUpdate()
     {
         // Normalised, so speed alone sets the velocity's magnitude.
-        Vector3 from = (House.instance.transform.position - transform.position).normalized;
-        rb.velocity = from * speed;
+        Vector3 direction = (House.instance.transform.position - transform.position).normalized;
+        rb.velocity = direction * speed;
     }
 
 
