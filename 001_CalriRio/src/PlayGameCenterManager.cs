@@ -1,4 +1,3 @@
-using GameCenter;
 using UnityEngine;
 using UnityEngine.Events;
 
@@ -12,7 +11,7 @@ public static class PlayGameCenterManager {
 
     #region Methods
     public static void Authenticate() {
-        GameCenterClient.Authenticate(OnAuthenticated);
+        Social.localUser.Authenticate(OnAuthenticated);
     }
 
     private static void OnAuthenticated(bool isSuccess) {
@@ -24,7 +23,7 @@ public static class PlayGameCenterManager {
     /// Empty while nobody is signed in.
     /// </summary>
     public static string GetPlayerId() {
-        return GameCenterClient.localPlayerId ?? string.Empty;
+        return Social.localUser.id ?? string.Empty;
     }
     #endregion //Methods
 } //PlayGameCenterManager

@@ -1,4 +1,3 @@
-using GameCenter;
 using UnityEngine;
 
 namespace CalriRio {
@@ -17,7 +16,7 @@ namespace CalriRio {
             if (value <= PlayerPrefs.GetInt(key, 0)) return;
 
             PlayerPrefs.SetInt(key, value);
-            GameCenterClient.ReportProgress("achievement_" + achievement.ToString().ToLower(), value);
+            Social.ReportProgress("achievement_" + achievement.ToString().ToLower(), value, null);
         }
         #endregion //Methods
     } //AchievementManager

@@ -1,4 +1,4 @@
-using GameCenter;
+using UnityEngine;
 
 namespace CalriRio {
     /// <summary>
@@ -7,7 +7,7 @@ namespace CalriRio {
     public static class LeaderboardManager {
         #region Methods
         public static void Report(Leaderboard leaderboard, int score) {
-            GameCenterClient.ReportScore("leaderboard_" + leaderboard.ToString().ToLower(), score);
+            Social.ReportScore(score, "leaderboard_" + leaderboard.ToString().ToLower(), null);
         }
         #endregion //Methods
     } //LeaderboardManager

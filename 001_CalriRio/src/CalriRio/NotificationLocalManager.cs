@@ -1,6 +1,6 @@
 using System;
-using LocalNotifications;
 using UnityEngine;
+using UnityEngine.iOS;
 using UnityEngine.Events;
 
 namespace CalriRio {
@@ -15,17 +15,17 @@ namespace CalriRio {
 
         #region Methods
         public static void ScheduleNotifications() {
-            LocalNotificationService.CancelAll();
+            NotificationServices.CancelAllLocalNotifications();
             if (scheduleNotificationsStartedEvent != null) scheduleNotificationsStartedEvent();
         }
 
         public static void ScheduleDelayedNotification(string text, TimeSpan delay, string sound, int badgeNumber = 1) {
             Debug.LogFormat("NotificationLocalManager:ScheduleDelayedNotification - \"{0}\" in {1}", text, delay);
-            LocalNotificationService.Schedule(new LocalNotification {
+            NotificationServices.ScheduleLocalNotification(new LocalNotification {
                 alertBody = text,
                 fireDate = DateTimeUtils.Now().Add(delay),
                 soundName = sound,
-                badgeNumber = badgeNumber,
+                applicationIconBadgeNumber = badgeNumber,
             });
         }
 
