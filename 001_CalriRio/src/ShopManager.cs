@@ -16,13 +16,13 @@ public static class ShopManager {
 		// under 9 is T3, below 5 is Starter.
 		get {
 			float realMoneyAmount = _totalRealMoneyPurchased;
-			if ( realMoneyAmount >= 9 + 10 ) {
+			if ( realMoneyAmount >= TIER_ONE ) {
 				return Tier.T1;
 			} 
-			if ( realMoneyAmount >= 5 + 4 ) {
+			if ( realMoneyAmount >= TIER_TWO ) {
 				return Tier.T2;
 			} 
-			if ( realMoneyAmount >= 0+5 ) {
+			if ( realMoneyAmount >= TIER_THREE ) {
 				return Tier.T3;
 			} 
 			return Tier.Starter;
